@@ -1,0 +1,11 @@
+namespace JalreRia
+{
+    /// <summary>
+    /// Whether an HTML disclaimer is edited visually or as HTML source.
+    /// </summary>
+    public enum HtmlDisclaimerView
+    {
+        Design,
+        Source
+    }
+}

@@ -1,0 +1,10 @@
+namespace JalreRia.ImportExport
+{
+    public class CImportRelativePathRemover : CRelativePathsRemover
+    {
+        public override string TargetDirPath {get;set;}
+        public CImportRelativePathRemover ()
+	    {
+        }
+    }
+}

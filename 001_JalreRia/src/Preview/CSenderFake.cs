@@ -1,0 +1,30 @@
+using Common;
+
+namespace JalreRia.Preview
+{
+    /// <summary>
+    /// Preview sender that exposes a single address; callers must accept null from OtherAddresses.
+    /// </summary>
+    class CSenderFake : IEmailPerson
+    {
+        AD.UserAddress m_address;
+
+        public CSenderFake(AD.UserAddress address)
+        {
+            m_address = address;
+        }
+        #region IEmailPerson Members
+
+        public AD.UserAddress Address
+        {
+            get { return m_address; }
+        }
+
+        public AD.UserAddress[] OtherAddresses
+        {
+            // Null rather than an empty array, so readers must check before iterating.
+            get { return null; }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,12 @@
+namespace JalreRiaSupport
+{
+    /// <summary>
+    /// Has no state or members; it only makes an instance available.
+    /// </summary>
+    public class CControlHtmlDesignViewSupport
+    {
+        public CControlHtmlDesignViewSupport()
+        {
+        }
+    }
+}

@@ -1,0 +1,58 @@
+using System;
+
+
+namespace ExchangeRulesSupport
+{
+    public class UserAdData : IDisposable
+    {
+        protected string m_strEmailAddress;
+        protected ADQueryResultset m_mapAdValues = null;
+        protected UserAdGroups m_groups = null;
+        protected readonly UserAdDataHandle m_pUserDataNative;
+
+        public string SmtpAddress {get {return m_strEmailAddress;}}
+        public UserAdGroups Groups {get {return m_groups;}}
+
+        /// <summary>
+        /// The returned pointer stays owned by this object, so callers must not keep it past
+        /// Dispose.
+        /// </summary>
+        unsafe public AD.CUserAdData* UserDataNative() 
+        {
+            return m_pUserDataNative;
+        }
+
+        // AD_UserData
+        public void ReleaseManagedState()
+        {
+        }
+
+        #region IDisposable Implementation
+
+        protected virtual void Dispose(bool b)
+        {
+            if (b)
+            {
+                // The finally block ensures the native user data handle is disposed even if
+                // ReleaseManagedState throws.
+                try
+                {
+                    // Dispose managed resources.
+                    ReleaseManagedState();
+                }
+                finally
+                {
+                    ((IDisposable)m_pUserDataNative).Dispose();
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            // Cleanup has already run, so the finalizer is not needed.
+            GC.SuppressFinalize(this);
+        }
+        #endregion
+    }
+}

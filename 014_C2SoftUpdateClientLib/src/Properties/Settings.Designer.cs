@@ -1,0 +1,27 @@
+namespace C2SoftUpdateClientLib.Properties {
+    
+    
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "11.0.0.0")]
+    internal sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase {
+        
+        private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
+        
+        public static Settings Default {
+            get {
+                return defaultInstance;
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://download.example/C2SalesTrackingWebService/SoftwareUpdateService.asm" +
+            "x")]
+        [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
+        public string C2SoftUpdateClientLib_WebServiceUpdate_ServiceSoftwareUpdater {
+            get {
+                return ((string)(this["C2SoftUpdateClientLib_WebServiceUpdate_ServiceSoftwareUpdater"]));
+            }
+        }
+    }
+}
