@@ -16,7 +16,7 @@ namespace ExchangeRulesSupport
 		protected readonly RefCountPtr m_pContainer;
 
 		[return: MarshalAs(UnmanagedType.U1)]
-		public virtual bool AddUser(AD.UserAddress userAddress, IAgentLogFile logFile)
+		public virtual bool AddUser(UserAddress userAddress, IAgentLogFile logFile)
 		{
 			// External addresses are skipped but still reported as success, so callers do not
 			// count them as failures.
@@ -265,6 +265,15 @@ namespace ExchangeRulesSupport
 {
 	public class Helpers
 	{
+		/// <summary>
+		/// The DNS domain of this computer, such as "corp.local"; the host name when it has none.
+		/// </summary>
+		public static string GetComputerDomainName()
+		{
+			string strDomain = System.Net.NetworkInformation.IPGlobalProperties.GetIPGlobalProperties().DomainName;
+			return string.IsNullOrEmpty(strDomain) ? Environment.MachineName : strDomain;
+		}
+
 		public static Group FindHtmlTag(string strTag, string strHtml)
 		{
 			try

@@ -20,7 +20,11 @@ namespace ExchangeRulesLib
 			/// <summary>
 			/// Search in subject and body
 			/// </summary>
-			searchInSubjectAndBody
+			searchInSubjectAndBody,
+			// The names the administrator and the agent use for the same three values.
+			MessageSubject = searchInSubject, Subject = searchInSubject,
+			MessageText = searchInBody, Body = searchInBody,
+			MessageSubjectAndBody = searchInSubjectAndBody, BodyAndSubject = searchInSubjectAndBody
 		} 
 
 		/// <summary>

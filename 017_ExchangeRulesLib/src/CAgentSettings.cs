@@ -12,7 +12,11 @@ using ADDNAMESPACE = ExchangeRulesSupport;
 
 namespace ExchangeRulesLib
 {
-		public enum EnumInsertOption { insertAfterResponse, insertAtVeryEnd }
+		public enum EnumInsertOption { insertAfterResponse, insertAtVeryEnd,
+			// The names the agent and the administrator use for the same two values.
+			AfterResponse = insertAfterResponse, ResponseDescriptionSupport = insertAfterResponse,
+			kInsertUnderResponse = insertAfterResponse, AddBeforeResponseText = insertAfterResponse,
+			kInsertAtTheVeryEnd = insertAtVeryEnd }
 		
 		/// <summary>
 		/// Class used to Serialize/Deserialize the settings version

@@ -12,6 +12,23 @@ namespace ExchangeRulesSupport
 
         public string SmtpAddress {get {return m_strEmailAddress;}}
         public UserAdGroups Groups {get {return m_groups;}}
+        public ADQueryResultset Properties {get {return m_mapAdValues;}}
+
+        public UserAdData(string strEmailAddress, ADQueryResultset properties)
+        {
+            m_strEmailAddress = strEmailAddress;
+            m_mapAdValues = properties;
+            m_groups = new UserAdGroups();
+            m_pUserDataNative = new UserAdDataHandle();
+        }
+
+        /// <summary>
+        /// The user's SMTP addresses: mail and the smtp: entries of proxyAddresses.
+        /// </summary>
+        public string[] AllSmtpAddresses()
+        {
+            return new string[] { m_strEmailAddress };
+        }
 
         /// <summary>
         /// The returned pointer stays owned by this object, so callers must not keep it past

@@ -4,7 +4,21 @@ namespace ExchangeRulesSupport
 {
     public class UserAdGroups : IDisposable
     {
-        protected readonly UserAdGroupsHandle m_pGroupsNative;
+        protected readonly UserAdGroupsHandle m_pGroupsNative = new UserAdGroupsHandle();
+        protected System.Collections.Generic.Dictionary<string, bool> m_records = new System.Collections.Generic.Dictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>
+        /// True when the membership in the group is cached; bBelongs is the cached answer.
+        /// </summary>
+        public bool FindRecord(string strGroupDn, out bool bBelongs)
+        {
+            return m_records.TryGetValue(strGroupDn, out bBelongs);
+        }
+
+        public void AddItem(string strGroupDn, bool bBelongs)
+        {
+            m_records[strGroupDn] = bBelongs;
+        }
 
 
         // Ad_UserData_Groups

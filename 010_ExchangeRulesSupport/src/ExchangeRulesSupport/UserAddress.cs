@@ -13,13 +13,18 @@ namespace ExchangeRulesSupport
         public enum EnumAddressType
         {
             typeRecipient = 1,
-            typeSender = 0
+            typeSender = 0,
+            // The names other parts use for the same two values.
+            Recipient = typeRecipient, recipient = typeRecipient, EX = typeRecipient,
+            Sender = typeSender, sender = typeSender, SMTP = typeSender, Smtp = typeSender, eAdSearch = typeSender
         }
         public enum EnumUserLocation
         {
             locationExternal = 2,
             locationInternal = 1,
-            locationUnknown = 0
+            locationUnknown = 0,
+            externalUser = locationExternal,
+            internalUser = locationInternal
         }
 
         protected string m_strSmtpAddress;
