@@ -89,7 +89,7 @@ namespace JalreRia
             this.m_wmdControlPanelHtmlLeft.IsDirty = false;
             this.m_wmdControlPanelHtmlLeft.Location = new System.Drawing.Point(0, 22);
             this.m_wmdControlPanelHtmlLeft.Name = "m_wmdControlPanelHtmlLeft";
-            this.m_wmdControlPanelHtmlLeft.PreviewMode = JalreRia.Common.HtmlDisclaimerView.Design;
+            this.m_wmdControlPanelHtmlLeft.PreviewMode = JalreRia.HtmlDisclaimerView.Design;
             this.m_wmdControlPanelHtmlLeft.Size = new System.Drawing.Size(224, 389);
             this.m_wmdControlPanelHtmlLeft.TabIndex = 3;
             // 
@@ -176,7 +176,7 @@ namespace JalreRia
             this.m_wmdControlPanelHtmlTop.IsDirty = false;
             this.m_wmdControlPanelHtmlTop.Location = new System.Drawing.Point(0, 22);
             this.m_wmdControlPanelHtmlTop.Name = "m_wmdControlPanelHtmlTop";
-            this.m_wmdControlPanelHtmlTop.PreviewMode = JalreRia.Common.HtmlDisclaimerView.Design;
+            this.m_wmdControlPanelHtmlTop.PreviewMode = JalreRia.HtmlDisclaimerView.Design;
             this.m_wmdControlPanelHtmlTop.Size = new System.Drawing.Size(250, 176);
             this.m_wmdControlPanelHtmlTop.TabIndex = 4;
             // 
@@ -215,7 +215,7 @@ namespace JalreRia
             this.m_wmdControlPanelHtmlBottom.IsDirty = false;
             this.m_wmdControlPanelHtmlBottom.Location = new System.Drawing.Point(0, 22);
             this.m_wmdControlPanelHtmlBottom.Name = "m_wmdControlPanelHtmlBottom";
-            this.m_wmdControlPanelHtmlBottom.PreviewMode = JalreRia.Common.HtmlDisclaimerView.Design;
+            this.m_wmdControlPanelHtmlBottom.PreviewMode = JalreRia.HtmlDisclaimerView.Design;
             this.m_wmdControlPanelHtmlBottom.Size = new System.Drawing.Size(250, 187);
             this.m_wmdControlPanelHtmlBottom.TabIndex = 4;
             // 
@@ -253,7 +253,7 @@ namespace JalreRia
             this.m_wmdControlPanelHtmlRight.IsDirty = false;
             this.m_wmdControlPanelHtmlRight.Location = new System.Drawing.Point(0, 22);
             this.m_wmdControlPanelHtmlRight.Name = "m_wmdControlPanelHtmlRight";
-            this.m_wmdControlPanelHtmlRight.PreviewMode = JalreRia.Common.HtmlDisclaimerView.Design;
+            this.m_wmdControlPanelHtmlRight.PreviewMode = JalreRia.HtmlDisclaimerView.Design;
             this.m_wmdControlPanelHtmlRight.Size = new System.Drawing.Size(241, 389);
             this.m_wmdControlPanelHtmlRight.TabIndex = 4;
             // 
