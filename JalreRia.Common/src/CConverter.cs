@@ -16,7 +16,6 @@ namespace JalreRia.Common
     public static class CConverter
     {
         private static readonly Regex m_regexDropped = new Regex(@"<(head|script|style|title)\b[^>]*>.*?</\1\s*>|<!--.*?-->", RegexOptions.IgnoreCase | RegexOptions.Singleline);
-        private static readonly Regex m_regexToken = new Regex(@"<(?<close>/)?(?<tag>[a-zA-Z0-9]+)[^>]*>|(?<text>[^<]+)", RegexOptions.Singleline);
 
         /// <summary>
         /// HTML to plain text (PlainText) or to RTF (RichTextFormat).
@@ -99,66 +98,11 @@ namespace JalreRia.Common
         }
 
         /// <summary>
-        /// Walks the HTML's tags and text and writes RTF with the same bold, italic, underline and
-        /// line breaks.
+        /// The HTML as laid out by CHtmlRender, written as RTF.
         /// </summary>
         public static string HtmlToRtf(string strHtml)
         {
-            StringBuilder rtf = new StringBuilder("{\\rtf1\\ansi\\deff0{\\fonttbl{\\f0 Arial;}}\\f0\\fs20 ");
-            string strBody = m_regexDropped.Replace(strHtml ?? "", "");
-            strBody = Regex.Replace(strBody, @"\s+", " ");
-            bool bLineStart = true;
-            foreach (Match token in m_regexToken.Matches(strBody))
-            {
-                if (token.Groups["text"].Success)
-                {
-                    string strText = WebUtility.HtmlDecode(token.Groups["text"].Value).Replace('\u00a0', ' ');
-                    if (bLineStart) strText = strText.TrimStart();
-                    if (strText.Length == 0) continue;
-                    rtf.Append(EscapeRtf(strText));
-                    bLineStart = false;
-                    continue;
-                }
-                bool bClose = token.Groups["close"].Success;
-                switch (token.Groups["tag"].Value.ToLowerInvariant())
-                {
-                    case "b":
-                    case "strong":
-                        rtf.Append(bClose ? "\\b0 " : "\\b ");
-                        break;
-                    case "i":
-                    case "em":
-                        rtf.Append(bClose ? "\\i0 " : "\\i ");
-                        break;
-                    case "u":
-                        rtf.Append(bClose ? "\\ul0 " : "\\ul ");
-                        break;
-                    case "br":
-                        rtf.Append("\\line ");
-                        bLineStart = true;
-                        break;
-                    case "p":
-                    case "div":
-                    case "tr":
-                    case "li":
-                    case "h1":
-                    case "h2":
-                    case "h3":
-                    case "h4":
-                        if (bClose && !bLineStart)
-                        {
-                            rtf.Append("\\par ");
-                            bLineStart = true;
-                        }
-                        break;
-                    case "td":
-                    case "th":
-                        if (bClose) rtf.Append("\\tab ");
-                        break;
-                }
-            }
-            rtf.Append("}");
-            return rtf.ToString();
+            return new CHtmlRender(strHtml).Rtf;
         }
 
         /// <summary>
@@ -204,16 +148,5 @@ namespace JalreRia.Common
             html.Append(strEncoded);
         }
 
-        private static string EscapeRtf(string strText)
-        {
-            StringBuilder sb = new StringBuilder();
-            foreach (char c in strText)
-            {
-                if (c == '\\' || c == '{' || c == '}') sb.Append('\\').Append(c);
-                else if (c > 127) sb.Append("\\u").Append((int)(short)c).Append('?');
-                else sb.Append(c);
-            }
-            return sb.ToString();
-        }
     }
 }

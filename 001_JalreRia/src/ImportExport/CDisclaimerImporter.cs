@@ -1,6 +1,5 @@
 using System.IO;
 using System.Windows.Forms;
-using C2i.Base;
 using JalreRia.Common;
 using JalreRia;
 using System;

@@ -1,14 +1,11 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using AD;
+using ExchangeRulesSupport;
 using Common;
-using SELRANO.Shared.Common;
-using SELRANO.Shared.Common.Helpers;
 using SELRANO.Shared.RulesProcessor;
 using JalreRia.Common;
 using JalreRia.Common.Commands;
-using JalreRia.Common.Configuration;
 using C2WinControls;
 
 namespace JalreRia.Preview
@@ -19,7 +16,7 @@ namespace JalreRia.Preview
     /// </summary>
     internal class CRecipientFake : IEmailPerson
     {
-        private AD.UserAddress m_address;
+        private ExchangeRulesSupport.UserAddress m_address;
         public CRecipientFake(UserAddress address)
         {
             m_address = address;

@@ -20,7 +20,7 @@ namespace JalreRia.Preview
         /// </summary>
         public CMessageFake()
         {
-            m_sender = new CSenderFake(new AD.UserAddress("sender@domain.com", AD.UserAddress.EnumAddressType.eAdSearch));
+            m_sender = new CSenderFake(new ExchangeRulesSupport.UserAddress("sender@domain.com", ExchangeRulesSupport.UserAddress.EnumAddressType.eAdSearch));
         }
         /// <summary>
         /// The sender is stored as given, with no null check, so Sender returns whatever was

@@ -1,5 +1,5 @@
 using System.Text;
-using AD;
+using ExchangeRulesSupport;
 using JalreRia.Properties;
 using SELRANO.Shared.RulesProcessor;
 using SELRANO.Shared.RulesProcessor.Actions;
@@ -18,7 +18,7 @@ namespace JalreRia.Preview
         private string m_strTemplateBottom = "";
         private bool m_bUseEmptyMailFake = false;
         private bool m_bUseShortMailFake = false;
-        private AD.UserAdData m_senderAdData = null;
+        private ExchangeRulesSupport.UserAdData m_senderAdData = null;
         private string m_strCustomMessageTemplate;
         private IAgentLogFile m_logFile;
         #endregion

@@ -7,20 +7,20 @@ namespace JalreRia.Preview
     /// </summary>
     class CSenderFake : IEmailPerson
     {
-        AD.UserAddress m_address;
+        ExchangeRulesSupport.UserAddress m_address;
 
-        public CSenderFake(AD.UserAddress address)
+        public CSenderFake(ExchangeRulesSupport.UserAddress address)
         {
             m_address = address;
         }
         #region IEmailPerson Members
 
-        public AD.UserAddress Address
+        public ExchangeRulesSupport.UserAddress Address
         {
             get { return m_address; }
         }
 
-        public AD.UserAddress[] OtherAddresses
+        public ExchangeRulesSupport.UserAddress[] OtherAddresses
         {
             // Null rather than an empty array, so readers must check before iterating.
             get { return null; }

@@ -1,0 +1,144 @@
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+using C2Common;
+using JalreRia.Common;
+using JalreRia.Common.Commands;
+
+namespace JalreRia
+{
+    /// <summary>
+    /// One signature part edited in a rich-text box: undo/redo, placeholders, clear, the dirty
+    /// flag, and a state command to the ribbon and panels whenever the caret or text moves.
+    /// The HTML design and source views, the RTF panel and the plain-text panel build on it.
+    /// </summary>
+    public abstract class CControlRichEdit : UserControl, global::Common.IDirtyIndicatorClient
+    {
+        protected readonly CRichEditBox m_wndEdit = new CRichEditBox();
+        protected bool m_bLoading;
+        private bool m_bDirty;
+
+        protected CControlRichEdit()
+        {
+            m_wndEdit.Dock = DockStyle.Fill;
+            m_wndEdit.BorderStyle = BorderStyle.None;
+            m_wndEdit.DetectUrls = false;
+            m_wndEdit.HideSelection = false;
+            m_wndEdit.TextChanged += delegate { OnEditTextChanged(); };
+            m_wndEdit.SelectionChanged += delegate { NotifyStateIfActive(); };
+            m_wndEdit.Enter += delegate { NotifyState(); };
+            Controls.Add(m_wndEdit);
+        }
+
+        public SignaturePart Placement { get; set; }
+
+        public bool IsDirty
+        {
+            get { return m_bDirty; }
+            set { m_bDirty = value; }
+        }
+
+        public global::Common.IDirtyIndicatorClient DirtyIndicator
+        {
+            get { return this; }
+        }
+
+        /// <summary>
+        /// The edit box (for the tests and the panels that place the caret).
+        /// </summary>
+        public RichTextBox EditBox
+        {
+            get { return m_wndEdit; }
+        }
+
+        /// <summary>
+        /// Sets the content without counting it as a change.
+        /// </summary>
+        protected void Load(Action load)
+        {
+            m_bLoading = true;
+            try
+            {
+                load();
+                m_wndEdit.ClearUndo();
+            }
+            finally
+            {
+                m_bLoading = false;
+            }
+        }
+
+        protected virtual void OnEditTextChanged()
+        {
+            if (m_bLoading) return;
+            m_bDirty = true;
+            NotifyStateIfActive();
+        }
+
+        public virtual void ProcessCommand(object sender, ICmd command)
+        {
+            if (command is CCmdNew)
+            {
+                Clear();
+            }
+            else if (command is CCmdUndoRedo)
+            {
+                if (((CCmdUndoRedo)command).Command == UndoRedoCmd.Undo)
+                {
+                    if (m_wndEdit.CanUndo) m_wndEdit.Undo();
+                }
+                else if (m_wndEdit.CanRedo)
+                {
+                    m_wndEdit.Redo();
+                }
+                NotifyState();
+            }
+            else if (command is CCmdInsertPlaceholder)
+            {
+                m_wndEdit.SelectedText = ((CCmdInsertPlaceholder)command).Placeholder.Value;
+                m_wndEdit.Focus();
+            }
+        }
+
+        /// <summary>
+        /// Empties the part; counts as a change.
+        /// </summary>
+        public virtual void Clear()
+        {
+            m_wndEdit.Clear();
+            m_bDirty = true;
+        }
+
+        private void NotifyStateIfActive()
+        {
+            if (m_wndEdit.Focused) NotifyState();
+        }
+
+        /// <summary>
+        /// Sends this part's state command.
+        /// </summary>
+        protected abstract void NotifyState();
+
+        protected bool CanUndo { get { return m_wndEdit.CanUndo; } }
+        protected bool CanRedo { get { return m_wndEdit.CanRedo; } }
+    }
+
+    /// <summary>
+    /// A rich-text box that reports a paste before it happens.
+    /// </summary>
+    public class CRichEditBox : RichTextBox
+    {
+        public event CancelEventHandler Pasting;
+
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            if ((keyData == (Keys.Control | Keys.V) || keyData == (Keys.Shift | Keys.Insert)) && Pasting != null)
+            {
+                CancelEventArgs e = new CancelEventArgs();
+                Pasting(this, e);
+                if (e.Cancel) return true;
+            }
+            return base.ProcessCmdKey(ref msg, keyData);
+        }
+    }
+}
