@@ -238,7 +238,13 @@ namespace ExchangeRulesSupport.Services
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
-		public bool Placeholder4(int reserved1)
+		public bool Placeholder4(int reserved1, UserAddress sender, IAgentLogFile logFile)
+		{
+			return true;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public bool Placeholder5(int reserved1, int reserved2, IAgentLogFile logFile)
 		{
 			return true;
 		}
