@@ -274,6 +274,29 @@ namespace ExchangeRulesSupport
 			return string.IsNullOrEmpty(strDomain) ? Environment.MachineName : strDomain;
 		}
 
+		/// <summary>
+		/// The DN of the user running this program: the directory user whose sAMAccountName or uid
+		/// is the logon name; empty when there is none or the directory cannot be asked.
+		/// </summary>
+		public static string GetCurrentUserDN()
+		{
+			try
+			{
+				string strName = ADDirectory.EscapeFilterValue(Environment.UserName);
+				using (System.DirectoryServices.DirectoryEntry root = new System.DirectoryServices.DirectoryEntry(ADDirectory.RootPath))
+				using (System.DirectoryServices.DirectorySearcher searcher = new System.DirectoryServices.DirectorySearcher(root, string.Format("(&(objectClass=user)(|(sAMAccountName={0})(uid={0})))", strName)))
+				{
+					System.DirectoryServices.SearchResult result = searcher.FindOne();
+					return (result == null) ? "" : ADDirectory.DnOfPath(result.Path);
+				}
+			}
+			catch (Exception ex)
+			{
+				Debug.WriteLine(ex.Message);
+				return "";
+			}
+		}
+
 		public static Group FindHtmlTag(string strTag, string strHtml)
 		{
 			try

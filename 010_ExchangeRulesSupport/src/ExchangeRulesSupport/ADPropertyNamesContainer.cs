@@ -21,12 +21,35 @@ namespace ExchangeRulesSupport
                     if (m_instance == null)
                     {
                         m_instance = new ADPropertyNamesContainer();
+                        m_instance.AddUserProperties();
                     }
                 }
             }
 
             container = m_instance;
             return container;
+        }
+
+        /// <summary>
+        /// The user attributes a property filter can compare: LDAP name and display name.
+        /// </summary>
+        protected void AddUserProperties()
+        {
+            string[,] names = {
+                { LdapCommonName, "Common Name" }, { LdapDistinguishedName, "Distinguished Name" }, { LdapObjectGuid, "Object GUID" },
+                { "displayName", "Display Name" }, { "givenName", "First Name" }, { "initials", "Initials" }, { "sn", "Last Name" },
+                { "mail", "E-mail" }, { "proxyAddresses", "E-mail Addresses" }, { "sAMAccountName", "Logon Name (pre-Windows 2000)" },
+                { "userPrincipalName", "User Logon Name" }, { "title", "Job Title" }, { "department", "Department" },
+                { "company", "Company" }, { "manager", "Manager" }, { "physicalDeliveryOfficeName", "Office" },
+                { "telephoneNumber", "Telephone Number" }, { "homePhone", "Home Phone" }, { "mobile", "Mobile" },
+                { "pager", "Pager" }, { "facsimileTelephoneNumber", "Fax" }, { "streetAddress", "Street" },
+                { "postOfficeBox", "P.O. Box" }, { "l", "City" }, { "st", "State/Province" }, { "postalCode", "ZIP/Postal Code" },
+                { "co", "Country/Region" }, { "description", "Description" }, { "info", "Notes" }, { "wWWHomePage", "Web Page" }
+            };
+            for (int i = 0; i < names.GetLength(0); i++)
+            {
+                Add(new ADPropertyName(names[i, 0], EnumADPropertyType.typeString, names[i, 1]));
+            }
         }
 
         /// <summary>

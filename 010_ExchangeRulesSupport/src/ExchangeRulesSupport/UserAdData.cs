@@ -27,7 +27,31 @@ namespace ExchangeRulesSupport
         /// </summary>
         public string[] AllSmtpAddresses()
         {
-            return new string[] { m_strEmailAddress };
+            System.Collections.Generic.List<string> addresses = new System.Collections.Generic.List<string>();
+            addresses.Add(m_strEmailAddress);
+            IADValue mail = (m_mapAdValues == null) ? null : m_mapAdValues.FindValue("mail");
+            IADValue proxies = (m_mapAdValues == null) ? null : m_mapAdValues.FindValue("proxyAddresses");
+            if (mail is ADValueString)
+            {
+                foreach (string strMail in (ADValueString)mail)
+                {
+                    if (!addresses.Exists(s => string.Equals(s, strMail, StringComparison.OrdinalIgnoreCase)))
+                        addresses.Add(strMail);
+                }
+            }
+            if (proxies is ADValueString)
+            {
+                foreach (string strProxy in (ADValueString)proxies)
+                {
+                    // Only the smtp: entries are mail addresses; SMTP: marks the main one.
+                    if (!strProxy.StartsWith("smtp:", StringComparison.OrdinalIgnoreCase))
+                        continue;
+                    string strSmtp = strProxy.Substring(5);
+                    if (!addresses.Exists(s => string.Equals(s, strSmtp, StringComparison.OrdinalIgnoreCase)))
+                        addresses.Add(strSmtp);
+                }
+            }
+            return addresses.ToArray();
         }
 
         /// <summary>
