@@ -29,27 +29,27 @@ namespace ExchangeRulesSupport
         {
             System.Collections.Generic.List<string> addresses = new System.Collections.Generic.List<string>();
             addresses.Add(m_strEmailAddress);
-            IADValue mail = (m_mapAdValues == null) ? null : m_mapAdValues.FindValue("mail");
-            IADValue proxies = (m_mapAdValues == null) ? null : m_mapAdValues.FindValue("proxyAddresses");
-            if (mail is ADValueString)
+            ADValueString mail = (m_mapAdValues == null) ? null : m_mapAdValues.FindValue("mail") as ADValueString;
+            ADValueString proxies = (m_mapAdValues == null) ? null : m_mapAdValues.FindValue("proxyAddresses") as ADValueString;
+            System.Collections.Generic.List<string> candidates = new System.Collections.Generic.List<string>();
+            if (mail != null)
             {
-                foreach (string strMail in (ADValueString)mail)
-                {
-                    if (!addresses.Exists(s => string.Equals(s, strMail, StringComparison.OrdinalIgnoreCase)))
-                        addresses.Add(strMail);
-                }
+                foreach (string strMail in mail)
+                    candidates.Add(strMail);
             }
-            if (proxies is ADValueString)
+            if (proxies != null)
             {
-                foreach (string strProxy in (ADValueString)proxies)
+                foreach (string strProxy in proxies)
                 {
                     // Only the smtp: entries are mail addresses; SMTP: marks the main one.
-                    if (!strProxy.StartsWith("smtp:", StringComparison.OrdinalIgnoreCase))
-                        continue;
-                    string strSmtp = strProxy.Substring(5);
-                    if (!addresses.Exists(s => string.Equals(s, strSmtp, StringComparison.OrdinalIgnoreCase)))
-                        addresses.Add(strSmtp);
+                    if (strProxy.StartsWith("smtp:", StringComparison.OrdinalIgnoreCase))
+                        candidates.Add(strProxy.Substring(5));
                 }
+            }
+            foreach (string strSmtp in candidates)
+            {
+                if (!addresses.Exists(s => string.Equals(s, strSmtp, StringComparison.OrdinalIgnoreCase)))
+                    addresses.Add(strSmtp);
             }
             return addresses.ToArray();
         }
