@@ -1,16 +1,17 @@
 namespace Common
 {
     /// <summary>
-    /// The format of a mail body. TXT and PlainText are Text, RTF is Rtf.
+    /// Format of a message body or template. The parts name the values differently; each name
+    /// pair has one value.
     /// </summary>
     public enum EnumMailFormat
     {
-        Unknown,
-        Html,
-        Rtf,
-        Text,
-        PlainText = Text,
+        Unknown = 0,
+        Text = 1,
+        Html = 2,
+        Rtf = 3,
         TXT = Text,
+        PlainText = Text,
         RTF = Rtf
     }
 }

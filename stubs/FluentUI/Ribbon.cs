@@ -49,7 +49,9 @@ namespace FluentUI
             m_wndBody.WrapContents = false;
             m_wndBody.Padding = new Padding(4);
 
-            m_wndOrb.Size = new Size(30, 28);
+            m_wndOrb.Size = new Size(50, 28);
+            m_wndOrb.Text = "Menu";
+            m_wndOrb.ForeColor = Color.White;
             m_wndOrb.FlatStyle = FlatStyle.Flat;
             m_wndOrb.Click += delegate { ShowOrbMenu(); };
             m_wndClose.Text = "X";
@@ -173,7 +175,7 @@ namespace FluentUI
                     FlowLayoutPanel items = new FlowLayoutPanel();
                     items.AutoSize = true;
                     items.AutoSizeMode = AutoSizeMode.GrowAndShrink;
-                    items.Dock = DockStyle.Fill;
+                    items.Location = new Point(4, 16);
                     items.WrapContents = false;
                     foreach (RibbonItem item in panel.Items)
                     {

@@ -79,7 +79,11 @@ namespace FluentUI
             if (box != null)
             {
                 box.Checked = m_bChecked;
-                box.FlatAppearance.CheckedBackColor = Color.FromArgb(110, 110, 130);
+                box.BackColor = m_bChecked ? Color.FromArgb(120, 120, 150) : Color.Transparent;
+            }
+            if (string.IsNullOrEmpty(m_strText) && m_control.MinimumSize.Height < 30)
+            {
+                m_control.Text = ToolTip;
             }
             if (!string.IsNullOrEmpty(ToolTip) && m_control.Parent != null)
             {

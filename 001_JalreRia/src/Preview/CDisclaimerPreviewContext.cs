@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using ExchangeRulesSupport;
+using AD;
 using Common;
 using SELRANO.Shared.RulesProcessor;
 using JalreRia.Common;
@@ -17,17 +17,17 @@ namespace JalreRia.Preview
     internal class CRecipientFake : IEmailPerson
     {
         private ExchangeRulesSupport.UserAddress m_address;
-        public CRecipientFake(UserAddress address)
+        public CRecipientFake(ExchangeRulesSupport.UserAddress address)
         {
             m_address = address;
         }
 
-        public UserAddress Address
+        public ExchangeRulesSupport.UserAddress Address
         {
             get { return m_address; }
         }
 
-        public UserAddress[] OtherAddresses
+        public ExchangeRulesSupport.UserAddress[] OtherAddresses
         {
             get { return null; }
         }

@@ -1,6 +1,6 @@
 using System.Text;
 using System.Text.RegularExpressions;
-using ExchangeRulesSupport;
+using AD;
 using C2Common;
 using JalreRia.Properties;
 using SELRANO.Shared.RulesProcessor;

@@ -1,5 +1,5 @@
 using System;
-using ExchangeRulesSupport;
+using AD;
 using JalreRia.Properties;
 using SELRANO.Shared.RulesProcessor;
 using SELRANO.Shared.RulesProcessor.Actions;
@@ -81,7 +81,7 @@ namespace JalreRia.Preview
 
         #region Public methods
 
-        public void SwitchOnPlaceholdersReplacement(UserAdData sender)
+        public void SwitchOnPlaceholdersReplacement(ExchangeRulesSupport.UserAdData sender)
         {
             m_senderAdData = sender;
         }
@@ -158,7 +158,7 @@ namespace JalreRia.Preview
             // SwitchOnPlaceholdersReplacement is called.
             if(null != m_senderAdData)
             {
-                UserAddress sender = new UserAddress(m_senderAdData.SmtpAddress, UserAddress.EnumAddressType.Smtp);
+                ExchangeRulesSupport.UserAddress sender = new ExchangeRulesSupport.UserAddress(m_senderAdData.SmtpAddress, ExchangeRulesSupport.UserAddress.EnumAddressType.Smtp);
                 faked = new CMessageFake(new CSenderFake(sender));
             }
             else
