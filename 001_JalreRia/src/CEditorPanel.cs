@@ -334,12 +334,12 @@ namespace JalreRia
         }
 
         /// <summary>
-        /// Writes the editor state into the m_editorConfig object. In source view, the HTML text
-        /// comes from the Disclaimer properties. Otherwise it comes from each part panel's Source.
+        /// Writes the editor state into the m_editorConfig object. In design view, the HTML text
+        /// comes from the Disclaimer properties. In source view it comes from each part panel's Source.
         /// </summary>
         internal void SaveData()
         {
-            if (m_wndEditorsControl.PanelHTML.PreviewMode == HtmlDisclaimerView.Source)
+            if (m_wndEditorsControl.PanelHTML.PreviewMode != HtmlDisclaimerView.Source)
             {
                 this.m_editorConfig.TemplatesHtml.Top.TemplateText = m_wndEditorsControl.PanelHTML.DisclaimerTop;
                 this.m_editorConfig.TemplatesHtml.Bottom.TemplateText = m_wndEditorsControl.PanelHTML.DisclaimerBottom;

@@ -1,0 +1,154 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using JalreRia;
+using JalreRia.Common.Commands;
+using JalreRia.HTML;
+using Xunit;
+
+namespace ExchangeRules.Tests
+{
+    /// <summary>
+    /// The disclaimer editor as the administrator starts it: JalreRia.exe -h html -t text.
+    /// </summary>
+    public class EditorTests : IDisposable
+    {
+        readonly string m_dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+        readonly string m_html;
+        readonly string m_text;
+
+        public EditorTests()
+        {
+            Directory.CreateDirectory(m_dir);
+            m_html = Path.Combine(m_dir, "rule.htm");
+            m_text = Path.Combine(m_dir, "rule.txt");
+            File.WriteAllText(m_html, "<html><body><p>Kind regards, <b>Ann</b></p><img src=\"logo.png\"></body></html>", Encoding.Unicode);
+            File.WriteAllText(m_text, "Kind regards, Ann", Encoding.Unicode);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(m_dir, true);
+        }
+
+        internal static IEnumerable<Control> AllControls(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in AllControls(child)) yield return grandChild;
+            }
+        }
+
+        internal static T Find<T>(Form wnd, Func<T, bool> match) where T : Control
+        {
+            return AllControls(wnd).OfType<T>().First(match);
+        }
+
+        /// <summary>
+        /// Types at the end of the text, as a user would.
+        /// </summary>
+        internal static void Type(RichTextBox box, int nAt, string strText)
+        {
+            box.Focus();
+            box.Select(nAt, 0);
+            box.SelectedText = strText;
+            Application.DoEvents();
+        }
+
+        internal static CDlgMainWindow Open(CEditorStartupConfig config)
+        {
+            CDlgMainWindow wnd = Program.CreateWindow(config);
+            wnd.Show();
+            Application.DoEvents();
+            return wnd;
+        }
+
+        static bool IsUtf16(string strPath)
+        {
+            byte[] bytes = File.ReadAllBytes(strPath);
+            return bytes.Length >= 2 && bytes[0] == 0xFF && bytes[1] == 0xFE;
+        }
+
+        /// <summary>
+        /// Answers the next message box with the button given and returns its text.
+        /// </summary>
+        internal static Func<string> AnswerMessageBox(DialogResult answer)
+        {
+            string strText = null;
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += delegate
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name.Contains("MessageBox"));
+                if (box == null) return;
+                timer.Stop();
+                strText = string.Join(" ", AllControls(box).Select(c => c.Text).Concat(new[] { box.Text }))
+                    + " " + (string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)?.GetValue(box);
+                box.DialogResult = answer;
+            };
+            timer.Start();
+            return () => strText;
+        }
+
+        [Fact]
+        public void SaveAndCloseWritesBothFilesAsUtf16WithTheEdits()
+        {
+            CEditorStartupConfig config = new CEditorStartupConfig(m_html, m_text);
+            CDlgMainWindow wnd = Open(config);
+            RichTextBox design = Find<CControlHtmlDesignView>(wnd, v => v.Placement == JalreRia.Common.SignaturePart.Bottom).EditBox;
+            Assert.False(design.ReadOnly);
+            Type(design, design.Text.IndexOf("Ann") + 3, " Lee");
+            RichTextBox text = Find<CControlPanelText>(wnd, v => v.Placement == JalreRia.Common.SignaturePart.Bottom).EditBox;
+            Type(text, text.TextLength, "\nSales");
+
+            global::Common.CCommandDispatchers.Instance.Editor.SendCommand(null, new CCmdSaveAndClose());
+            Application.DoEvents();
+
+            Assert.True(wnd.IsDisposed || !wnd.Visible);
+            Assert.True(IsUtf16(m_html));
+            Assert.True(IsUtf16(m_text));
+            string strHtml = File.ReadAllText(m_html);
+            Assert.Contains("<b>Ann Lee</b>", strHtml);
+            Assert.Contains("<img src=\"logo.png\">", strHtml);
+            Assert.Equal("Kind regards, Ann" + Environment.NewLine + "Sales", File.ReadAllText(m_text));
+        }
+
+        [Fact]
+        public void AutoSaveConvertsAFileThatIsNotUtf16()
+        {
+            File.WriteAllText(m_text, "Grüße, Ann", new UTF8Encoding(false));
+            Timer close = new Timer { Interval = 1500 };
+            close.Tick += delegate
+            {
+                close.Stop();
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList()) form.Close();
+            };
+            close.Start();
+
+            Assert.Equal(0, Program.Main(new[] { "-h", m_html, "-t", m_text, "-autosave" }));
+
+            Assert.True(IsUtf16(m_text));
+            Assert.Equal("Grüße, Ann", File.ReadAllText(m_text));
+            Assert.True(IsUtf16(m_html));
+        }
+
+        [Fact]
+        public void ClosingWithChangesAsksToSave()
+        {
+            CEditorStartupConfig config = new CEditorStartupConfig(m_html, m_text);
+            CDlgMainWindow wnd = Open(config);
+            RichTextBox text = Find<CControlPanelText>(wnd, v => v.Placement == JalreRia.Common.SignaturePart.Bottom).EditBox;
+            Type(text, 0, "Best wishes. ");
+            Func<string> question = AnswerMessageBox(DialogResult.No);
+
+            wnd.Close();
+            Application.DoEvents();
+
+            Assert.Contains("Do you want to save changes?", question());
+            Assert.Equal("Kind regards, Ann", File.ReadAllText(m_text));
+        }
+    }
+}
