@@ -74,22 +74,42 @@ namespace ExchangeRules.Tests
         }
 
         /// <summary>
+        /// Closes the window, answering a save question with No; the question's text, if any.
+        /// </summary>
+        internal static string Close(Form wnd)
+        {
+            Timer timer;
+            Func<string> question = AnswerMessageBox(DialogResult.No, out timer);
+            wnd.Close();
+            Application.DoEvents();
+            timer.Stop();
+            return question();
+        }
+
+        /// <summary>
         /// Answers the next message box with the button given and returns its text.
         /// </summary>
         internal static Func<string> AnswerMessageBox(DialogResult answer)
         {
+            Timer timer;
+            return AnswerMessageBox(answer, out timer);
+        }
+
+        internal static Func<string> AnswerMessageBox(DialogResult answer, out Timer timer)
+        {
             string strText = null;
-            Timer timer = new Timer { Interval = 200 };
+            timer = new Timer { Interval = 200 };
+            Timer thisTimer = timer;
             timer.Tick += delegate
             {
                 Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name.Contains("MessageBox"));
                 if (box == null) return;
-                timer.Stop();
+                thisTimer.Stop();
                 strText = string.Join(" ", AllControls(box).Select(c => c.Text).Concat(new[] { box.Text }))
                     + " " + (string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)?.GetValue(box);
                 box.DialogResult = answer;
             };
-            timer.Start();
+            thisTimer.Start();
             return () => strText;
         }
 

@@ -21,14 +21,7 @@ namespace JalreRia
         public string RTF
         {
             get { return m_wndEdit.Rtf; }
-            set
-            {
-                Load(delegate
-                {
-                    if (CConverter.IsRtf(value)) m_wndEdit.Rtf = value;
-                    else m_wndEdit.Text = value ?? "";
-                });
-            }
+            set { LoadRtf(value); }
         }
 
         public string PlainText

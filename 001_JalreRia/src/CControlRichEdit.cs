@@ -17,6 +17,7 @@ namespace JalreRia
         protected readonly CRichEditBox m_wndEdit = new CRichEditBox();
         protected bool m_bLoading;
         private bool m_bDirty;
+        private string m_strRtfToRestore;
 
         protected CControlRichEdit()
         {
@@ -27,6 +28,7 @@ namespace JalreRia
             m_wndEdit.TextChanged += delegate { OnEditTextChanged(); };
             m_wndEdit.SelectionChanged += delegate { NotifyStateIfActive(); };
             m_wndEdit.Enter += delegate { NotifyState(); };
+            m_wndEdit.VisibleChanged += delegate { RestoreRtf(); };
             Controls.Add(m_wndEdit);
         }
 
@@ -68,6 +70,30 @@ namespace JalreRia
             }
         }
 
+        /// <summary>
+        /// Sets RTF (plain text when the value is not RTF) without counting it as a change.
+        /// Mono's rich-text box drops the formatting of text set while it is hidden once its
+        /// fonts change, so that RTF is set again when the box is shown.
+        /// </summary>
+        protected void LoadRtf(string strValue)
+        {
+            Load(delegate
+            {
+                if (CConverter.IsRtf(strValue)) m_wndEdit.Rtf = strValue;
+                else m_wndEdit.Text = strValue ?? "";
+            });
+            m_strRtfToRestore = m_wndEdit.Visible || !CConverter.IsRtf(strValue) ? null : strValue;
+        }
+
+        private void RestoreRtf()
+        {
+            if (!m_wndEdit.Visible || m_strRtfToRestore == null) return;
+            string strRtf = m_strRtfToRestore;
+            bool bDirty = m_bDirty;
+            LoadRtf(strRtf);
+            m_bDirty = bDirty;
+        }
+
         protected virtual void OnEditTextChanged()
         {
             if (m_bLoading) return;
@@ -105,6 +131,7 @@ namespace JalreRia
         /// </summary>
         public virtual void Clear()
         {
+            m_strRtfToRestore = null;
             m_wndEdit.Clear();
             m_bDirty = true;
         }

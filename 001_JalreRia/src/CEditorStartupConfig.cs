@@ -17,6 +17,7 @@ namespace JalreRia
         private readonly CDisclaimerTemplatesPureText m_templatesPureText = new CDisclaimerTemplatesPureText();
         private readonly string m_strHtmlFile;
         private readonly string m_strTextFile;
+        private readonly CDirectoryPlaceholders m_placeholders = new CDirectoryPlaceholders();
 
         public CEditorStartupConfig(string strHtmlFile, string strTextFile)
         {
@@ -68,7 +69,7 @@ namespace JalreRia
         public IEditorCommonConfig CommonConfig { get { return this; } }
         public IEditorStartupConfigUrls Urls { get { return this; } }
         public IEditorStartupConfigTexts Texts { get { return null; } }
-        public IPlaceholdersPrototypes Placeholders { get { return null; } }
+        public IPlaceholdersPrototypes Placeholders { get { return m_placeholders; } }
         public string ProductName { get { return Properties.Resources.ProductName; } }
         public string UrlHelpTemplateEditorConvert { get { return ""; } }
     }

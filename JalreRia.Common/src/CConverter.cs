@@ -55,7 +55,7 @@ namespace JalreRia.Common
             using (RichTextBox box = new RichTextBox())
             {
                 box.Rtf = strRtf;
-                return box.Text.Replace("\n", Environment.NewLine);
+                return TextOf(box).Replace("\n", Environment.NewLine);
             }
         }
 
@@ -115,7 +115,7 @@ namespace JalreRia.Common
             using (RichTextBox box = new RichTextBox())
             {
                 box.Rtf = strRtf;
-                string strText = box.Text;
+                string strText = TextOf(box);
                 int nStart = 0;
                 FontStyle style = FontStyle.Regular;
                 for (int i = 0; i <= strText.Length; i++)
@@ -136,6 +136,15 @@ namespace JalreRia.Common
             }
             html.Append("</body></html>");
             return html.ToString();
+        }
+
+        /// <summary>
+        /// The text of the RTF; the paragraph mark that ends the last paragraph is no line.
+        /// </summary>
+        private static string TextOf(RichTextBox box)
+        {
+            string strText = box.Text;
+            return strText.EndsWith("\n") ? strText.Substring(0, strText.Length - 1) : strText;
         }
 
         private static void AppendRun(StringBuilder html, string strText, FontStyle style)

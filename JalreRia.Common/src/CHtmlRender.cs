@@ -69,6 +69,7 @@ namespace JalreRia.Common
         private readonly StringBuilder m_rtf = new StringBuilder("{\\rtf1\\ansi\\deff0{\\fonttbl{\\f0 Arial;}}{\\colortbl;\\red0\\green0\\blue255;}\\f0\\fs20 ");
         private int m_nBodyContentStart;
         private CHtmlElementDesc m_root;
+        private Run m_pendingBreak;
 
         public CHtmlRender(string strHtml)
         {
@@ -167,8 +168,7 @@ namespace JalreRia.Common
                 }
                 else if (m_blockTags.Contains(strTag) && m_text.Length > 0 && m_text[m_text.Length - 1] != '\n')
                 {
-                    AddRun("\n", token.Index, 0, KindStructural, current);
-                    m_rtf.Append("\\par ");
+                    m_pendingBreak = new Run { Start = m_text.Length, Text = "\n", SourceStart = token.Index, Kind = KindStructural, Element = current };
                 }
                 if (m_voidTags.Contains(strTag)) continue;
                 if (!bClose)
@@ -197,6 +197,16 @@ namespace JalreRia.Common
 
         private void AddRun(string strText, int nSourceStart, int nSourceLength, char kind, CHtmlElementDesc element)
         {
+            if (m_pendingBreak != null && kind != KindStructural)
+            {
+                Run pending = m_pendingBreak;
+                m_pendingBreak = null;
+                if (m_text.Length > 0 && m_text[m_text.Length - 1] != '\n')
+                {
+                    AddRun(pending.Text, pending.SourceStart, 0, KindStructural, pending.Element);
+                    m_rtf.Append("\\par ");
+                }
+            }
             m_runs.Add(new Run { Start = m_text.Length, Text = strText, SourceStart = nSourceStart, SourceLength = nSourceLength, Kind = kind, Element = element });
             m_text.Append(strText);
         }

@@ -61,7 +61,7 @@ namespace JalreRia.HTML
             get { return m_render.Source; }
             set
             {
-                Load(delegate { Render(value); });
+                Render(value);
                 if (DocumentCompleted != null)
                 {
                     DocumentCompleted(this, new WebBrowserDocumentCompletedEventArgs(new Uri("about:blank")));
@@ -72,10 +72,10 @@ namespace JalreRia.HTML
         private void Render(string strHtml)
         {
             m_render = new CHtmlRender(strHtml);
-            m_wndEdit.Rtf = m_render.Rtf;
+            LoadRtf(m_render.Rtf);
             if (m_wndEdit.Text != m_render.Text)
             {
-                m_wndEdit.Text = m_render.Text;
+                Load(delegate { m_wndEdit.Text = m_render.Text; });
             }
         }
 
@@ -91,7 +91,7 @@ namespace JalreRia.HTML
             if (render.Text != strShown)
             {
                 int nCaret = m_wndEdit.SelectionStart;
-                Load(delegate { Render(render.Source); });
+                Render(render.Source);
                 m_wndEdit.SelectionStart = Math.Min(nCaret, m_wndEdit.TextLength);
             }
             m_render = render;
@@ -100,7 +100,7 @@ namespace JalreRia.HTML
 
         public override void Clear()
         {
-            Load(delegate { Render(""); });
+            Render("");
             IsDirty = true;
         }
 

@@ -11,14 +11,7 @@ namespace JalreRia.RTF
         public string RTF
         {
             get { return m_wndEdit.Rtf; }
-            set
-            {
-                Load(delegate
-                {
-                    if (CConverter.IsRtf(value)) m_wndEdit.Rtf = value;
-                    else m_wndEdit.Text = value ?? "";
-                });
-            }
+            set { LoadRtf(value); }
         }
 
         protected override void NotifyState()

@@ -1,0 +1,209 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using C2Common;
+using JalreRia;
+using JalreRia.Common;
+using JalreRia.Common.Commands;
+using JalreRia.HTML;
+using JalreRia.HTML.Commands;
+using JalreRia.ImportExport;
+using JalreRia.Preview;
+using JalreRia.RTF;
+using Xunit;
+using static ExchangeRules.Tests.EditorTests;
+
+namespace ExchangeRules.Tests
+{
+    /// <summary>
+    /// The editor's jobs, each run through the open window's command dispatcher.
+    /// </summary>
+    public class EditorJobsTests : IDisposable
+    {
+        readonly string m_dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+        readonly string m_html;
+        readonly string m_text;
+        CDlgMainWindow m_wnd;
+
+        /// <summary>
+        /// The administrator's configuration with RTF on.
+        /// </summary>
+        class CRtfConfig : CEditorStartupConfig, IEditorStartupConfig
+        {
+            public CRtfConfig(string strHtml, string strText) : base(strHtml, strText) { }
+            public new bool RTFEnabled { get { return true; } }
+        }
+
+        public EditorJobsTests()
+        {
+            Directory.CreateDirectory(m_dir);
+            m_html = Path.Combine(m_dir, "rule.htm");
+            m_text = Path.Combine(m_dir, "rule.txt");
+            File.WriteAllText(m_html, "<html><body><p>Kind regards, <b>Ann</b> %%department%%</p></body></html>", Encoding.Unicode);
+            File.WriteAllText(m_text, "Kind regards, Ann", Encoding.Unicode);
+        }
+
+        public void Dispose()
+        {
+            if (m_wnd != null && !m_wnd.IsDisposed) EditorTests.Close(m_wnd);
+            Directory.Delete(m_dir, true);
+        }
+
+        static void Send(ICmd cmd)
+        {
+            global::Common.CCommandDispatchers.Instance.Editor.SendCommand(null, cmd);
+            Application.DoEvents();
+        }
+
+        T Part<T>(SignaturePart part) where T : CControlRichEdit
+        {
+            return Find<T>(m_wnd, v => v.Placement == part);
+        }
+
+        CDlgMainWindow OpenRtf()
+        {
+            return m_wnd = Open(new CRtfConfig(m_html, m_text));
+        }
+
+        [Fact]
+        public void ConvertsTheVisiblePartsBetweenHtmlAndPlainText()
+        {
+            m_wnd = Open(new CEditorStartupConfig(m_html, m_text));
+            Part<CControlPanelText>(SignaturePart.Top).EditBox.Text = "old top";
+
+            Send(new CCmdConvertSignatureTo(CCmdConvertSignatureTo.ConversionType.HtmlToPureText));
+
+            Assert.Equal("Kind regards, Ann %%department%%", Part<CControlPanelText>(SignaturePart.Bottom).EditBox.Text);
+            Assert.Equal("old top", Part<CControlPanelText>(SignaturePart.Top).EditBox.Text);
+
+            Send(new CCmdSwitchToEditor(CCmdSwitchToEditor.EditorType.Text));
+            Part<CControlPanelText>(SignaturePart.Bottom).EditBox.Text = "Best <wishes>\nBob";
+            Send(new CCmdConvertSignatureTo(CCmdConvertSignatureTo.ConversionType.PureTextToHtml));
+
+            Assert.Contains("Best &lt;wishes&gt;<br>Bob", Part<CControlHtmlDesignView>(SignaturePart.Bottom).Html);
+        }
+
+        [Fact]
+        public void ConvertsBetweenRtfAndTheOtherFormats()
+        {
+            OpenRtf();
+            Send(new CCmdConvertSignatureTo(CCmdConvertSignatureTo.ConversionType.HtmlToRtf));
+            RichTextBox rtf = Part<CControlPanelRtf>(SignaturePart.Bottom).EditBox;
+            Assert.Equal("Kind regards, Ann %%department%%", rtf.Text);
+            rtf.Select(rtf.Text.IndexOf("Ann"), 3);
+            Assert.True(rtf.SelectionFont.Bold);
+
+            Send(new CCmdSwitchToEditor(CCmdSwitchToEditor.EditorType.Rtf));
+            Send(new CCmdConvertSignatureTo(CCmdConvertSignatureTo.ConversionType.RtfToPureText));
+            Assert.Equal("Kind regards, Ann %%department%%", Part<CControlPanelText>(SignaturePart.Bottom).EditBox.Text);
+
+            Part<CControlHtmlDesignView>(SignaturePart.Bottom).Html = "";
+            Send(new CCmdConvertSignatureTo(CCmdConvertSignatureTo.ConversionType.RtfToHtml));
+            Assert.Contains("Kind regards, <b>Ann</b> %%department%%", Part<CControlHtmlDesignView>(SignaturePart.Bottom).Html);
+
+            Send(new CCmdSwitchToEditor(CCmdSwitchToEditor.EditorType.Html));
+            Send(new CCmdConvertSignatureTo(CCmdConvertSignatureTo.ConversionType.HtmlToRtf));
+            Part<CControlHtmlDesignView>(SignaturePart.Bottom).Html = "";
+            Send(new CCmdConvertSignatureTo(CCmdConvertSignatureTo.ConversionType.HtmlToRtf));
+            Assert.Equal("", rtf.Text);
+        }
+
+        [Fact]
+        public void ImportsAnHtmlFileIntoThePartChosenWithAbsoluteImagePaths()
+        {
+            m_wnd = Open(new CEditorStartupConfig(m_html, m_text));
+            string strFile = Path.Combine(m_dir, "imported.html");
+            File.WriteAllText(strFile, "<html><body>Imported <img src=\"logo.png\"></body></html>");
+            CDisclaimerImporter importer = new CDisclaimerImporter(strFile);
+
+            Assert.True(importer.Proceed());
+            Assert.Equal(DisclaimerFormat.Html, importer.DisclaimerType);
+            Send(new CCmdImportSignature(importer.DisclaimerType, SignaturePart.Left, importer.Result));
+
+            CControlPanelDisclaimerHtml html = Find<CControlPanelDisclaimerHtml>(m_wnd, p => true);
+            Assert.Contains("src=\"" + Path.Combine(m_dir, "logo.png") + "\"", html.DisclaimerLeft);
+            Assert.True(html.LeftVisible);
+            Assert.False(html.BottomVisible);
+        }
+
+        [Fact]
+        public void InsertsTheChosenPlaceholderAtTheCaret()
+        {
+            m_wnd = Open(new CEditorStartupConfig(m_html, m_text));
+            IPlaceholderDesc phone = new CDirectoryPlaceholders().First(p => p.DisplayName == "Telephone Number");
+            RichTextBox design = Part<CControlHtmlDesignView>(SignaturePart.Bottom).EditBox;
+            design.Focus();
+            design.Select(design.TextLength, 0);
+            Application.DoEvents();
+
+            Send(new CCmdInsertPlaceholder(phone));
+
+            Assert.Contains("%%department%%%%telephoneNumber%%</p>", Part<CControlHtmlDesignView>(SignaturePart.Bottom).Html);
+        }
+
+        [Fact]
+        public void PreviewShowsEachFormatWithThePlaceholdersFilled()
+        {
+            OpenRtf();
+            Send(new CCmdConvertSignatureTo(CCmdConvertSignatureTo.ConversionType.HtmlToRtf));
+
+            Send(new CCmdSignaturesPreview(DisclaimerFormat.Html));
+
+            CDlgSignaturesPreview preview = Application.OpenForms.OfType<CDlgSignaturesPreview>().Single();
+            Assert.True(preview.Visible);
+            Assert.Contains("Kind regards, <b>Ann</b> </p>", preview.HtmlPreview);
+            Assert.Contains("Thank you for your order", preview.HtmlPreview);
+            Assert.DoesNotContain("%%", preview.RtfPreview);
+            Assert.Contains("Kind regards, Ann", preview.TextPreview);
+
+            Send(new CCmdSignaturesPreview(DisclaimerFormat.Html));
+            Assert.False(preview.Visible);
+        }
+
+        [Fact]
+        public void UndoRedoNewAndPartVisibility()
+        {
+            m_wnd = Open(new CEditorStartupConfig(m_html, m_text));
+            RichTextBox text = Part<CControlPanelText>(SignaturePart.Bottom).EditBox;
+            Send(new CCmdSwitchToEditor(CCmdSwitchToEditor.EditorType.Text));
+            Type(text, text.TextLength, "!");
+            Send(new CCmdUndoRedo(UndoRedoCmd.Undo));
+            Assert.Equal("Kind regards, Ann", text.Text);
+            Send(new CCmdUndoRedo(UndoRedoCmd.Redo));
+            Assert.Equal("Kind regards, Ann!", text.Text);
+
+            CControlPanelDisclaimerHtml html = Find<CControlPanelDisclaimerHtml>(m_wnd, p => true);
+            Send(new CCmdSignaturePartView(SignaturePart.Bottom, false));
+            Assert.True(html.BottomVisible);
+            Send(new CCmdSignaturePartView(SignaturePart.Top, true));
+            Send(new CCmdSignaturePartView(SignaturePart.Bottom, false));
+            Assert.False(html.BottomVisible);
+            Assert.True(html.TopVisible);
+
+            Send(new CCmdNew());
+            Assert.Equal("", text.Text);
+            Assert.Equal("", Part<CControlHtmlDesignView>(SignaturePart.Bottom).EditBox.Text);
+        }
+
+        [Fact]
+        public void CaretShowsTheElementInThePropertiesPanelAndTheTagPath()
+        {
+            m_wnd = Open(new CEditorStartupConfig(m_html, m_text));
+            RichTextBox design = Part<CControlHtmlDesignView>(SignaturePart.Bottom).EditBox;
+            design.Focus();
+            design.Select(design.Text.IndexOf("Ann") + 1, 0);
+            Application.DoEvents();
+
+            PropertyGrid grid = Find<PropertyGrid>(m_wnd, g => true);
+            Assert.Equal("b", ((CHtmlElementDesc)grid.SelectedObject).Tag);
+            StatusStrip strip = Find<StatusStrip>(m_wnd, s => true);
+            Assert.Equal(new[] { "<html>", "<p>", "<b>" }, strip.Items.Cast<ToolStripItem>().Select(i => i.Text).ToArray());
+
+            strip.Items[1].PerformClick();
+            Application.DoEvents();
+            Assert.Equal("Kind regards, Ann %%department%%", design.SelectedText);
+        }
+    }
+}
