@@ -11,7 +11,9 @@ using JalreRia.HTML;
 using JalreRia.HTML.Commands;
 using JalreRia.ImportExport;
 using JalreRia.Preview;
+using JalreRia.Library;
 using JalreRia.RTF;
+using JalreRia.Settings;
 using Xunit;
 using static ExchangeRules.Tests.EditorTests;
 
@@ -34,6 +36,36 @@ namespace ExchangeRules.Tests
         {
             public CRtfConfig(string strHtml, string strText) : base(strHtml, strText) { }
             public new bool RTFEnabled { get { return true; } }
+        }
+
+        /// <summary>
+        /// The administrator's configuration with the library in a file of the test's own.
+        /// </summary>
+        class CLibraryConfig : CEditorStartupConfig, ILibraryStartupConfig, ILibraryItemsLoader
+        {
+            public CLibraryConfig(string strHtml, string strText, string strLibrary) : base(strHtml, strText) { ConfFilePath = strLibrary; }
+            public ILibraryItemsLoader LibraryItemsLoader { get { return this; } }
+            public bool UseEmptyMailFakeForPreview { get { return false; } }
+            public string ConfFilePath { get; private set; }
+            public CLibraryItems Load() { return CLibraryItems.LoadFrom(ConfFilePath); }
+            public void Store(CLibraryItems items) { items.StoreTo(ConfFilePath); }
+        }
+
+        /// <summary>
+        /// Fills in the next library-name dialog and presses OK.
+        /// </summary>
+        static void AnswerNameDialog(string strName)
+        {
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += delegate
+            {
+                CDlgEnterLibraryItemName dlg = Application.OpenForms.OfType<CDlgEnterLibraryItemName>().FirstOrDefault();
+                if (dlg == null) return;
+                timer.Stop();
+                dlg.ItemName = strName;
+                ((Button)dlg.AcceptButton).PerformClick();
+            };
+            timer.Start();
         }
 
         public EditorJobsTests()
@@ -204,6 +236,45 @@ namespace ExchangeRules.Tests
             strip.Items[1].PerformClick();
             Application.DoEvents();
             Assert.Equal("Kind regards, Ann %%department%%", design.SelectedText);
+        }
+    
+        [Fact]
+        public void LibraryExportsListsPreviewsLoadsRenamesAndDeletes()
+        {
+            string strLibrary = Path.Combine(m_dir, "Library", "Library.xml");
+            m_wnd = Open(new CLibraryConfig(m_html, m_text, strLibrary));
+            AnswerNameDialog("Sales");
+
+            Send(new CCmdExportTemplateToLibrary());
+
+            Assert.Equal(new[] { "Sales" }, CLibraryItems.LoadFrom(strLibrary).GetItemsNameList());
+            CControlPanelLibrary library = Find<CControlPanelLibrary>(m_wnd, c => true);
+            Assert.True(library.Visible);
+            Assert.Contains("Kind regards, Ann", Find<CControlHtmlViewer>(m_wnd, v => v.Visible).ShownText);
+
+            Send(new CCmdNew());
+            Send(new CCmdLoadSignatureFromLibrary());
+            Assert.Contains("Kind regards, <b>Ann</b>", Part<CControlHtmlDesignView>(SignaturePart.Bottom).Html);
+            Assert.Equal("Kind regards, Ann", Part<CControlPanelText>(SignaturePart.Bottom).EditBox.Text);
+
+            AnswerNameDialog("Sales EU");
+            ((Telerik.WinControls.RadItem)typeof(CControlPanelLibrary).GetField("m_menuItemRename", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(library)).PerformClick();
+            Application.DoEvents();
+            Assert.Equal(new[] { "Sales EU" }, CLibraryItems.LoadFrom(strLibrary).GetItemsNameList());
+
+            Send(new CCmdDeleteSelectedTemplate());
+            Assert.Empty(CLibraryItems.LoadFrom(strLibrary));
+        }
+
+        [Fact]
+        public void AMissingOrEmptyLibraryFileIsAnEmptyLibrary()
+        {
+            string strLibrary = Path.Combine(m_dir, "Library.xml");
+            Assert.Empty(CLibraryItems.LoadFrom(strLibrary));
+            File.WriteAllText(strLibrary, "");
+            m_wnd = Open(new CLibraryConfig(m_html, m_text, strLibrary));
+            Send(new CCmdSwitchToTab("Library"));
+            Assert.Empty(Find<Telerik.WinControls.UI.RadListControl>(m_wnd, c => true).Items);
         }
     }
 }

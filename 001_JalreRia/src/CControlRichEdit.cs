@@ -79,7 +79,17 @@ namespace JalreRia
         {
             Load(delegate
             {
-                if (CConverter.IsRtf(strValue)) m_wndEdit.Rtf = strValue;
+                if (CConverter.IsRtf(strValue))
+                {
+                    m_wndEdit.Rtf = strValue;
+                    // The paragraph mark that ends the last paragraph is no line of its own.
+                    if (m_wndEdit.Text.EndsWith("\n"))
+                    {
+                        m_wndEdit.Select(m_wndEdit.TextLength - 1, 1);
+                        m_wndEdit.SelectedText = "";
+                        m_wndEdit.Select(0, 0);
+                    }
+                }
                 else m_wndEdit.Text = strValue ?? "";
             });
             m_strRtfToRestore = m_wndEdit.Visible || !CConverter.IsRtf(strValue) ? null : strValue;
