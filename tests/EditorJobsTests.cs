@@ -276,5 +276,17 @@ namespace ExchangeRules.Tests
             Send(new CCmdSwitchToTab("Library"));
             Assert.Empty(Find<Telerik.WinControls.UI.RadListControl>(m_wnd, c => true).Items);
         }
+    
+        [Fact]
+        public void TheWindowOpensWhereItWasClosed()
+        {
+            m_wnd = Open(new CEditorStartupConfig(m_html, m_text));
+            m_wnd.Bounds = new System.Drawing.Rectangle(40, 30, 820, 610);
+            EditorTests.Close(m_wnd);
+
+            m_wnd = Open(new CEditorStartupConfig(m_html, m_text));
+
+            Assert.Equal(new System.Drawing.Rectangle(40, 30, 820, 610), m_wnd.Bounds);
+        }
     }
 }

@@ -15,7 +15,8 @@ namespace C2Common
 
     /// <summary>
     /// Keeps a window's bounds and state in the current user's registry, under the window's
-    /// PersistWindowID. Subclasses decide when to load and store (Advise/Unadvise).
+    /// PersistWindowID. Subclasses decide when to load and store (Advise/Unadvise); a closing
+    /// window is always stored.
     /// </summary>
     public abstract class CPersistWindowState
     {
@@ -25,6 +26,7 @@ namespace C2Common
         {
             m_window = form;
             Advise();
+            m_window.FormClosed += delegate { Store(); };
             m_window.Disposed += delegate { Unadvise(); };
         }
 
