@@ -10,6 +10,4 @@ namespace C2Common
     public delegate void Action<T>(T arg);
 
     public delegate void Action<T1, T2>(T1 arg1, T2 arg2);
-
-    public delegate TResult Function<T, TResult>(T arg);
 }
