@@ -80,6 +80,7 @@ namespace ExchangeRules.Tests
         public void Dispose()
         {
             if (m_wnd != null && !m_wnd.IsDisposed) EditorTests.Close(m_wnd);
+            DisposeForms();
             Directory.Delete(m_dir, true);
         }
 
@@ -102,6 +103,18 @@ namespace ExchangeRules.Tests
         [Fact]
         public void ConvertsTheVisiblePartsBetweenHtmlAndPlainText()
         {
+            EditorDomain.Run(this, m_dir, nameof(ConvertsTheVisiblePartsBetweenHtmlAndPlainTextBody));
+        }
+
+        EditorJobsTests(string strDir)
+        {
+            m_dir = strDir;
+            m_html = Path.Combine(m_dir, "rule.htm");
+            m_text = Path.Combine(m_dir, "rule.txt");
+        }
+
+        internal void ConvertsTheVisiblePartsBetweenHtmlAndPlainTextBody()
+        {
             m_wnd = Open(new CEditorStartupConfig(m_html, m_text));
             Part<CControlPanelText>(SignaturePart.Top).EditBox.Text = "old top";
 
@@ -119,6 +132,11 @@ namespace ExchangeRules.Tests
 
         [Fact]
         public void ConvertsBetweenRtfAndTheOtherFormats()
+        {
+            EditorDomain.Run(this, m_dir, nameof(ConvertsBetweenRtfAndTheOtherFormatsBody));
+        }
+
+        internal void ConvertsBetweenRtfAndTheOtherFormatsBody()
         {
             OpenRtf();
             Send(new CCmdConvertSignatureTo(CCmdConvertSignatureTo.ConversionType.HtmlToRtf));
@@ -145,6 +163,11 @@ namespace ExchangeRules.Tests
         [Fact]
         public void ImportsAnHtmlFileIntoThePartChosenWithAbsoluteImagePaths()
         {
+            EditorDomain.Run(this, m_dir, nameof(ImportsAnHtmlFileIntoThePartChosenWithAbsoluteImagePathsBody));
+        }
+
+        internal void ImportsAnHtmlFileIntoThePartChosenWithAbsoluteImagePathsBody()
+        {
             m_wnd = Open(new CEditorStartupConfig(m_html, m_text));
             string strFile = Path.Combine(m_dir, "imported.html");
             File.WriteAllText(strFile, "<html><body>Imported <img src=\"logo.png\"></body></html>");
@@ -163,6 +186,11 @@ namespace ExchangeRules.Tests
         [Fact]
         public void InsertsTheChosenPlaceholderAtTheCaret()
         {
+            EditorDomain.Run(this, m_dir, nameof(InsertsTheChosenPlaceholderAtTheCaretBody));
+        }
+
+        internal void InsertsTheChosenPlaceholderAtTheCaretBody()
+        {
             m_wnd = Open(new CEditorStartupConfig(m_html, m_text));
             IPlaceholderDesc phone = new CDirectoryPlaceholders().First(p => p.DisplayName == "Telephone Number");
             RichTextBox design = Part<CControlHtmlDesignView>(SignaturePart.Bottom).EditBox;
@@ -177,6 +205,11 @@ namespace ExchangeRules.Tests
 
         [Fact]
         public void PreviewShowsEachFormatWithThePlaceholdersFilled()
+        {
+            EditorDomain.Run(this, m_dir, nameof(PreviewShowsEachFormatWithThePlaceholdersFilledBody));
+        }
+
+        internal void PreviewShowsEachFormatWithThePlaceholdersFilledBody()
         {
             OpenRtf();
             Send(new CCmdConvertSignatureTo(CCmdConvertSignatureTo.ConversionType.HtmlToRtf));
@@ -196,6 +229,11 @@ namespace ExchangeRules.Tests
 
         [Fact]
         public void UndoRedoNewAndPartVisibility()
+        {
+            EditorDomain.Run(this, m_dir, nameof(UndoRedoNewAndPartVisibilityBody));
+        }
+
+        internal void UndoRedoNewAndPartVisibilityBody()
         {
             m_wnd = Open(new CEditorStartupConfig(m_html, m_text));
             RichTextBox text = Part<CControlPanelText>(SignaturePart.Bottom).EditBox;
@@ -222,6 +260,11 @@ namespace ExchangeRules.Tests
         [Fact]
         public void CaretShowsTheElementInThePropertiesPanelAndTheTagPath()
         {
+            EditorDomain.Run(this, m_dir, nameof(CaretShowsTheElementInThePropertiesPanelAndTheTagPathBody));
+        }
+
+        internal void CaretShowsTheElementInThePropertiesPanelAndTheTagPathBody()
+        {
             m_wnd = Open(new CEditorStartupConfig(m_html, m_text));
             RichTextBox design = Part<CControlHtmlDesignView>(SignaturePart.Bottom).EditBox;
             design.Focus();
@@ -240,6 +283,11 @@ namespace ExchangeRules.Tests
     
         [Fact]
         public void LibraryExportsListsPreviewsLoadsRenamesAndDeletes()
+        {
+            EditorDomain.Run(this, m_dir, nameof(LibraryExportsListsPreviewsLoadsRenamesAndDeletesBody));
+        }
+
+        internal void LibraryExportsListsPreviewsLoadsRenamesAndDeletesBody()
         {
             string strLibrary = Path.Combine(m_dir, "Library", "Library.xml");
             m_wnd = Open(new CLibraryConfig(m_html, m_text, strLibrary));
@@ -269,6 +317,11 @@ namespace ExchangeRules.Tests
         [Fact]
         public void AMissingOrEmptyLibraryFileIsAnEmptyLibrary()
         {
+            EditorDomain.Run(this, m_dir, nameof(AMissingOrEmptyLibraryFileIsAnEmptyLibraryBody));
+        }
+
+        internal void AMissingOrEmptyLibraryFileIsAnEmptyLibraryBody()
+        {
             string strLibrary = Path.Combine(m_dir, "Library.xml");
             Assert.Empty(CLibraryItems.LoadFrom(strLibrary));
             File.WriteAllText(strLibrary, "");
@@ -279,6 +332,11 @@ namespace ExchangeRules.Tests
     
         [Fact]
         public void TheWindowOpensWhereItWasClosed()
+        {
+            EditorDomain.Run(this, m_dir, nameof(TheWindowOpensWhereItWasClosedBody));
+        }
+
+        internal void TheWindowOpensWhereItWasClosedBody()
         {
             m_wnd = Open(new CEditorStartupConfig(m_html, m_text));
             m_wnd.Bounds = new System.Drawing.Rectangle(40, 30, 820, 610);

@@ -12,6 +12,50 @@ using Xunit;
 namespace ExchangeRules.Tests
 {
     /// <summary>
+    /// Runs an editor test's body in an application domain of its own, so its windows and
+    /// Mono's window-system state go with it and meet no other test.
+    /// </summary>
+    internal static class EditorDomain
+    {
+        public static void Run(object test, string strDir, string strBody)
+        {
+            AppDomain domain = AppDomain.CreateDomain(strBody, null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.SetData("type", test.GetType().FullName);
+                domain.SetData("dir", strDir);
+                domain.SetData("body", strBody);
+                domain.DoCallBack(RunBody);
+                string strError = (string)domain.GetData("error");
+                if (strError != null) throw new Xunit.Sdk.XunitException(strError);
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        static void RunBody()
+        {
+            const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public;
+            Type type = typeof(EditorDomain).Assembly.GetType((string)AppDomain.CurrentDomain.GetData("type"));
+            object test = Activator.CreateInstance(type, flags, null, new object[] { AppDomain.CurrentDomain.GetData("dir") }, null);
+            try
+            {
+                type.GetMethod((string)AppDomain.CurrentDomain.GetData("body"), flags).Invoke(test, null);
+            }
+            catch (System.Reflection.TargetInvocationException ex)
+            {
+                AppDomain.CurrentDomain.SetData("error", ex.InnerException.ToString());
+            }
+            finally
+            {
+                EditorTests.DisposeForms();
+            }
+        }
+    }
+
+    /// <summary>
     /// The disclaimer editor as the administrator starts it: JalreRia.exe -h html -t text.
     /// </summary>
     public class EditorTests : IDisposable
@@ -29,9 +73,26 @@ namespace ExchangeRules.Tests
             File.WriteAllText(m_text, "Kind regards, Ann", Encoding.Unicode);
         }
 
+        EditorTests(string strDir)
+        {
+            m_dir = strDir;
+            m_html = Path.Combine(m_dir, "rule.htm");
+            m_text = Path.Combine(m_dir, "rule.txt");
+        }
+
         public void Dispose()
         {
+            DisposeForms();
             Directory.Delete(m_dir, true);
+        }
+
+        /// <summary>
+        /// The windows a test leaves (the hidden preview) go, so no later test meets them.
+        /// </summary>
+        internal static void DisposeForms()
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToList()) form.Dispose();
+            Application.DoEvents();
         }
 
         internal static IEnumerable<Control> AllControls(Control parent)
@@ -116,6 +177,11 @@ namespace ExchangeRules.Tests
         [Fact]
         public void SaveAndCloseWritesBothFilesAsUtf16WithTheEdits()
         {
+            EditorDomain.Run(this, m_dir, nameof(SaveAndCloseWritesBothFilesAsUtf16WithTheEditsBody));
+        }
+
+        internal void SaveAndCloseWritesBothFilesAsUtf16WithTheEditsBody()
+        {
             CEditorStartupConfig config = new CEditorStartupConfig(m_html, m_text);
             CDlgMainWindow wnd = Open(config);
             RichTextBox design = Find<CControlHtmlDesignView>(wnd, v => v.Placement == JalreRia.Common.SignaturePart.Bottom).EditBox;
@@ -139,6 +205,11 @@ namespace ExchangeRules.Tests
         [Fact]
         public void AutoSaveConvertsAFileThatIsNotUtf16()
         {
+            EditorDomain.Run(this, m_dir, nameof(AutoSaveConvertsAFileThatIsNotUtf16Body));
+        }
+
+        internal void AutoSaveConvertsAFileThatIsNotUtf16Body()
+        {
             File.WriteAllText(m_text, "Grüße, Ann", new UTF8Encoding(false));
             Timer close = new Timer { Interval = 1500 };
             close.Tick += delegate
@@ -157,6 +228,11 @@ namespace ExchangeRules.Tests
 
         [Fact]
         public void ClosingWithChangesAsksToSave()
+        {
+            EditorDomain.Run(this, m_dir, nameof(ClosingWithChangesAsksToSaveBody));
+        }
+
+        internal void ClosingWithChangesAsksToSaveBody()
         {
             CEditorStartupConfig config = new CEditorStartupConfig(m_html, m_text);
             CDlgMainWindow wnd = Open(config);
