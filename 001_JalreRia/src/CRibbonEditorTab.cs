@@ -136,7 +136,7 @@ namespace JalreRia
         /// </summary>
         protected void AddPreviewAndSavePanels(DisclaimerFormat format)
         {
-            AddCheckButton(AddPanel("Preview"), "Preview", Properties.Resources.Preview_32x32, EditorRibbonItems.CmdSignaturesPreview, false, b => new CCmdSignaturesPreview(format));
+            AddCheckButton(AddPanel("Preview"), "Preview", Properties.Resources.Preview_32x32, EditorRibbonItems.CmdSignaturesPreview, false, b => new CCmdSignaturesPreview(format)).CheckOnClick = true;
             AddButton(AddPanel("Close"), "Save && Close", Properties.Resources.Save48x48, () => new CCmdSaveAndClose());
         }
     }
