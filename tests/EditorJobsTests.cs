@@ -346,5 +346,33 @@ namespace ExchangeRules.Tests
 
             Assert.Equal(new System.Drawing.Rectangle(40, 30, 820, 610), m_wnd.Bounds);
         }
+    
+        [Fact]
+        public void DesignViewEditsChangeOnlyTheTextOfTheSource()
+        {
+            EditorDomain.Run(this, m_dir, nameof(DesignViewEditsChangeOnlyTheTextOfTheSourceBody));
+        }
+
+        internal void DesignViewEditsChangeOnlyTheTextOfTheSourceBody()
+        {
+            File.WriteAllText(m_html, "<html><body><p>Ann <b>Lee</b><br><i>Sales</i></p></body></html>", Encoding.Unicode);
+            m_wnd = Open(new CEditorStartupConfig(m_html, m_text));
+            CControlHtmlDesignView view = Part<CControlHtmlDesignView>(SignaturePart.Bottom);
+            RichTextBox design = view.EditBox;
+
+            design.Focus();
+            design.Select(design.Text.IndexOf("Sales") - 1, 1);
+            design.SelectedText = " & ";
+            Application.DoEvents();
+            Assert.Equal("<html><body><p>Ann <b>Lee</b>&nbsp;&amp; <i>Sales</i></p></body></html>", view.Html);
+
+            Type(design, 0, "<to> ");
+            Assert.Equal("<html><body><p>&lt;to&gt; Ann <b>Lee</b>&nbsp;&amp; <i>Sales</i></p></body></html>", view.Html);
+
+            Part<CControlHtmlDesignView>(SignaturePart.Top).Html = "";
+            Send(new CCmdSignaturePartView(SignaturePart.Top, true));
+            Type(Part<CControlHtmlDesignView>(SignaturePart.Top).EditBox, 0, "Top");
+            Assert.Equal("Top", Part<CControlHtmlDesignView>(SignaturePart.Top).Html);
+        }
     }
 }

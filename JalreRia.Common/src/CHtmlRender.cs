@@ -286,7 +286,7 @@ namespace JalreRia.Common
                 char c = strText[i];
                 if (c == '\n') sb.Append("<br>");
                 else if (c == '\r') continue;
-                else if (c == ' ' && (i == 0 || i == strText.Length - 1 || strText[i - 1] == ' ')) sb.Append("&nbsp;");
+                else if (c == ' ' && (i == 0 || strText[i - 1] == ' ')) sb.Append("&nbsp;");
                 else sb.Append(WebUtility.HtmlEncode(c.ToString()));
             }
             return sb.ToString();
