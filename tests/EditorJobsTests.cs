@@ -374,5 +374,41 @@ namespace ExchangeRules.Tests
             Type(Part<CControlHtmlDesignView>(SignaturePart.Top).EditBox, 0, "Top");
             Assert.Equal("Top", Part<CControlHtmlDesignView>(SignaturePart.Top).Html);
         }
+    
+        [Fact]
+        public void PastingRichTextAsksFirst()
+        {
+            EditorDomain.Run(this, m_dir, nameof(PastingRichTextAsksFirstBody));
+        }
+
+        internal void PastingRichTextAsksFirstBody()
+        {
+            m_wnd = Open(new CEditorStartupConfig(m_html, m_text));
+            RichTextBox design = Part<CControlHtmlDesignView>(SignaturePart.Bottom).EditBox;
+            DataObject data = new DataObject();
+            data.SetData(DataFormats.Rtf, @"{\rtf1 {\b Bold} text}");
+            data.SetData(DataFormats.Text, "Bold text");
+            Clipboard.SetDataObject(data, true);
+            design.Focus();
+            design.Select(0, 0);
+            Func<bool> paste = () =>
+            {
+                Message msg = Message.Create(design.Handle, 0x0100, (IntPtr)Keys.V, IntPtr.Zero);
+                object[] args = { msg, Keys.Control | Keys.V };
+                return (bool)typeof(CRichEditBox).GetMethod("ProcessCmdKey", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(design, args);
+            };
+
+            Func<string> question = AnswerMessageBox(DialogResult.No);
+            paste();
+            Application.DoEvents();
+            Assert.False(string.IsNullOrEmpty(question()));
+            Assert.DoesNotContain("Bold text", design.Text);
+
+            AnswerMessageBox(DialogResult.Yes);
+            paste();
+            Application.DoEvents();
+            Assert.StartsWith("Bold text", design.Text);
+            Assert.Contains("<p>Bold textKind regards", Part<CControlHtmlDesignView>(SignaturePart.Bottom).Html);
+        }
     }
 }
