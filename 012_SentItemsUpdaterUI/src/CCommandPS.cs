@@ -6,7 +6,7 @@ using System.Text;
 using System.Management.Automation.Runspaces;
 using System.Management.Automation;
 
-using SentItemsUpdater.Support;
+using SentItemsUpdater.UI.Support;
 
 namespace SentItemsUpdater.UI
 {

@@ -19,7 +19,6 @@ using System.Diagnostics;
 
 
 using SentItemsUpdater.UI;
-using BrareDor;
 
 
 
@@ -209,7 +208,7 @@ namespace SentItemsUpdater.UI
             string login = EscapeDoubleQuoted(m_login);
             string password = EscapeDoubleQuoted(m_password);
 
-            CInstallSentItemsUpdaterStep ObjCreateAdUserStep = new CInstallSentItemsUpdaterStep("Create user",Support.IconType.AddUser);
+            CInstallSentItemsUpdaterStep ObjCreateAdUserStep = new CInstallSentItemsUpdaterStep("Create user",IconType.AddUser);
 
             string domainName = System.DirectoryServices.ActiveDirectory.Domain.GetCurrentDomain().Name;
 
@@ -293,7 +292,7 @@ namespace SentItemsUpdater.UI
             string login = EscapeDoubleQuoted(m_login);
             string password = EscapeDoubleQuoted(m_password);
 
-            CInstallSentItemsUpdaterStep ObjCreateMailBoxStep = new CInstallSentItemsUpdaterStep("Create mailbox", Support.IconType.AddUser);
+            CInstallSentItemsUpdaterStep ObjCreateMailBoxStep = new CInstallSentItemsUpdaterStep("Create mailbox", IconType.AddUser);
 
             string domainName = System.DirectoryServices.ActiveDirectory.Domain.GetCurrentDomain().Name;
 
@@ -354,7 +353,7 @@ namespace SentItemsUpdater.UI
 
             string domainName = System.DirectoryServices.ActiveDirectory.Domain.GetCurrentDomain().Name;
 
-            CInstallSentItemsUpdaterStep ObjHiddenMailBoxStep = new CInstallSentItemsUpdaterStep("Hide user", Support.IconType.Work);
+            CInstallSentItemsUpdaterStep ObjHiddenMailBoxStep = new CInstallSentItemsUpdaterStep("Hide user", IconType.Work);
             ObjHiddenMailBoxStep.PowerShellInstallCommands = new List<CCommandPS>();
 
             CCommandPS HiddenMailBoxCommand = new CCommandPS("Set-Mailbox");
@@ -383,7 +382,7 @@ namespace SentItemsUpdater.UI
             string quotedLogin = EscapeSingleQuoted(m_login);
             string login = EscapeDoubleQuoted(m_login);
 
-            CInstallSentItemsUpdaterStep ObjAddFullAccessStep = new CInstallSentItemsUpdaterStep("Add access rights for user", Support.IconType.Work);
+            CInstallSentItemsUpdaterStep ObjAddFullAccessStep = new CInstallSentItemsUpdaterStep("Add access rights for user", IconType.Work);
             ObjAddFullAccessStep.PowerShellInstallCommands = new List<CCommandPS>();
 
             // On the version reported as 2007, the filter keeps servers with a major version of 14
@@ -426,7 +425,7 @@ namespace SentItemsUpdater.UI
                 return FaildStep.StepInstallService(m_password, m_login);
             }
 
-            CInstallSentItemsUpdaterStep ObjInstallServiceStep = new CInstallSentItemsUpdaterStep("Install Windows service", Support.IconType.AddService);
+            CInstallSentItemsUpdaterStep ObjInstallServiceStep = new CInstallSentItemsUpdaterStep("Install Windows service", IconType.AddService);
            
             string dir = String.Empty;
             string exeFile = "SentItemsUpdater.Service.exe";
@@ -496,7 +495,7 @@ namespace SentItemsUpdater.UI
             }
 
 
-            CInstallSentItemsUpdaterStep ObjStartServiceStep = new CInstallSentItemsUpdaterStep("Start Windows service", Support.IconType.Refresh);
+            CInstallSentItemsUpdaterStep ObjStartServiceStep = new CInstallSentItemsUpdaterStep("Start Windows service", IconType.Refresh);
             
             // This step has no install commands, so installing it only logs the step. Uninstalling
             // it stops the service, and only if the service exists.
