@@ -238,7 +238,13 @@ namespace ExchangeRulesSupport.Services
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
-		public bool Placeholder4(int reserved1)
+		public bool Placeholder4(int reserved1, UserAddress sender, IAgentLogFile logFile)
+		{
+			return true;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public bool Placeholder5(int reserved1, int reserved2, IAgentLogFile logFile)
 		{
 			return true;
 		}
@@ -272,6 +278,29 @@ namespace ExchangeRulesSupport
 		{
 			string strDomain = System.Net.NetworkInformation.IPGlobalProperties.GetIPGlobalProperties().DomainName;
 			return string.IsNullOrEmpty(strDomain) ? Environment.MachineName : strDomain;
+		}
+
+		/// <summary>
+		/// The DN of the user running this program: the directory user whose sAMAccountName or uid
+		/// is the logon name; empty when there is none or the directory cannot be asked.
+		/// </summary>
+		public static string GetCurrentUserDN()
+		{
+			try
+			{
+				string strName = ADDirectory.EscapeFilterValue(Environment.UserName);
+				using (System.DirectoryServices.DirectoryEntry root = new System.DirectoryServices.DirectoryEntry(ADDirectory.RootPath))
+				using (System.DirectoryServices.DirectorySearcher searcher = new System.DirectoryServices.DirectorySearcher(root, string.Format("(&(objectClass=user)(|(sAMAccountName={0})(uid={0})))", strName)))
+				{
+					System.DirectoryServices.SearchResult result = searcher.FindOne();
+					return (result == null) ? "" : ADDirectory.DnOfPath(result.Path);
+				}
+			}
+			catch (Exception ex)
+			{
+				Debug.WriteLine(ex.Message);
+				return "";
+			}
 		}
 
 		public static Group FindHtmlTag(string strTag, string strHtml)
