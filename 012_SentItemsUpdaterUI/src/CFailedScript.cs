@@ -72,7 +72,7 @@ namespace SentItemsUpdater.UI
                 // These commands run only when the check above is false, that is, when the account
                 // is not found.
                 install.CheckInstallStep.CommandsCheckFalse = new List<CCommandPS>();
-                install.CheckInstallStep.CommandsCheckFalse.Add(new CCommandPS("$usersOU ", "$usersOU = [ADSI] \"LDAP://CN=Users,DC=ex,DC=local\""));
+                install.CheckInstallStep.CommandsCheckFalse.Add(new CCommandPS("$usersOU ", "$usersOU = [ADSI] \"LDAP://" + usersOU + "\""));
                 install.CheckInstallStep.CommandsCheckFalse.Add(new CCommandPS("$usersOU = ", "$newUser = $usersOU.Create(\"user\",\"cn=" + psLogin + "\")"));
                 install.CheckInstallStep.CommandsCheckFalse.Add(new CCommandPS("$usersOU ", "$newUser.Put(\"sAMAccountName\",\"" + psLogin + "\")"));
                 install.CheckInstallStep.CommandsCheckFalse.Add(new CCommandPS("$usersOU ", "$newUser.put(\"SN\",\"" + psLogin + "\")"));
@@ -80,7 +80,7 @@ namespace SentItemsUpdater.UI
                 install.CheckInstallStep.CommandsCheckFalse.Add(new CCommandPS("$usersOU ", "$newUser.put(\"Name\", \"" + psLogin + "\")"));
                 install.CheckInstallStep.CommandsCheckFalse.Add(new CCommandPS("$usersOU ", "$newUser.put(\"displayName\", \"" + psLogin + "\")"));
                 install.CheckInstallStep.CommandsCheckFalse.Add(new CCommandPS("$usersOU ", "$newUser.put(\"description\", \"This is an automatically created account used by Sent Items Update service of CalneLia Exchange Rules.\")"));
-                install.CheckInstallStep.CommandsCheckFalse.Add(new CCommandPS("$usersOU ", "$newUser.SetInfoError()"));
+                install.CheckInstallStep.CommandsCheckFalse.Add(new CCommandPS("$usersOU ", "$newUser.SetInfo()"));
                 // The password is set after the object is written. ADSI cannot set a password on
                 // an object that does not yet exist in the directory.
                 install.CheckInstallStep.CommandsCheckFalse.Add(new CCommandPS("SetPassword", "$newUser.psbase.Invoke(\"SetPassword\",\"" + psPassword + "\")"));
@@ -171,7 +171,7 @@ namespace SentItemsUpdater.UI
                 // applies here rather than backtick escaping.
                 install.CheckInstallStep.CommandsCheckFalse.Add(new CCommandPS("$password = ", "$password = (ConvertTo-SecureString -String '" + EscapeSingleQuoted(m_password) + "' -AsPlainText -Force)"));
                 CCommandPS tmp = new CCommandPS("Enable-Mailbox");
-                tmp.Parameters.Add("Identity", dnsDomain + "/Users3/" + m_login);
+                tmp.Parameters.Add("Identity", dnsDomain + "/Users/" + m_login);
                 // Alias has spaces removed, e.g. "Sent Items" becomes "SentItems".
                 tmp.Parameters.Add("Alias", m_login.Replace(" ", ""));
                 // Runs Exchange shell commands while the step is being built. It throws if the
@@ -211,7 +211,7 @@ namespace SentItemsUpdater.UI
             install.PowerShellInstallCommands = new List<CCommandPS>();
             CCommandPS tmp = new CCommandPS("Set-Mailbox");
             tmp.Parameters.Add("HiddenFromAddressListsEnabled", true);
-            tmp.Parameters.Add("Identity", Domain.GetCurrentDomain().Name + "/Users3/" + m_login);
+            tmp.Parameters.Add("Identity", Domain.GetCurrentDomain().Name + "/Users/" + m_login);
             install.PowerShellInstallCommands.Add(tmp);
 
             #region manual script
@@ -233,7 +233,7 @@ namespace SentItemsUpdater.UI
 
             install.PowerShellInstallCommands = new List<CCommandPS>();
 
-            install.PowerShellInstallCommands.Add(new CCommandPS("Get-ExchangeServer", "Get-ExchangeServer | where {$_.IsClientAccessServer -eq $true} | where {$_.IsValid  -eq $true} | where {$_.IsExchange2007OrLater -eq $true} | where { $_.AdminDisplayVersion.Major -eq 8 } | ForEach-Object {Add-ADPermission -Identity $_.distinguishedname -User (Get-User -Identity '" + Domain.GetCurrentDomain().Name + @"/Users3/" + EscapeSingleQuoted(m_login) + "' | select-object).identity -accessRights GenericRead, GenericWrite -extendedRights Send-As, Receive-As, ms-Exch-Store-Admin, ms-Exch-EPI-Impersonation -InheritanceType All }"));
+            install.PowerShellInstallCommands.Add(new CCommandPS("Get-ExchangeServer", "Get-ExchangeServer | where {$_.IsClientAccessServer -eq $true} | where {$_.IsValid  -eq $true} | where {$_.IsExchange2007OrLater -eq $true} | where { $_.AdminDisplayVersion.Major -eq 8 } | ForEach-Object {Add-ADPermission -Identity $_.distinguishedname -User (Get-User -Identity '" + Domain.GetCurrentDomain().Name + @"/Users/" + EscapeSingleQuoted(m_login) + "' | select-object).identity -accessRights GenericRead, GenericWrite -extendedRights Send-As, Receive-As, ms-Exch-Store-Admin, ms-Exch-EPI-Impersonation -InheritanceType All }"));
             install.PowerShellInstallCommands.Add(new CCommandPS("Get-MailboxDatabase", "Get-MailboxDatabase | ForEach-Object {Add-ADPermission -Identity $_.DistinguishedName -User (Get-User -Identity '" + Domain.GetCurrentDomain().Name + @"/Users/" + EscapeSingleQuoted(m_login) + "' | select-object).identity  -ExtendedRights ms-Exch-EPI-May-Impersonate}"));
             #region manual script
             install.PowerShellManualInstallScript = install.PowerShellManualInstallScript + @"Get-ExchangeServer | where {$_.IsClientAccessServer -eq $true} | where {$_.IsValid  -eq $true} | where {$_.IsExchange2007OrLater -eq $true} | where { $_.AdminDisplayVersion.Major -eq 8 } | ForEach-Object {Add-ADPermission -Identity $_.distinguishedname -User (Get-User -Identity """ + EscapeDoubleQuoted(m_login) + "\" | select-object).identity -accessRights GenericRead, GenericWrite -extendedRights Send-As, Receive-As, ms-Exch-Store-Admin, ms-Exch-EPI-Impersonation -InheritanceType All }" + Environment.NewLine + Environment.NewLine;
@@ -260,7 +260,7 @@ namespace SentItemsUpdater.UI
             install.PowerShellInstallCommands.Add(new CCommandPS("$password", "$password = ConvertTo-SecureString \"" + psLogin + "\" -AsPlainText -Force"));
             install.PowerShellInstallCommands.Add(new CCommandPS("$accountName", "$accountName = \"" + psLogin + "\""));
             install.PowerShellInstallCommands.Add(new CCommandPS("$account", "$account = \"" + domain + @"\" + psLogin + "\""));
-            install.PowerShellInstallCommands.Add(new CCommandPS("Get-WmiObject", "$service = Get-WmiObject3 -Class Win32_Service -Filter \"Name = '" + CDefs.ServiceName + "'\""));
+            install.PowerShellInstallCommands.Add(new CCommandPS("Get-WmiObject", "$service = Get-WmiObject -Class Win32_Service -Filter \"Name = '" + CDefs.ServiceName + "'\""));
             // The stop and delete commands carry the condition "$service -ne $null", so they apply
             // only when a service of that name is already installed. A rerun then replaces the old
             // service.
@@ -354,7 +354,7 @@ namespace SentItemsUpdater.UI
             CInstallSentItemsUpdaterStep install = new CInstallSentItemsUpdaterStep("Start Windows service", IconType.Refresh);
 
             install.PowerShellInstallCommands = new List<CCommandPS>();
-            install.PowerShellInstallCommands.Add(new CCommandPS("Restart-Service", "Restart-Service3 '" + CDefs.ServiceName + "'"));
+            install.PowerShellInstallCommands.Add(new CCommandPS("Restart-Service", "Restart-Service '" + CDefs.ServiceName + "'"));
 
             // Uninstall only stops the service; deleting it is left to the install-service step's
             // uninstall commands.
