@@ -594,6 +594,8 @@ namespace System.Management.Automation
         {
             if (type.Equals("ADSI", StringComparison.OrdinalIgnoreCase))
                 return Organization.Load().Entry(AsString(value));
+            if (type.Equals("wmiclass", StringComparison.OrdinalIgnoreCase))
+                return ServiceClass(AsString(value));
             if (type.Equals("string", StringComparison.OrdinalIgnoreCase))
                 return AsString(value);
             throw new RuntimeException(string.Format("Unable to find type [{0}]: make sure that the assembly containing this type is loaded.", type));
@@ -746,8 +748,39 @@ namespace System.Management.Automation
             so.Set("Name", r.Name).Set("DisplayName", r.DisplayName).Set("PathName", r.BinaryPath).Set("StartName", r.StartName)
                 .Set("State", r.State == ServiceState.Running ? "Running" : "Stopped").Set("StartMode", r.AutoStart ? "Auto" : "Manual");
             so.Methods["Delete"] = a => { Scm.Delete(r.Name); return new ShellObject("__PARAMETERS").Set("ReturnValue", 0); };
+            // Change(DisplayName, PathName, ServiceType, ErrorControl, StartMode, DesktopInteract, StartName, StartPassword)
+            so.Methods["Change"] = a =>
+            {
+                Scm.Change(r.Name, a.Length > 4 && a[4] != null ? (bool?)(AsString(a[4]) == "Automatic") : null, a.Length > 6 ? (string)a[6] : null);
+                return new ShellObject("__PARAMETERS").Set("ReturnValue", 0);
+            };
             so.Text = () => "\\\\.\\root\\cimv2:Win32_Service.Name=\"" + r.Name + "\"";
             return so;
+        }
+
+        /// <summary>[wmiclass]"\\.\ROOT\CIMV2:Win32_Service": creates services through PSBase.InvokeMethod("Create", ...).</summary>
+        private static ShellObject ServiceClass(string path)
+        {
+            if (!path.EndsWith(":Win32_Service", StringComparison.OrdinalIgnoreCase))
+                throw new RuntimeException(string.Format("Cannot convert value \"{0}\" to type \"System.Management.ManagementClass\". Error: \"Not found \"", path));
+            ShellObject cls = new ShellObject("System.Management.ManagementClass#ROOT\\cimv2\\Win32_Service");
+            cls.Methods["GetMethodParameters"] = a => new ShellObject("System.Management.ManagementBaseObject#\\__PARAMETERS");
+            cls.Methods["InvokeMethod"] = a =>
+            {
+                ShellObject p = a[1] as ShellObject;
+                if (!AsString(a[0]).Equals("Create", StringComparison.OrdinalIgnoreCase) || p == null)
+                    throw new RuntimeException("Exception calling \"InvokeMethod\": \"Invalid method \"");
+                int code = 0;
+                try
+                {
+                    Scm.Create(AsString(Member(p, "Name")), AsString(Member(p, "DisplayName")), AsString(Member(p, "PathName")),
+                        AsString(Member(p, "StartName")), AsString(Member(p, "StartPassword")), AsString(Member(p, "StartMode")) == "Automatic");
+                }
+                catch (System.ComponentModel.Win32Exception) { code = 23; }
+                return new ShellObject("System.Management.ManagementBaseObject#\\__PARAMETERS").Set("ReturnValue", code);
+            };
+            cls.Text = () => "\\\\.\\ROOT\\cimv2:Win32_Service";
+            return cls;
         }
 
         private static IEnumerable<string> ServiceNames(Call c)

@@ -79,6 +79,16 @@ namespace ServiceControlManager
             Save(services);
         }
 
+        /// <summary>Sets the start type and the account when they are not null.</summary>
+        public static void Change(string name, bool? autoStart, string startName)
+        {
+            List<ServiceRecord> services = List();
+            ServiceRecord r = Find(services, name);
+            if (autoStart != null) r.AutoStart = autoStart.Value;
+            if (startName != null) r.StartName = startName;
+            Save(services);
+        }
+
         public static void Delete(string name)
         {
             List<ServiceRecord> services = List();
@@ -96,11 +106,13 @@ namespace ServiceControlManager
             ServiceRecord r = Find(services, name);
             if (r.State == ServiceState.Running)
                 throw new Win32Exception(1056, "An instance of the service is already running.");
-            if (!File.Exists(r.BinaryPath))
+            // The path is a Windows one; here its backslashes separate folders.
+            string path = r.BinaryPath.Replace('\\', Path.DirectorySeparatorChar);
+            if (!File.Exists(path))
                 throw new Win32Exception(2, "The system cannot find the file specified: " + r.BinaryPath);
-            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + r.BinaryPath + "\"");
+            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + path + "\"");
             info.UseShellExecute = false;
-            info.WorkingDirectory = Path.GetDirectoryName(r.BinaryPath);
+            info.WorkingDirectory = Path.GetDirectoryName(path);
             Process process = Process.Start(info);
             r.State = ServiceState.Running;
             r.ProcessId = process.Id;
