@@ -110,7 +110,8 @@ namespace ServiceControlManager
             string path = r.BinaryPath.Replace('\\', Path.DirectorySeparatorChar);
             if (!File.Exists(path))
                 throw new Win32Exception(2, "The system cannot find the file specified: " + r.BinaryPath);
-            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + path + "\"");
+            // A service has no console: its output goes nowhere.
+            ProcessStartInfo info = new ProcessStartInfo("/bin/sh", "-c 'exec mono \"$0\" </dev/null >/dev/null 2>&1' \"" + path + "\"");
             info.UseShellExecute = false;
             info.WorkingDirectory = Path.GetDirectoryName(path);
             Process process = Process.Start(info);
