@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using AD;
+using UserAddress = ExchangeRulesSupport.UserAddress;
 using Microsoft.Exchange.Data.Transport;
 using Common;
 using C2Common.LogFile;
@@ -23,7 +23,7 @@ namespace Agent.Shared
             m_address = new UserAddress( 
                 strAddress, 
                 UserAddress.EnumAddressType.Recipient,
-                recipient.Properties, logFile );
+                recipient.Properties, logFile as ExchangeRulesSupport.IAgentLogFile );
         }
 
 

@@ -1,5 +1,5 @@
 using Microsoft.Exchange.Data.Transport;
-using AD;
+using UserAddress = ExchangeRulesSupport.UserAddress;
 using Common;
 using C2Common.LogFile;
 using Microsoft.Exchange.Data.Transport.Email;
@@ -20,7 +20,7 @@ namespace Agent.Shared
             m_sender = sender;
             m_address = 
                 new UserAddress( sender.SmtpAddress, UserAddress.EnumAddressType.Sender, 
-                                 envelope.Properties, logFile );
+                                 envelope.Properties, logFile as ExchangeRulesSupport.IAgentLogFile );
         }
 
         #region IEmailPerson Members
