@@ -30,13 +30,13 @@ namespace ExchangeRulesLib
             DeleteOldMessages = true;
             DeleteOldMessagesDaysCount = 30;
             EmlFilenameFormat = "[sender]_[recipients]_[subject]";
-            // CodeBase is a URI. Removing the "file:\" prefix left by Path.GetDirectoryName turns
-            // it into a local folder path, and the archive goes in an "Archive" folder next to the
-            // assembly.
+            // CodeBase is a URI. Removing the "file:\" prefix (Windows) or "file:" (Mono) left by
+            // Path.GetDirectoryName turns it into a local folder path, and the archive goes in an
+            // "Archive" folder next to the assembly.
             string dll = Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase);
             ArchiveFolderPath = System.IO.Path.Combine(dll, "Archive");
 
-            ArchiveFolderPath = ArchiveFolderPath.Replace(@"file:\", "");
+            ArchiveFolderPath = ArchiveFolderPath.Replace(@"file:\", "").Replace("file:", "");
         }
 
         public CSettingsArchiving Clone()
