@@ -27,7 +27,31 @@ namespace ExchangeRulesSupport
         /// </summary>
         public string[] AllSmtpAddresses()
         {
-            return new string[] { m_strEmailAddress };
+            System.Collections.Generic.List<string> addresses = new System.Collections.Generic.List<string>();
+            addresses.Add(m_strEmailAddress);
+            ADValueString mail = (m_mapAdValues == null) ? null : m_mapAdValues.FindValue("mail") as ADValueString;
+            ADValueString proxies = (m_mapAdValues == null) ? null : m_mapAdValues.FindValue("proxyAddresses") as ADValueString;
+            System.Collections.Generic.List<string> candidates = new System.Collections.Generic.List<string>();
+            if (mail != null)
+            {
+                foreach (string strMail in mail)
+                    candidates.Add(strMail);
+            }
+            if (proxies != null)
+            {
+                foreach (string strProxy in proxies)
+                {
+                    // Only the smtp: entries are mail addresses; SMTP: marks the main one.
+                    if (strProxy.StartsWith("smtp:", StringComparison.OrdinalIgnoreCase))
+                        candidates.Add(strProxy.Substring(5));
+                }
+            }
+            foreach (string strSmtp in candidates)
+            {
+                if (!addresses.Exists(s => string.Equals(s, strSmtp, StringComparison.OrdinalIgnoreCase)))
+                    addresses.Add(strSmtp);
+            }
+            return addresses.ToArray();
         }
 
         /// <summary>
