@@ -3,6 +3,7 @@ using System.IO;
 using ExchangeRulesSupport;
 using Microsoft.Exchange.Data.Transport.Email;
 using Microsoft.Exchange.Data.Mime;
+using Agent.Shared;
 
 namespace ExchangeRulesAgent
 {

@@ -4,6 +4,7 @@ namespace ExchangeRulesAgent
 {
     using ExchangeRulesSupport;
     using ExchangeRulesSupport.Services;
+    using Agent.Shared;
 
     /// <summary>
     /// Process-wide singleton holding services, registry settings, the directory cache, content

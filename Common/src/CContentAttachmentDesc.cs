@@ -2,18 +2,13 @@ namespace Common
 {
     /// <summary>
     /// A file to add to a message as an inline attachment, and the Content-ID the body refers to
-    /// it by.
+    /// it by: ExchangeRulesSupport's AttachDesc under the name this version's parts use.
     /// </summary>
-    public class CContentAttachmentDesc
+    public class CContentAttachmentDesc : ExchangeRulesSupport.AttachDesc
     {
-        public CContentAttachmentDesc(string strFilePath, string strContentID)
+        public CContentAttachmentDesc(string strContentID, string strFilePath)
+            : base(strContentID, strFilePath)
         {
-            FilePath = strFilePath;
-            ContentID = strContentID;
         }
-
-        public string FilePath { get; private set; }
-
-        public string ContentID { get; private set; }
     }
 }

@@ -39,7 +39,7 @@ namespace Microsoft.Exchange.Data.Mime
 
         public void WriteTo(Stream stream)
         {
-            m_mime.WriteTo(stream);
+            m_mime.WriteTo(Microsoft.Exchange.Data.Transport.MailItem.SmtpFormat, stream);
         }
     }
 

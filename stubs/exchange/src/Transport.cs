@@ -20,6 +20,11 @@ namespace Microsoft.Exchange.Data.Transport
         private EnvelopeRecipientCollection m_recipients;
         private Dictionary<string, object> m_properties;
 
+        /// <summary>
+        /// Messages travel with CRLF line ends, whatever the platform.
+        /// </summary>
+        internal static readonly MimeKit.FormatOptions SmtpFormat = new MimeKit.FormatOptions { NewLineFormat = MimeKit.NewLineFormat.Dos };
+
         internal MailItem(MimeKit.MimeMessage mimeMessage, IEnumerable<string> recipients, IDictionary<string, object> properties)
         {
             m_message = new EmailMessage(mimeMessage);
@@ -47,7 +52,7 @@ namespace Microsoft.Exchange.Data.Transport
         internal MailItem Clone(IEnumerable<EnvelopeRecipient> recipients)
         {
             var memory = new MemoryStream();
-            m_message.Mime.WriteTo(memory);
+            m_message.Mime.WriteTo(SmtpFormat, memory);
             memory.Position = 0;
             var addresses = new List<string>();
             foreach (EnvelopeRecipient recipient in recipients)
@@ -76,7 +81,7 @@ namespace Microsoft.Exchange.Data.Transport
         public Stream GetMimeReadStream()
         {
             var memory = new MemoryStream();
-            m_message.Mime.WriteTo(memory);
+            m_message.Mime.WriteTo(SmtpFormat, memory);
             memory.Position = 0;
             return memory;
         }

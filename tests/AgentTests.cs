@@ -1,0 +1,198 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using ExchangeRulesLib;
+using MimeKit;
+using Xunit;
+
+namespace ExchangeRules.Tests
+{
+    /// <summary>
+    /// The transport agent as the transport service runs it: CAgentFactory loaded from the agent's
+    /// folder by the host stand-in, one message file in, the resulting message files out.
+    /// </summary>
+    public class AgentTests : IDisposable
+    {
+        const string TextDisclaimer = "Example Ltd, 1 Main Street";
+        const string HtmlDisclaimer = "<p>Example Ltd disclaimer</p>";
+
+        readonly string m_dir = Path.Combine(Path.GetTempPath(), "agent-" + Guid.NewGuid());
+        readonly CSettings m_settings = new CSettings();
+        readonly string m_strAgentFolder = AppDomain.CurrentDomain.BaseDirectory;
+
+        public AgentTests()
+        {
+            Directory.CreateDirectory(m_dir);
+            File.WriteAllText(Path.Combine(m_dir, "text.txt"), TextDisclaimer, Encoding.Unicode);
+            File.WriteAllText(Path.Combine(m_dir, "html.htm"), HtmlDisclaimer + "<img src=\"logo.png\">", Encoding.Unicode);
+            File.WriteAllBytes(Path.Combine(m_dir, "logo.png"), new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A });
+        }
+
+        public void Dispose()
+        {
+            File.Delete(m_settings.ConfigFilePath);
+            Directory.Delete(m_dir, true);
+        }
+
+        CRuleDescDisclaimer Rule(string name, string senders)
+        {
+            var rule = new CRuleDescDisclaimer(name)
+            {
+                Active = true,
+                PureTextDisclaimerTemplatePath = Path.Combine(m_dir, "text.txt"),
+                HtmlDisclaimerTemplatePath = Path.Combine(m_dir, "html.htm")
+            };
+            rule.AcceptedSenders.Add(new CUserFilterSmtpAddress(senders, true));
+            m_settings.RulesContainer.Add(rule);
+            return rule;
+        }
+
+        List<MimeMessage> Route(string contentType, string body)
+        {
+            m_settings.Store();
+            string eml = Path.Combine(m_dir, "in.eml");
+            File.WriteAllText(eml,
+                "From: Ann <ann@example.com>\r\nTo: bob@example.org\r\nSubject: Report\r\nMessage-ID: <" + Guid.NewGuid() + "@example.com>\r\n" +
+                "MIME-Version: 1.0\r\nContent-Type: " + contentType + "\r\n\r\n" + body);
+            return TransportHost.CTransportHost.Route(Path.Combine(m_strAgentFolder, "ExchangeRulesAgent.dll"),
+                "ExchangeRulesAgent.CAgentFactory", eml, Path.Combine(m_dir, "out"))
+                .Select(f => MimeMessage.Load(f)).ToList();
+        }
+
+        /// <summary>
+        /// The body part's content as it travels (CRLF line ends kept).
+        /// </summary>
+        static string Body(MimeMessage message, string subtype = "plain")
+        {
+            var part = message.BodyParts.OfType<TextPart>().First(p => p.ContentType.IsMimeType("text", subtype));
+            using (var memory = new MemoryStream())
+            {
+                part.Content.DecodeTo(memory);
+                return Encoding.UTF8.GetString(memory.ToArray());
+            }
+        }
+
+        [Fact]
+        public void TextMessageGetsTheDisclaimerAfterTheReplyText()
+        {
+            Rule("Text", "*@example.com").DisclaimerInsertOptions = EnumInsertOption.AfterResponse;
+            var result = Route("text/plain; charset=us-ascii", "Fine.\r\n\r\n-----Original Message-----\r\nFrom: bob@example.org\r\nOld text\r\n");
+
+            string text = Body(result.Single());
+            Assert.StartsWith("Fine.\r\n\r\n" + TextDisclaimer, text);
+            Assert.EndsWith("-----Original Message-----\r\nFrom: bob@example.org\r\nOld text\r\n", text);
+        }
+
+        [Fact]
+        public void HtmlMessageGetsTheDisclaimerBeforeTheEndOfTheBody()
+        {
+            Rule("Html", "*@example.com");
+            var result = Route("text/html; charset=utf-8", "<html><body><p>Fine.</p></body></html>");
+
+            string html = Body(result.Single(), "html");
+            Assert.StartsWith("<html><body><p>Fine.</p>" + HtmlDisclaimer, html);
+            Assert.EndsWith("</body></html>", html);
+        }
+
+        [Fact]
+        public void RtfMessageGetsTheDisclaimerAsAParagraphBeforeTheLastBrace()
+        {
+            Rule("Rtf", "*@example.com");
+            var result = Route("text/rtf", @"{\rtf1\ansi Fine.\par }");
+
+            string rtf = Body(result.Single(), "rtf");
+            Assert.StartsWith(@"{\rtf1\ansi Fine.\par \par\plain\fs20 " + TextDisclaimer, rtf);
+            Assert.EndsWith("}", rtf);
+        }
+
+        [Fact]
+        public void DisclaimerAlreadyInTheMessageIsNotAddedAgain()
+        {
+            Rule("Once", "*@example.com");
+            string body = "Fine.\r\n" + TextDisclaimer + "\r\n(Demo version)\r\n";
+            var result = Route("text/plain; charset=us-ascii", body);
+
+            Assert.Equal(body, Body(result.Single()));
+        }
+
+        [Fact]
+        public void ContentFilterPhraseSuppressesTheDisclaimer()
+        {
+            var rule = Rule("Filtered", "*@example.com");
+            rule.ContentFilter.Enabled = true;
+            rule.ContentFilter.Add(new ContentFilter("no   disclaimer", ContentFilterSearchType.Body, false));
+            var result = Route("text/plain; charset=us-ascii", "Fine, no\r\ndisclaimer please.\r\n");
+
+            Assert.Equal("Fine, no\r\ndisclaimer please.\r\n", Body(result.Single()));
+        }
+
+        [Fact]
+        public void ContentFilterPhraseMarkedForRemovalIsRemovedAndSuppresses()
+        {
+            var rule = Rule("Removed", "*@example.com");
+            rule.ContentFilter.Enabled = true;
+            rule.ContentFilter.Add(new ContentFilter("[nodisc]", ContentFilterSearchType.BodyAndSubject, true));
+            var result = Route("text/plain; charset=us-ascii", "Fine. [NODISC]\r\n").Single();
+
+            Assert.Equal("Fine. \r\n", Body(result));
+        }
+
+        [Fact]
+        public void HtmlTemplateImageArrivesInlineWithItsContentId()
+        {
+            Rule("Image", "*@example.com");
+            var result = Route("text/html; charset=utf-8", "<html><body><p>Fine.</p></body></html>").Single();
+
+            var image = result.BodyParts.OfType<MimePart>().Single(p => p.ContentType.IsMimeType("image", "png"));
+            Assert.Equal("inline", image.ContentDisposition.Disposition);
+            Assert.Contains("src=\"cid:" + image.ContentId + "\"", Body(result, "html"));
+        }
+
+        [Fact]
+        public void RecipientsWithDifferentRulesAreSplitIntoTwoMessages()
+        {
+            m_settings.AdvancedSettings.SplitMessages = true;
+            var rule = Rule("For bob", "*@example.com");
+            rule.AcceptedRecipients.Add(new CUserFilterSmtpAddressRecipients("bob@example.org", true));
+            m_settings.Store();
+            string eml = Path.Combine(m_dir, "two.eml");
+            File.WriteAllText(eml, "From: ann@example.com\r\nTo: bob@example.org, carl@example.net\r\nSubject: Two\r\n" +
+                "Content-Type: text/plain; charset=us-ascii\r\n\r\nFine.\r\n");
+            var result = TransportHost.CTransportHost.Route(Path.Combine(m_strAgentFolder, "ExchangeRulesAgent.dll"),
+                "ExchangeRulesAgent.CAgentFactory", eml, Path.Combine(m_dir, "out")).Select(f => MimeMessage.Load(f)).ToList();
+
+            Assert.Equal(2, result.Count);
+            Assert.Contains(TextDisclaimer, Body(result[0]));
+            Assert.Equal("Fine.\r\n", Body(result[1]));
+        }
+
+        [Fact]
+        public void SignedMessageIsLeftAlone()
+        {
+            Rule("Signed", "*@example.com");
+            string body = "--b1\r\nContent-Type: text/plain; charset=us-ascii\r\n\r\nFine.\r\n--b1\r\n" +
+                "Content-Type: application/pkcs7-signature; name=smime.p7s\r\nContent-Transfer-Encoding: base64\r\n\r\nAAAA\r\n--b1--\r\n";
+            var result = Route("multipart/signed; protocol=\"application/pkcs7-signature\"; micalg=sha-256; boundary=\"b1\"", body).Single();
+
+            var signed = (Multipart)result.Body;
+            Assert.Equal("Fine.", ((TextPart)signed[0]).Text);
+            Assert.Equal(2, signed.Count);
+        }
+
+        [Fact]
+        public void ArchiveFileIsWrittenUnderTheConfiguredName()
+        {
+            Rule("Archive", "*@example.com");
+            m_settings.Archiving.ArchivingActivated = true;
+            m_settings.Archiving.ArchiveFolderPath = Path.Combine(m_dir, "archive");
+            m_settings.Archiving.EmlFilenameFormat = "[sender] to [recipients] - [subject]";
+            Route("text/plain; charset=us-ascii", "Fine.\r\n");
+
+            string file = Path.Combine(m_dir, "archive", "ann@example.com to bob@example.org - Report.eml");
+            Assert.True(File.Exists(file));
+            Assert.Contains(TextDisclaimer, Body(MimeMessage.Load(file)));
+        }
+    }
+}
