@@ -74,6 +74,31 @@ namespace ExchangeRules.Tests
             }
         }
 
+        /// <summary>
+        /// An Outlook message: a plain-text part for other mail programs and winmail.dat (TNEF)
+        /// holding the body property.
+        /// </summary>
+        List<MimeMessage> RouteOutlook(int bodyTag, byte[] body)
+        {
+            var tnef = new MemoryStream();
+            var writer = new Microsoft.Exchange.Data.ContentTypes.Tnef.TnefWriter(tnef, 0x1234);
+            writer.WriteTnefVersion();
+            writer.WriteOemCodePage(1252);
+            writer.StartAttribute(Microsoft.Exchange.Data.ContentTypes.Tnef.TnefAttributeTag.MapiProperties,
+                Microsoft.Exchange.Data.ContentTypes.Tnef.TnefAttributeLevel.Message);
+            writer.StartProperty(new Microsoft.Exchange.Data.ContentTypes.Tnef.TnefPropertyTag(bodyTag));
+            writer.WritePropertyRawValue(body, 0, body.Length);
+            writer.Close();
+            return Route("multipart/mixed; boundary=\"m\"", "--m\r\nContent-Type: text/plain\r\n\r\nFine.\r\n--m\r\n" +
+                "Content-Type: application/ms-tnef; name=winmail.dat\r\nContent-Transfer-Encoding: base64\r\n\r\n" +
+                Convert.ToBase64String(tnef.ToArray()) + "\r\n--m--\r\n");
+        }
+
+        static MimeMessage Outlook(MimeMessage message)
+        {
+            return message.BodyParts.OfType<MimeKit.Tnef.TnefPart>().Single().ConvertToMessage();
+        }
+
         [Fact]
         public void TextMessageGetsTheDisclaimerAfterTheReplyText()
         {
@@ -100,11 +125,19 @@ namespace ExchangeRules.Tests
         public void RtfMessageGetsTheDisclaimerAsAParagraphBeforeTheLastBrace()
         {
             Rule("Rtf", "*@example.com");
-            var result = Route("text/rtf", @"{\rtf1\ansi Fine.\par }");
+            byte[] rtf = Encoding.ASCII.GetBytes(@"{\rtf1\ansi Fine.\par }");
+            var compressed = new MemoryStream();
+            var packer = new BinaryWriter(compressed);
+            packer.Write(rtf.Length + 12);
+            packer.Write(rtf.Length);
+            packer.Write(0x414C454D); // stored uncompressed
+            packer.Write(0);
+            packer.Write(rtf);
+            var result = RouteOutlook(0x10090102, compressed.ToArray()); // compressed RTF body
 
-            string rtf = Body(result.Single(), "rtf");
-            Assert.StartsWith(@"{\rtf1\ansi Fine.\par \par\plain\fs20 " + TextDisclaimer, rtf);
-            Assert.EndsWith("}", rtf);
+            string text = Body(Outlook(result.Single()), "rtf");
+            Assert.StartsWith(@"{\rtf1\ansi Fine.\par \par\plain\fs20 " + TextDisclaimer, text);
+            Assert.EndsWith("}", text);
         }
 
         [Fact]
@@ -148,6 +181,17 @@ namespace ExchangeRules.Tests
             var image = result.BodyParts.OfType<MimePart>().Single(p => p.ContentType.IsMimeType("image", "png"));
             Assert.Equal("inline", image.ContentDisposition.Disposition);
             Assert.Contains("src=\"cid:" + image.ContentId + "\"", Body(result, "html"));
+        }
+
+        [Fact]
+        public void OutlookMessageGetsTheImageInItsTnefWithTheContentId()
+        {
+            Rule("Outlook", "*@example.com");
+            var result = RouteOutlook(0x10130102, Encoding.ASCII.GetBytes("<html><body><p>Fine.</p></body></html>")); // HTML body
+
+            var outlook = Outlook(result.Single());
+            var image = outlook.BodyParts.OfType<MimePart>().Single(p => p.ContentType.IsMimeType("image", "png"));
+            Assert.Contains(HtmlDisclaimer + "<img src=\"cid:" + image.ContentId + "\"", outlook.HtmlBody);
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 // Stand-in for the Exchange transport API, namespace Microsoft.Exchange.Data.Transport.Email: the
 // message as an agent reads and changes it (subject, addresses, body, attachments), held as a
 // MimeKit message.
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
@@ -203,9 +204,39 @@ namespace Microsoft.Exchange.Data.Transport.Email
             get { return new MimeDocument(m_mime); }
         }
 
+        /// <summary>
+        /// Outlook's body in the TNEF part (HTML or RTF) where there is one, else the MIME body.
+        /// </summary>
         public Body Body
         {
-            get { return new Body(FindBodyPart(m_mime.Body)); }
+            get
+            {
+                TnefContent tnef = Tnef;
+                if (tnef != null)
+                {
+                    if (tnef.MessageProperty(TnefContent.TagHtml) != null)
+                        return new Body(tnef, BodyFormat.Html);
+                    if (tnef.MessageProperty(TnefContent.TagRtfCompressed) != null)
+                        return new Body(tnef, BodyFormat.Rtf);
+                }
+                return new Body(FindBodyPart(m_mime.Body));
+            }
+        }
+
+        /// <summary>
+        /// The content of the TNEF part, null when there is none.
+        /// </summary>
+        internal TnefContent Tnef
+        {
+            get
+            {
+                foreach (MimeEntity entity in m_mime.BodyParts)
+                {
+                    if (entity.ContentType.IsMimeType("application", "ms-tnef") || entity.ContentType.IsMimeType("application", "vnd.ms-tnef"))
+                        return new TnefContent((MimeKit.MimePart)entity);
+                }
+                return null;
+            }
         }
 
         public AttachmentCollection Attachments
@@ -268,16 +299,26 @@ namespace Microsoft.Exchange.Data.Transport.Email
     public class Body
     {
         private TextPart m_part;
+        private TnefContent m_tnef;
+        private BodyFormat m_tnefFormat;
 
         internal Body(TextPart part)
         {
             m_part = part;
         }
 
+        internal Body(TnefContent tnef, BodyFormat format)
+        {
+            m_tnef = tnef;
+            m_tnefFormat = format;
+        }
+
         public BodyFormat BodyFormat
         {
             get
             {
+                if (m_tnef != null)
+                    return m_tnefFormat;
                 if (m_part == null)
                     return BodyFormat.None;
                 if (m_part.IsHtml)
@@ -289,12 +330,18 @@ namespace Microsoft.Exchange.Data.Transport.Email
         }
 
         /// <summary>
-        /// The charset of the body; MIME's us-ascii when the part names none.
+        /// The charset of the body; MIME's us-ascii when the part names none. A TNEF body is in
+        /// the message's internet code page.
         /// </summary>
         public string CharsetName
         {
             get
             {
+                if (m_tnef != null)
+                {
+                    byte[] cpid = m_tnef.MessageProperty(0x3FDE0003);
+                    return cpid == null ? "us-ascii" : System.Text.Encoding.GetEncoding(BitConverter.ToInt32(cpid, 0)).WebName;
+                }
                 if (m_part == null)
                     return null;
                 return m_part.ContentType.Charset ?? "us-ascii";
@@ -306,6 +353,12 @@ namespace Microsoft.Exchange.Data.Transport.Email
         /// </summary>
         public Stream GetContentReadStream()
         {
+            if (m_tnef != null)
+            {
+                if (m_tnefFormat == BodyFormat.Html)
+                    return new MemoryStream(m_tnef.MessageProperty(TnefContent.TagHtml));
+                return new MemoryStream(TnefContent.UnpackRtf(m_tnef.MessageProperty(TnefContent.TagRtfCompressed)));
+            }
             var memory = new MemoryStream();
             if (m_part != null && m_part.Content != null)
                 m_part.Content.DecodeTo(memory);
@@ -323,20 +376,35 @@ namespace Microsoft.Exchange.Data.Transport.Email
 
         public Stream GetContentWriteStream(string strCharset)
         {
+            if (m_tnef != null)
+            {
+                if (m_tnefFormat == BodyFormat.Html)
+                    return new ContentWriteStream(bytes => m_tnef.SetProperty(-1, TnefContent.TagHtml, bytes));
+                return new ContentWriteStream(bytes => m_tnef.SetProperty(-1, TnefContent.TagRtfCompressed, TnefContent.PackRtf(bytes)));
+            }
             return new ContentWriteStream(m_part, strCharset);
         }
     }
 
     /// <summary>
-    /// An attachment of the message.
+    /// An attachment of the message: a MIME part, or for a message with a TNEF part one of the
+    /// TNEF's attachments (which has no MIME part).
     /// </summary>
     public class Attachment
     {
         private MimeKit.MimePart m_part;
+        private TnefContent m_tnef;
+        private int m_iTnefIndex;
 
         internal Attachment(MimeKit.MimePart part)
         {
             m_part = part;
+        }
+
+        internal Attachment(TnefContent tnef, int iIndex)
+        {
+            m_tnef = tnef;
+            m_iTnefIndex = iIndex;
         }
 
         internal MimeKit.MimePart Part
@@ -344,19 +412,35 @@ namespace Microsoft.Exchange.Data.Transport.Email
             get { return m_part; }
         }
 
+        internal int TnefIndex
+        {
+            get { return m_iTnefIndex; }
+        }
+
         public string FileName
         {
-            get { return m_part.FileName; }
-            set { m_part.FileName = value; }
+            get { return m_tnef != null ? m_tnef.Items[m_iTnefIndex].FileName : m_part.FileName; }
+            set
+            {
+                if (m_tnef != null)
+                    m_tnef.SetProperty(m_iTnefIndex, TnefContent.TagAttachLongFilenameW, TnefContent.UnicodeValue(value));
+                else
+                    m_part.FileName = value;
+            }
         }
 
         public string ContentType
         {
-            get { return m_part.ContentType.MimeType; }
+            get { return m_tnef != null ? m_tnef.Items[m_iTnefIndex].ContentType : m_part.ContentType.MimeType; }
             set
             {
                 if (string.IsNullOrEmpty(value))
                     return;
+                if (m_tnef != null)
+                {
+                    m_tnef.SetProperty(m_iTnefIndex, TnefContent.TagAttachMimeTagW, TnefContent.UnicodeValue(value));
+                    return;
+                }
                 MimeKit.ContentType type = MimeKit.ContentType.Parse(value);
                 m_part.ContentType.MediaType = type.MediaType;
                 m_part.ContentType.MediaSubtype = type.MediaSubtype;
@@ -365,11 +449,13 @@ namespace Microsoft.Exchange.Data.Transport.Email
 
         public Microsoft.Exchange.Data.Mime.MimePart MimePart
         {
-            get { return new Microsoft.Exchange.Data.Mime.MimePart(m_part); }
+            get { return m_part == null ? null : new Microsoft.Exchange.Data.Mime.MimePart(m_part); }
         }
 
         public Stream GetContentReadStream()
         {
+            if (m_tnef != null)
+                return new MemoryStream(m_tnef.Items[m_iTnefIndex].Data);
             var memory = new MemoryStream();
             if (m_part.Content != null)
                 m_part.Content.DecodeTo(memory);
@@ -378,28 +464,32 @@ namespace Microsoft.Exchange.Data.Transport.Email
         }
 
         /// <summary>
-        /// What is written replaces the content, base64 encoded, when the stream is closed.
+        /// What is written replaces the content (base64 encoded, or the TNEF's attachment data)
+        /// when the stream is closed.
         /// </summary>
         public Stream GetContentWriteStream()
         {
+            if (m_tnef != null)
+                return new ContentWriteStream(bytes => m_tnef.SetProperty(m_iTnefIndex, TnefContent.TagAttachDataBin, bytes));
             return new ContentWriteStream(m_part, null);
         }
 
         public override bool Equals(object obj)
         {
             Attachment other = obj as Attachment;
-            return other != null && other.m_part == m_part;
+            return other != null && other.m_part == m_part && other.m_iTnefIndex == m_iTnefIndex;
         }
 
         public override int GetHashCode()
         {
-            return m_part.GetHashCode();
+            return m_part != null ? m_part.GetHashCode() : m_iTnefIndex;
         }
     }
 
     /// <summary>
-    /// The attachments of the message: every leaf part but the body. An added attachment joins
-    /// the message's multipart/mixed, which is made around the old content where there is none.
+    /// The attachments of the message: every leaf part but the body, or those in the TNEF part
+    /// where there is one. An added attachment joins the TNEF, or the message's multipart/mixed,
+    /// which is made around the old content where there is none.
     /// </summary>
     public class AttachmentCollection : IEnumerable<Attachment>
     {
@@ -414,9 +504,17 @@ namespace Microsoft.Exchange.Data.Transport.Email
         {
             get
             {
+                var result = new List<Attachment>();
+                TnefContent tnef = m_message.Tnef;
+                if (tnef != null)
+                {
+                    int iCount = tnef.Items.Count;
+                    for (int i = 0; i < iCount; i++)
+                        result.Add(new Attachment(tnef, i));
+                    return result;
+                }
                 MimeMessage mime = m_message.Mime;
                 TextPart body = EmailMessage.FindBodyPart(mime.Body);
-                var result = new List<Attachment>();
                 foreach (MimeEntity entity in mime.BodyParts)
                 {
                     MimeKit.MimePart part = entity as MimeKit.MimePart;
@@ -458,6 +556,13 @@ namespace Microsoft.Exchange.Data.Transport.Email
 
         public Attachment Add(string fileName, string contentType)
         {
+            TnefContent tnef = m_message.Tnef;
+            if (tnef != null)
+            {
+                tnef.AddItem(fileName, contentType);
+                return new Attachment(tnef, tnef.Items.Count - 1);
+            }
+
             MimeKit.ContentType type = MimeKit.ContentType.Parse(contentType);
             var part = new MimeKit.MimePart(type.MediaType, type.MediaSubtype);
             part.ContentDisposition = new ContentDisposition(ContentDisposition.Attachment);
@@ -481,6 +586,14 @@ namespace Microsoft.Exchange.Data.Transport.Email
 
         public bool Remove(Attachment attachment)
         {
+            if (attachment.Part == null)
+            {
+                TnefContent tnef = m_message.Tnef;
+                if (tnef == null || attachment.TnefIndex >= tnef.Items.Count)
+                    return false;
+                tnef.RemoveItem(attachment.TnefIndex);
+                return true;
+            }
             var iter = new MimeIterator(m_message.Mime);
             while (iter.MoveNext())
             {
@@ -505,32 +618,40 @@ namespace Microsoft.Exchange.Data.Transport.Email
     }
 
     /// <summary>
-    /// Collects what is written and puts it into the part as its new content when closed.
+    /// Collects what is written and hands it on when the stream is closed.
     /// </summary>
     internal class ContentWriteStream : MemoryStream
     {
-        private MimeKit.MimePart m_part;
-        private string m_strCharset;
-        private bool m_bClosed;
+        private Action<byte[]> m_onClose;
 
-        public ContentWriteStream(MimeKit.MimePart part, string strCharset)
+        public ContentWriteStream(Action<byte[]> onClose)
         {
-            m_part = part;
-            m_strCharset = strCharset;
+            m_onClose = onClose;
+        }
+
+        /// <summary>
+        /// Puts the bytes into the part as its new content (in the given charset when not null).
+        /// </summary>
+        public ContentWriteStream(MimeKit.MimePart part, string strCharset)
+            : this(bytes =>
+            {
+                if (strCharset != null)
+                    part.ContentType.Charset = strCharset;
+                part.Content = new MimeContent(new MemoryStream(bytes));
+                ContentEncoding encoding = part.ContentTransferEncoding;
+                if (encoding == ContentEncoding.Default || encoding == ContentEncoding.SevenBit)
+                    part.ContentTransferEncoding = part.GetBestEncoding(EncodingConstraint.SevenBit);
+            })
+        {
         }
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && !m_bClosed && m_part != null)
+            if (disposing && m_onClose != null)
             {
-                m_bClosed = true;
-                var content = new MemoryStream(ToArray());
-                if (m_strCharset != null)
-                    m_part.ContentType.Charset = m_strCharset;
-                m_part.Content = new MimeContent(content);
-                ContentEncoding encoding = m_part.ContentTransferEncoding;
-                if (encoding == ContentEncoding.Default || encoding == ContentEncoding.SevenBit)
-                    m_part.ContentTransferEncoding = m_part.GetBestEncoding(EncodingConstraint.SevenBit);
+                Action<byte[]> onClose = m_onClose;
+                m_onClose = null;
+                onClose(ToArray());
             }
             base.Dispose(disposing);
         }

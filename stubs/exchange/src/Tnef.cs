@@ -175,15 +175,22 @@ namespace Microsoft.Exchange.Data.ContentTypes.Tnef
     }
 
     /// <summary>
-    /// Reads a TNEF stream attribute by attribute.
+    /// Reads a TNEF stream attribute by attribute. The raw value of an attribute is all its data
+    /// as it stands in the stream (MimeKit's reader holds back the property count of the property
+    /// attributes, so it is copied from the stream here).
     /// </summary>
     public class TnefReader : IDisposable
     {
         private Mk.TnefReader m_reader;
+        private byte[] m_data;
+        private int m_iRawRead;
 
         public TnefReader(Stream inputStream, int defaultMessageCodepage, TnefComplianceMode complianceMode)
         {
-            m_reader = new Mk.TnefReader(inputStream, defaultMessageCodepage,
+            var memory = new MemoryStream();
+            inputStream.CopyTo(memory);
+            m_data = memory.ToArray();
+            m_reader = new Mk.TnefReader(new MemoryStream(m_data), defaultMessageCodepage,
                 complianceMode == TnefComplianceMode.Strict ? Mk.TnefComplianceMode.Strict : Mk.TnefComplianceMode.Loose);
         }
 
@@ -219,12 +226,16 @@ namespace Microsoft.Exchange.Data.ContentTypes.Tnef
 
         public bool ReadNextAttribute()
         {
+            m_iRawRead = 0;
             return m_reader.ReadNextAttribute();
         }
 
         public int ReadAttributeRawValue(byte[] buffer, int offset, int count)
         {
-            return m_reader.ReadAttributeRawValue(buffer, offset, count);
+            int n = Math.Min(count, m_reader.AttributeRawValueLength - m_iRawRead);
+            Array.Copy(m_data, m_reader.AttributeRawValueStreamOffset + m_iRawRead, buffer, offset, n);
+            m_iRawRead += n;
+            return n;
         }
 
         public void Close()
@@ -239,13 +250,17 @@ namespace Microsoft.Exchange.Data.ContentTypes.Tnef
     }
 
     /// <summary>
-    /// Reads the MAPI properties of the current attribute. An object value starts with the
-    /// interface id of the object; ObjectIid takes it, the raw value is the rest.
+    /// Reads the MAPI properties of the current attribute. The raw value of a string, binary or
+    /// object value is its bytes without the length and padding around them; an object value
+    /// starts with the interface id of the object, which ObjectIid takes, the raw value is the
+    /// rest.
     /// </summary>
     public class TnefPropertyReader
     {
         private Mk.TnefPropertyReader m_reader;
-        private byte[] m_objectValue;
+        private byte[] m_value;
+        private int m_iValueStart;
+        private int m_iRead;
 
         internal TnefPropertyReader(Mk.TnefPropertyReader reader)
         {
@@ -254,19 +269,19 @@ namespace Microsoft.Exchange.Data.ContentTypes.Tnef
 
         public bool ReadNextProperty()
         {
-            m_objectValue = null;
+            m_value = null;
             return m_reader.ReadNextProperty();
         }
 
         public bool ReadNextValue()
         {
-            m_objectValue = null;
+            m_value = null;
             return m_reader.ReadNextValue();
         }
 
         public TnefPropertyTag PropertyTag
         {
-            get { return new TnefPropertyTag((int)m_reader.PropertyTag); }
+            get { return new TnefPropertyTag((TnefPropertyId)m_reader.PropertyTag.Id, (TnefPropertyType)m_reader.PropertyTag.TnefType); }
         }
 
         public TnefNameId PropertyNameId
@@ -316,56 +331,75 @@ namespace Microsoft.Exchange.Data.ContentTypes.Tnef
 
         public int RawValueLength
         {
-            get { return m_objectValue != null ? m_objectValue.Length - 16 : m_reader.RawValueLength; }
+            get { return IsVariableLength ? Value.Length - m_iValueStart : m_reader.RawValueLength; }
         }
 
         public Guid ObjectIid
         {
             get
             {
-                LoadObjectValue();
                 byte[] iid = new byte[16];
-                Array.Copy(m_objectValue, iid, Math.Min(16, m_objectValue.Length));
+                Array.Copy(Value, iid, Math.Min(16, Value.Length));
                 return new Guid(iid);
             }
         }
 
         public int ReadRawValue(byte[] buffer, int offset, int count)
         {
-            if (m_objectValue == null)
+            if (!IsVariableLength)
                 return m_reader.ReadRawValue(buffer, offset, count);
-            int n = Math.Min(count, m_objectValue.Length - 16);
-            Array.Copy(m_objectValue, 16, buffer, offset, n);
+            int n = Math.Min(count, Value.Length - m_iRead);
+            Array.Copy(Value, m_iRead, buffer, offset, n);
+            m_iRead += n;
             return n;
         }
 
         public Stream GetRawValueReadStream()
         {
-            if (!IsObjectProperty)
+            if (!IsVariableLength)
                 return m_reader.GetRawValueReadStream();
-            LoadObjectValue();
-            return new MemoryStream(m_objectValue, 16, Math.Max(0, m_objectValue.Length - 16));
+            return new MemoryStream(Value, m_iValueStart, Value.Length - m_iValueStart);
         }
 
         public string ReadValueAsString()
         {
-            return m_reader.ReadValueAsString();
+            if (m_value == null)
+                return m_reader.ReadValueAsString();
+            Encoding encoding = PropertyTag.ValueTnefType == TnefPropertyType.Unicode ? Encoding.Unicode : Encoding.Default;
+            return encoding.GetString(m_value).TrimEnd('\0');
         }
 
         public byte[] ReadValueAsBytes()
         {
-            return m_reader.ReadValueAsBytes();
+            if (m_value == null)
+                return m_reader.ReadValueAsBytes();
+            return m_value;
         }
 
-        private void LoadObjectValue()
+        private bool IsVariableLength
         {
-            if (m_objectValue != null)
-                return;
-            using (Stream stream = m_reader.GetRawValueReadStream())
+            get
             {
-                var memory = new MemoryStream();
-                stream.CopyTo(memory);
-                m_objectValue = memory.ToArray();
+                TnefPropertyType type = PropertyTag.ValueTnefType;
+                return type == TnefPropertyType.String8 || type == TnefPropertyType.Unicode ||
+                    type == TnefPropertyType.Binary || type == TnefPropertyType.Object;
+            }
+        }
+
+        /// <summary>
+        /// The current string, binary or object value, read once.
+        /// </summary>
+        private byte[] Value
+        {
+            get
+            {
+                if (m_value == null)
+                {
+                    m_value = m_reader.ReadValueAsBytes();
+                    m_iValueStart = IsObjectProperty ? 16 : 0;
+                    m_iRead = m_iValueStart;
+                }
+                return m_value;
             }
         }
     }
