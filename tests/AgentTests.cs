@@ -226,17 +226,26 @@ namespace ExchangeRules.Tests
         }
 
         [Fact]
-        public void ArchiveFileIsWrittenUnderTheConfiguredName()
+        public void ArchiveFileIsWrittenUnderTheConfiguredNameInTheDefaultFolder()
         {
             Rule("Archive", "*@example.com");
             m_settings.Archiving.ArchivingActivated = true;
-            m_settings.Archiving.ArchiveFolderPath = Path.Combine(m_dir, "archive");
-            m_settings.Archiving.EmlFilenameFormat = "[sender] to [recipients] - [subject]";
+            m_settings.Archiving.EmlFilenameFormat = "[sender] to [recipients] - [subject] " + Guid.NewGuid();
             Route("text/plain; charset=us-ascii", "Fine.\r\n");
 
-            string file = Path.Combine(m_dir, "archive", "ann@example.com to bob@example.org - Report.eml");
-            Assert.True(File.Exists(file));
-            Assert.Contains(TextDisclaimer, Body(MimeMessage.Load(file)));
+            // The default folder is "Archive" beside ExchangeRulesLib.dll.
+            string file = Path.Combine(Path.GetDirectoryName(typeof(CSettings).Assembly.Location), "Archive",
+                m_settings.Archiving.EmlFilenameFormat.Replace("[sender]", "ann@example.com")
+                .Replace("[recipients]", "bob@example.org").Replace("[subject]", "Report") + ".eml");
+            try
+            {
+                Assert.True(File.Exists(file));
+                Assert.Contains(TextDisclaimer, Body(MimeMessage.Load(file)));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
     }
 }
