@@ -43,11 +43,6 @@ namespace Microsoft.Exchange.Data.Transport.Email
         {
             get { return m_mailbox.Address; }
         }
-
-        public string DisplayName
-        {
-            get { return m_mailbox.Name; }
-        }
     }
 
     /// <summary>
@@ -173,7 +168,7 @@ namespace Microsoft.Exchange.Data.Transport.Email
                     return MessageSecurityType.ClearSigned;
                 if (body != null && body.ContentType.IsMimeType("multipart", "encrypted"))
                     return MessageSecurityType.Encrypted;
-                if (body != null && body.ContentType.IsMimeType("application", "*pkcs7-mime"))
+                if (body != null && (body.ContentType.IsMimeType("application", "pkcs7-mime") || body.ContentType.IsMimeType("application", "x-pkcs7-mime")))
                 {
                     string strType = body.ContentType.Parameters["smime-type"];
                     return strType != null && strType.ToLowerInvariant() == "signed-data"

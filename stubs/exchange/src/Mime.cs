@@ -238,11 +238,6 @@ namespace Microsoft.Exchange.Data.Mime
             return m_header;
         }
 
-        public string Name
-        {
-            get { return m_header != null ? m_header.Field : m_strName; }
-        }
-
         /// <summary>
         /// The decoded value, without the folding.
         /// </summary>

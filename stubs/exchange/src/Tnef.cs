@@ -238,11 +238,6 @@ namespace Microsoft.Exchange.Data.ContentTypes.Tnef
             return n;
         }
 
-        public void Close()
-        {
-            m_reader.Close();
-        }
-
         public void Dispose()
         {
             m_reader.Dispose();
