@@ -1,6 +1,11 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
+using Microsoft.Exchange.Data.ContentTypes.Tnef;
+using MimeKit;
+using SentItemsUpdater.Interface;
 using SentItemsUpdater.UI;
 using SentItemsUpdater.UI.Support;
 using ServiceControlManager;
@@ -9,7 +14,8 @@ using Xunit;
 namespace ExchangeRules.Tests
 {
     /// <summary>
-    /// The Sent Items Updater installer against the Exchange Management Shell and service control
+    /// The Sent Items Updater client (013) and installer (012). The client against the service
+    /// stand-in; the installer against the Exchange Management Shell and service control
     /// manager stand-ins, each test with its own organization, services and transcript.
     /// </summary>
     public class SentItemsUpdaterTests : IDisposable
@@ -78,6 +84,89 @@ namespace ExchangeRules.Tests
             string[] steps = strLog.Split('\n').Where(l => l.Contains("Uninstalling Step - ")).Select(l => l.Substring(l.IndexOf(" - ") + 3).Trim()).ToArray();
             Assert.Equal(install.Steps.Select(s => s.Title).Reverse().ToArray(), steps);
             Assert.Null(Scm.Open(CDefs.ServiceName));
+        }
+    
+        [Fact]
+        public void Retry_RunsTheFailedStepsAgainAndCompletesTheInstall()
+        {
+            CInstallSentItemsUpdater install = FailedInstall();
+            File.Move(m_strServiceExe + ".away", m_strServiceExe);
+            int nTranscript = Transcript.Length;
+
+            FormError formError = new FormError { AllowRetry = true };
+            formError.Shown += (sender, e) => FindButton(formError, "Retry").PerformClick();
+            Assert.Equal(DialogResult.Retry, formError.ShowDialog(install));
+            install.FaildStep = formError.FailedScript;
+
+            Assert.True(install.Install());
+            Assert.All(install.Steps, s => Assert.Equal(Status.OK, s.Status));
+            ServiceRecord service = Scm.Open(CDefs.ServiceName);
+            Assert.Equal(ServiceState.Running, service.State);
+            Assert.Equal("example.com\\Agent X", service.StartName);
+            string strRetry = Transcript.Substring(nTranscript);
+            Assert.Contains("$mc.PSBase.InvokeMethod($method,$inparams,$null)", strRetry);
+            Assert.DoesNotContain("$usersOU.Create(", strRetry);
+            Assert.DoesNotContain("Enable-Mailbox", strRetry);
+        }
+
+        static Button FindButton(Control parent, string strText)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                Button button = control as Button ?? FindButton(control, strText);
+                if (button != null && button.Text == strText)
+                    return button;
+            }
+            return null;
+        }
+
+        [Fact]
+        public void Client_HandsTheSentMessageToTheService()
+        {
+            byte[] searchKey = { 0x12, 0x34, 0xAB, 0xCD };
+            MemoryStream tnef = new MemoryStream();
+            TnefWriter writer = new TnefWriter(tnef, 0);
+            writer.WriteTnefVersion();
+            writer.StartAttribute(TnefAttributeTag.MapiProperties, TnefAttributeLevel.Message);
+            writer.StartProperty(new TnefPropertyTag(0x300B0102));
+            writer.WritePropertyRawValue(searchKey, 0, searchKey.Length);
+            writer.Close();
+            MimeMessage message = new MimeMessage();
+            message.From.Add(new MailboxAddress("Ann", "ann@example.com"));
+            message.To.Add(new MailboxAddress("Bob", "bob@example.com"));
+            message.Subject = "Quarterly report";
+            message.MessageId = "report-1@example.com";
+            TextPart body = new TextPart("plain") { Text = "Hello" };
+            body.ContentType.Charset = "iso-8859-2";
+            message.Body = new Multipart("mixed") { body, new MimePart("application", "ms-tnef") { Content = new MimeContent(new MemoryStream(tnef.ToArray())) } };
+            string strEml = Path.Combine(m_strDir, "sent.eml");
+            message.WriteTo(strEml);
+
+            string strOutput = Path.Combine(m_strDir, "service");
+            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + m_strServiceExe + "\"") { UseShellExecute = false, RedirectStandardOutput = true };
+            info.EnvironmentVariables["SENT_ITEMS_UPDATER_OUTPUT"] = strOutput;
+            using (Process service = Process.Start(info))
+            {
+                try
+                {
+                    service.StandardOutput.ReadLine();
+                    CSentItemsUpdaterClient.Proceed(TransportHost.CTransportHost.LoadMailItem(strEml), new CUpdaterSettings { ReplaceOutlookCopy = true }, true);
+                }
+                finally
+                {
+                    service.Kill();
+                }
+            }
+
+            string strGot = File.ReadAllText(Path.Combine(strOutput, "1.txt"));
+            Assert.Contains("MessageId: <report-1@example.com>", strGot);
+            Assert.Contains("EmailFrom: ann@example.com", strGot);
+            Assert.Contains("Subject: Quarterly report", strGot);
+            Assert.Contains("CharsetName: iso-8859-2", strGot);
+            Assert.Contains("SearchKey: " + Convert.ToBase64String(searchKey), strGot);
+            Assert.Contains("IsResend: True", strGot);
+            Assert.Contains("ReplaceOutlookCopy: True", strGot);
+            Assert.Equal("Quarterly report", MimeMessage.Load(Path.Combine(strOutput, "1.eml")).Subject);
         }
     }
 }

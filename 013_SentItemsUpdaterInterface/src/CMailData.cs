@@ -86,7 +86,7 @@ namespace SentItemsUpdater.Interface
                         TnefPropertyReader pr = reader.PropertyReader;
                         while (pr.ReadNextProperty())
                         {
-                            if (pr.PropertyTag.Id == 0x300B) // Search Key
+                            if (pr.PropertyTag.Id == (TnefPropertyId)0x300B) // Search Key
                             {
                                 data = pr.ReadValueAsBytes();
                                 if (data == null)
