@@ -96,7 +96,10 @@ namespace ExchangeRules.Tests
             FormError formError = new FormError { AllowRetry = true };
             formError.Shown += (sender, e) => FindButton(formError, "Retry").PerformClick();
             Assert.Equal(DialogResult.Retry, formError.ShowDialog(install));
-            install.FaildStep = formError.FailedScript;
+            CFailedScript failed = formError.FailedScript;
+            Assert.Equal(new[] { false, false, false, false, true, true },
+                new[] { failed.CreateUser, failed.CreateMailBox, failed.HiddenMailBox, failed.AddFullAccess, failed.InstallService, failed.StartService });
+            install.FaildStep = failed;
 
             Assert.True(install.Install());
             Assert.All(install.Steps, s => Assert.Equal(Status.OK, s.Status));
