@@ -12,8 +12,8 @@ using Xunit;
 namespace ExchangeRules.Tests
 {
     /// <summary>
-    /// Runs an editor test's body in an application domain of its own, so its windows and
-    /// Mono's window-system state go with it and meet no other test.
+    /// Runs an editor test's body on a thread and in an application domain of its own, so its
+    /// windows and Mono's window-system state go with them and meet no other test.
     /// </summary>
     internal static class EditorDomain
     {
@@ -25,7 +25,16 @@ namespace ExchangeRules.Tests
                 domain.SetData("type", test.GetType().FullName);
                 domain.SetData("dir", strDir);
                 domain.SetData("body", strBody);
-                domain.DoCallBack(RunBody);
+                Exception error = null;
+                System.Threading.Thread thread = new System.Threading.Thread(() =>
+                {
+                    try { domain.DoCallBack(RunBody); }
+                    catch (Exception ex) { error = ex; }
+                });
+                thread.SetApartmentState(System.Threading.ApartmentState.STA);
+                thread.Start();
+                thread.Join();
+                if (error != null) throw new Xunit.Sdk.XunitException(error.ToString());
                 string strError = (string)domain.GetData("error");
                 if (strError != null) throw new Xunit.Sdk.XunitException(strError);
             }
