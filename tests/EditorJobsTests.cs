@@ -103,14 +103,7 @@ namespace ExchangeRules.Tests
         [Fact]
         public void ConvertsTheVisiblePartsBetweenHtmlAndPlainText()
         {
-            EditorDomain.Run(this, m_dir, nameof(ConvertsTheVisiblePartsBetweenHtmlAndPlainTextBody));
-        }
-
-        EditorJobsTests(string strDir)
-        {
-            m_dir = strDir;
-            m_html = Path.Combine(m_dir, "rule.htm");
-            m_text = Path.Combine(m_dir, "rule.txt");
+            EditorProcess.Run(this, nameof(ConvertsTheVisiblePartsBetweenHtmlAndPlainTextBody));
         }
 
         internal void ConvertsTheVisiblePartsBetweenHtmlAndPlainTextBody()
@@ -133,7 +126,7 @@ namespace ExchangeRules.Tests
         [Fact]
         public void ConvertsBetweenRtfAndTheOtherFormats()
         {
-            EditorDomain.Run(this, m_dir, nameof(ConvertsBetweenRtfAndTheOtherFormatsBody));
+            EditorProcess.Run(this, nameof(ConvertsBetweenRtfAndTheOtherFormatsBody));
         }
 
         internal void ConvertsBetweenRtfAndTheOtherFormatsBody()
@@ -163,7 +156,7 @@ namespace ExchangeRules.Tests
         [Fact]
         public void ImportsAnHtmlFileIntoThePartChosenWithAbsoluteImagePaths()
         {
-            EditorDomain.Run(this, m_dir, nameof(ImportsAnHtmlFileIntoThePartChosenWithAbsoluteImagePathsBody));
+            EditorProcess.Run(this, nameof(ImportsAnHtmlFileIntoThePartChosenWithAbsoluteImagePathsBody));
         }
 
         internal void ImportsAnHtmlFileIntoThePartChosenWithAbsoluteImagePathsBody()
@@ -186,7 +179,7 @@ namespace ExchangeRules.Tests
         [Fact]
         public void InsertsTheChosenPlaceholderAtTheCaret()
         {
-            EditorDomain.Run(this, m_dir, nameof(InsertsTheChosenPlaceholderAtTheCaretBody));
+            EditorProcess.Run(this, nameof(InsertsTheChosenPlaceholderAtTheCaretBody));
         }
 
         internal void InsertsTheChosenPlaceholderAtTheCaretBody()
@@ -206,7 +199,7 @@ namespace ExchangeRules.Tests
         [Fact]
         public void PreviewShowsEachFormatWithThePlaceholdersFilled()
         {
-            EditorDomain.Run(this, m_dir, nameof(PreviewShowsEachFormatWithThePlaceholdersFilledBody));
+            EditorProcess.Run(this, nameof(PreviewShowsEachFormatWithThePlaceholdersFilledBody));
         }
 
         internal void PreviewShowsEachFormatWithThePlaceholdersFilledBody()
@@ -230,7 +223,7 @@ namespace ExchangeRules.Tests
         [Fact]
         public void UndoRedoNewAndPartVisibility()
         {
-            EditorDomain.Run(this, m_dir, nameof(UndoRedoNewAndPartVisibilityBody));
+            EditorProcess.Run(this, nameof(UndoRedoNewAndPartVisibilityBody));
         }
 
         internal void UndoRedoNewAndPartVisibilityBody()
@@ -260,7 +253,7 @@ namespace ExchangeRules.Tests
         [Fact]
         public void CaretShowsTheElementInThePropertiesPanelAndTheTagPath()
         {
-            EditorDomain.Run(this, m_dir, nameof(CaretShowsTheElementInThePropertiesPanelAndTheTagPathBody));
+            EditorProcess.Run(this, nameof(CaretShowsTheElementInThePropertiesPanelAndTheTagPathBody));
         }
 
         internal void CaretShowsTheElementInThePropertiesPanelAndTheTagPathBody()
@@ -284,7 +277,7 @@ namespace ExchangeRules.Tests
         [Fact]
         public void LibraryExportsListsPreviewsLoadsRenamesAndDeletes()
         {
-            EditorDomain.Run(this, m_dir, nameof(LibraryExportsListsPreviewsLoadsRenamesAndDeletesBody));
+            EditorProcess.Run(this, nameof(LibraryExportsListsPreviewsLoadsRenamesAndDeletesBody));
         }
 
         internal void LibraryExportsListsPreviewsLoadsRenamesAndDeletesBody()
@@ -317,7 +310,7 @@ namespace ExchangeRules.Tests
         [Fact]
         public void AMissingOrEmptyLibraryFileIsAnEmptyLibrary()
         {
-            EditorDomain.Run(this, m_dir, nameof(AMissingOrEmptyLibraryFileIsAnEmptyLibraryBody));
+            EditorProcess.Run(this, nameof(AMissingOrEmptyLibraryFileIsAnEmptyLibraryBody));
         }
 
         internal void AMissingOrEmptyLibraryFileIsAnEmptyLibraryBody()
@@ -333,7 +326,7 @@ namespace ExchangeRules.Tests
         [Fact]
         public void TheWindowOpensWhereItWasClosed()
         {
-            EditorDomain.Run(this, m_dir, nameof(TheWindowOpensWhereItWasClosedBody));
+            EditorProcess.Run(this, nameof(TheWindowOpensWhereItWasClosedBody));
         }
 
         internal void TheWindowOpensWhereItWasClosedBody()
@@ -350,7 +343,7 @@ namespace ExchangeRules.Tests
         [Fact]
         public void DesignViewEditsChangeOnlyTheTextOfTheSource()
         {
-            EditorDomain.Run(this, m_dir, nameof(DesignViewEditsChangeOnlyTheTextOfTheSourceBody));
+            EditorProcess.Run(this, nameof(DesignViewEditsChangeOnlyTheTextOfTheSourceBody));
         }
 
         internal void DesignViewEditsChangeOnlyTheTextOfTheSourceBody()
@@ -378,7 +371,7 @@ namespace ExchangeRules.Tests
         [Fact]
         public void PastingRichTextAsksFirst()
         {
-            EditorDomain.Run(this, m_dir, nameof(PastingRichTextAsksFirstBody));
+            EditorProcess.Run(this, nameof(PastingRichTextAsksFirstBody));
         }
 
         internal void PastingRichTextAsksFirstBody()

@@ -12,54 +12,57 @@ using Xunit;
 namespace ExchangeRules.Tests
 {
     /// <summary>
-    /// Runs an editor test's body on a thread and in an application domain of its own, so its
-    /// windows and Mono's window-system state go with them and meet no other test.
+    /// Runs each editor window test in a process of its own, so its windows and Mono's
+    /// window-system state meet no other test (dialogs other tests show from other threads hang
+    /// after windows of this process).
     /// </summary>
-    internal static class EditorDomain
+    internal static class EditorProcess
     {
-        public static void Run(object test, string strDir, string strBody)
-        {
-            AppDomain domain = AppDomain.CreateDomain(strBody, null, AppDomain.CurrentDomain.SetupInformation);
-            try
-            {
-                domain.SetData("type", test.GetType().FullName);
-                domain.SetData("dir", strDir);
-                domain.SetData("body", strBody);
-                Exception error = null;
-                System.Threading.Thread thread = new System.Threading.Thread(() =>
-                {
-                    try { domain.DoCallBack(RunBody); }
-                    catch (Exception ex) { error = ex; }
-                });
-                thread.SetApartmentState(System.Threading.ApartmentState.STA);
-                thread.Start();
-                thread.Join();
-                if (error != null) throw new Xunit.Sdk.XunitException(error.ToString());
-                string strError = (string)domain.GetData("error");
-                if (strError != null) throw new Xunit.Sdk.XunitException(strError);
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-            }
-        }
+        const string ProcessVariable = "EXCHANGERULES_EDITOR_TEST";
 
-        static void RunBody()
+        /// <summary>
+        /// In the test's own process (the runner started again for this test alone) runs the
+        /// body; otherwise starts that process and fails with its output when the test fails.
+        /// </summary>
+        public static void Run(object test, string strBody)
         {
-            const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public;
-            Type type = typeof(EditorDomain).Assembly.GetType((string)AppDomain.CurrentDomain.GetData("type"));
-            object test = Activator.CreateInstance(type, flags, null, new object[] { AppDomain.CurrentDomain.GetData("dir") }, null);
-            try
+            if (Environment.GetEnvironmentVariable(ProcessVariable) == strBody)
             {
-                type.GetMethod((string)AppDomain.CurrentDomain.GetData("body"), flags).Invoke(test, null);
+                try
+                {
+                    test.GetType().GetMethod(strBody, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).Invoke(test, null);
+                }
+                catch (System.Reflection.TargetInvocationException ex)
+                {
+                    System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
+                }
+                finally
+                {
+                    EditorTests.DisposeForms();
+                }
+                return;
             }
-            catch (System.Reflection.TargetInvocationException ex)
+            string strTest = test.GetType().FullName + "." + strBody.Substring(0, strBody.Length - "Body".Length);
+            System.Diagnostics.ProcessStartInfo start = new System.Diagnostics.ProcessStartInfo("mono",
+                string.Format("\"{0}\" \"{1}\" -noshadow -parallel none -method \"{2}\"", Environment.GetCommandLineArgs()[0], typeof(EditorProcess).Assembly.Location, strTest));
+            start.UseShellExecute = false;
+            start.RedirectStandardOutput = true;
+            start.RedirectStandardError = true;
+            start.EnvironmentVariables[ProcessVariable] = strBody;
+            using (System.Diagnostics.Process process = System.Diagnostics.Process.Start(start))
             {
-                AppDomain.CurrentDomain.SetData("error", ex.InnerException.ToString());
-            }
-            finally
-            {
-                EditorTests.DisposeForms();
+                System.Threading.Tasks.Task<string> output = process.StandardOutput.ReadToEndAsync();
+                System.Threading.Tasks.Task<string> error = process.StandardError.ReadToEndAsync();
+                if (!process.WaitForExit(120000))
+                {
+                    process.Kill();
+                    throw new Xunit.Sdk.XunitException(strTest + " timed out");
+                }
+                process.WaitForExit();
+                if (process.ExitCode != 0)
+                {
+                    throw new Xunit.Sdk.XunitException(output.Result + error.Result);
+                }
             }
         }
     }
@@ -80,13 +83,6 @@ namespace ExchangeRules.Tests
             m_text = Path.Combine(m_dir, "rule.txt");
             File.WriteAllText(m_html, "<html><body><p>Kind regards, <b>Ann</b></p><img src=\"logo.png\"></body></html>", Encoding.Unicode);
             File.WriteAllText(m_text, "Kind regards, Ann", Encoding.Unicode);
-        }
-
-        EditorTests(string strDir)
-        {
-            m_dir = strDir;
-            m_html = Path.Combine(m_dir, "rule.htm");
-            m_text = Path.Combine(m_dir, "rule.txt");
         }
 
         public void Dispose()
@@ -186,7 +182,7 @@ namespace ExchangeRules.Tests
         [Fact]
         public void SaveAndCloseWritesBothFilesAsUtf16WithTheEdits()
         {
-            EditorDomain.Run(this, m_dir, nameof(SaveAndCloseWritesBothFilesAsUtf16WithTheEditsBody));
+            EditorProcess.Run(this, nameof(SaveAndCloseWritesBothFilesAsUtf16WithTheEditsBody));
         }
 
         internal void SaveAndCloseWritesBothFilesAsUtf16WithTheEditsBody()
@@ -214,7 +210,7 @@ namespace ExchangeRules.Tests
         [Fact]
         public void AutoSaveConvertsAFileThatIsNotUtf16()
         {
-            EditorDomain.Run(this, m_dir, nameof(AutoSaveConvertsAFileThatIsNotUtf16Body));
+            EditorProcess.Run(this, nameof(AutoSaveConvertsAFileThatIsNotUtf16Body));
         }
 
         internal void AutoSaveConvertsAFileThatIsNotUtf16Body()
@@ -238,7 +234,7 @@ namespace ExchangeRules.Tests
         [Fact]
         public void ClosingWithChangesAsksToSave()
         {
-            EditorDomain.Run(this, m_dir, nameof(ClosingWithChangesAsksToSaveBody));
+            EditorProcess.Run(this, nameof(ClosingWithChangesAsksToSaveBody));
         }
 
         internal void ClosingWithChangesAsksToSaveBody()
