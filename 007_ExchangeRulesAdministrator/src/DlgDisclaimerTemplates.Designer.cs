@@ -161,7 +161,7 @@ namespace ExchangeRulesAdministrator
             // 
             // m_images
             // 
-            this.m_images.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("m_images.ImageStream")));
+            this.m_images.Images.Add(Properties.Resources.FileOpen);
             this.m_images.TransparentColor = System.Drawing.Color.Lime;
             this.m_images.Images.SetKeyName(0, "FileOpen.bmp");
             // 

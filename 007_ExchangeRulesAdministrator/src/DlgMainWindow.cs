@@ -1177,7 +1177,7 @@ namespace ExchangeRulesAdministrator
             // 
             // m_images
             // 
-            this.m_images.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("m_images.ImageStream")));
+            this.m_images.Images.AddRange(new System.Drawing.Image[] { Properties.Resources.emptybox, Properties.Resources.greentick });
             this.m_images.TransparentColor = System.Drawing.Color.Fuchsia;
             this.m_images.Images.SetKeyName(0, "emptybox.bmp");
             this.m_images.Images.SetKeyName(1, "greentick.bmp");

@@ -7,7 +7,8 @@ namespace ExchangeRulesAdministrator
         validationNone,
         validationFreeSelection,
         validationNextButton,
-        validationFinishButton
+        validationFinishButton,
+        MoveOut
     }
 
     /// <summary>

@@ -63,6 +63,15 @@ namespace ExchangeRulesClientSupport
         {
             get { return m_listResult; }
         }
+
+        /// <summary>
+        /// Shows the directory's groups; true when the user chose one or more, which Result then
+        /// holds.
+        /// </summary>
+        public bool Proceed(IWin32Window owner)
+        {
+            return CADPickerSupport.Pick(owner, "Select Groups", "Select one or more groups.", "(objectClass=group)", "group", m_listResult);
+        }
     }
 
     public class CADObjectPicker2
@@ -83,6 +92,15 @@ namespace ExchangeRulesClientSupport
         {
             get { return m_listResult; }
         }
+
+        /// <summary>
+        /// Shows the directory's users; true when the user chose one or more, which Result then
+        /// holds.
+        /// </summary>
+        public bool Proceed(IWin32Window owner)
+        {
+            return CADPickerSupport.Pick(owner, "Select Users", "Select one or more users.", "(&(objectClass=user)(objectCategory=person))", "user", m_listResult);
+        }
     }
 
     public class CADOrganizationalUnitPicker
@@ -95,5 +113,37 @@ namespace ExchangeRulesClientSupport
         public string Caption { get; set; }
         public string Description { get; set; }
         public string ContainerDistinguishedName { get; set; }
+
+        /// <summary>
+        /// Shows the directory's organizational units; true when the user chose one, whose name
+        /// ContainerDistinguishedName then holds.
+        /// </summary>
+        public bool Proceed(IWin32Window owner)
+        {
+            List<CADObjectPickerResultItem> result = new List<CADObjectPickerResultItem>();
+            if (!CADPickerSupport.Pick(owner, Caption, Description, "(objectClass=organizationalUnit)", "organizationalUnit", result, false))
+                return false;
+            ContainerDistinguishedName = CADDirectoryPickerDialog.DistinguishedName(result[0].AdsPath);
+            return true;
+        }
+    }
+
+    internal static class CADPickerSupport
+    {
+        /// <summary>
+        /// Fills result with the objects chosen in the picker window; false when cancelled.
+        /// </summary>
+        public static bool Pick(IWin32Window owner, string strCaption, string strDescription, string strFilter, string strClass, List<CADObjectPickerResultItem> result, bool bMultiSelect = true)
+        {
+            using (CADDirectoryPickerDialog dlg = new CADDirectoryPickerDialog(strCaption, strDescription, strFilter, bMultiSelect))
+            {
+                if (dlg.ShowDialog(owner) != DialogResult.OK)
+                    return false;
+                result.Clear();
+                foreach (string strPath in dlg.SelectedPaths)
+                    result.Add(new CADObjectPickerResultItem(CADDirectoryPickerDialog.DistinguishedName(strPath), strPath, strClass, ""));
+                return result.Count > 0;
+            }
+        }
     }
 }
