@@ -518,13 +518,13 @@ namespace ExchangeRulesAdministrator
 
 				CTreeNode<CSelectionTrackItem> selection_track_node = new CTreeNode<CSelectionTrackItem>(new CSelectionTrackItem("Checking rules"));
 
-					UserAddress sender = new UserAddress(strSenderAddress, UserAddress.EnumAddressType.SMTP);
+					UserAddress senderAddress = new UserAddress(strSenderAddress, UserAddress.EnumAddressType.SMTP);
 					
 					CUserFilterOptions options = new CUserFilterOptions();
 					options.DeepSenderAdSearch = true;
 					options.DeepRecipientAdSearch = true;
 					
-					ICollection<CRuleDescDisclaimer> disclaimers = m_rules.FindDisclaimerRules(sender, vecRecipients, m_cache, options, selection_track_node, fakeLogFile);
+					ICollection<CRuleDescDisclaimer> disclaimers = m_rules.FindDisclaimerRules(senderAddress, vecRecipients, m_cache, options, selection_track_node, fakeLogFile);
 					// Null and empty both add the note to the trace.
 					if (disclaimers == null || disclaimers.Count < 1)
 					{
@@ -561,7 +561,7 @@ namespace ExchangeRulesAdministrator
 					foreach (CRuleDescDisclaimer disclaimer in disclaimers)
 					{
 						DisclaimerTextPureText textDisclaimerPureText = new DisclaimerTextPureText(disclaimer.PureTextDisclaimerTemplatePath, false);
-                        UserAdData userData = m_cache.GetUser(sender, fakeLogFile);
+                        UserAdData userData = m_cache.GetUser(senderAddress, fakeLogFile);
                         textDisclaimerPureText.Load(userData);
 
 						DisclaimerTextHtml textDisclaimerHtml = new DisclaimerTextHtml(disclaimer.HtmlDisclaimerTemplatePath, false, false);

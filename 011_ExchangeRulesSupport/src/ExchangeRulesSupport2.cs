@@ -280,6 +280,14 @@ namespace ExchangeRulesSupport
 			return string.IsNullOrEmpty(strDomain) ? Environment.MachineName : strDomain;
 		}
 
+		/// <summary>
+		/// Compile-level only until the directory lookups (issue 3) land: no user.
+		/// </summary>
+		public static string GetCurrentUserDN()
+		{
+			return "";
+		}
+
 		public static Group FindHtmlTag(string strTag, string strHtml)
 		{
 			try

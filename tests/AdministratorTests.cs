@@ -1,0 +1,403 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using ExchangeRulesAdministrator;
+using ExchangeRulesLib;
+using Xunit;
+
+namespace ExchangeRules.Tests
+{
+    /// <summary>
+    /// The administrator's jobs through its main window and rule editor. Modal dialogs are driven
+    /// by a timer that acts on each dialog as it opens (Dialogs.Expect), so the handlers run as the
+    /// program joins them.
+    /// </summary>
+    public class AdministratorTests : IDisposable
+    {
+        readonly string m_dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+        readonly string m_dat = Path.Combine(Path.GetDirectoryName(typeof(CSettings).Assembly.Location), "ExchangeRules.dat");
+        readonly List<Form> m_forms = new List<Form>();
+
+        public AdministratorTests()
+        {
+            Directory.CreateDirectory(m_dir);
+            File.Delete(m_dat);
+        }
+
+        public void Dispose()
+        {
+            foreach (Form f in m_forms)
+            {
+                if (f is DlgMainWindow)
+                    Set(f, "m_bDirty", false);
+                f.Dispose();
+            }
+            File.Delete(m_dat);
+            Directory.Delete(m_dir, true);
+        }
+
+        #region helpers
+
+        internal static T Get<T>(object o, string strField)
+        {
+            return (T)o.GetType().GetField(strField, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        }
+
+        internal static void Set(object o, string strField, object value)
+        {
+            o.GetType().GetField(strField, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(o, value);
+        }
+
+        internal static void Click(Form f, string strButton)
+        {
+            Get<Button>(f, strButton).PerformClick();
+        }
+
+        /// <summary>A pair of UTF-16 templates, as the editor writes them.</summary>
+        string Template(string strName)
+        {
+            string strPath = Path.Combine(m_dir, strName);
+            File.WriteAllText(strPath + ".html", "<html><body>Disclaimer " + strName + "</body></html>", Encoding.Unicode);
+            File.WriteAllText(strPath + ".txt", "Disclaimer " + strName, Encoding.Unicode);
+            return strPath;
+        }
+
+        /// <summary>Fills the editor's general and templates pages and confirms it.</summary>
+        Action<Form> FillEditor(string strName, string strDescription)
+        {
+            string strTemplate = Template(strName);
+            return f =>
+            {
+                Get<TextBox>(Get<DlgDisclaimerGeneral>(f, "m_wndPageGeneral"), "m_wndRuleName").Text = strName;
+                Get<TextBox>(Get<DlgDisclaimerGeneral>(f, "m_wndPageGeneral"), "m_wndRuleDesc").Text = strDescription;
+                Get<TextBox>(Get<DlgDisclaimerTemplates>(f, "m_wndPageTemplates"), "m_wndHtmlTemplatePath").Text = strTemplate + ".html";
+                Get<TextBox>(Get<DlgDisclaimerTemplates>(f, "m_wndPageTemplates"), "m_wndPureTextTemplatePath").Text = strTemplate + ".txt";
+                Click(f, "m_wndButtonOK");
+            };
+        }
+
+        DlgMainWindow OpenMainWindow()
+        {
+            DlgMainWindow wnd = new DlgMainWindow();
+            m_forms.Add(wnd);
+            wnd.Show();
+            Application.DoEvents();
+            return wnd;
+        }
+
+        /// <summary>Stores rules as a saved settings file, for the main window to load.</summary>
+        void StoreRules(params string[] names)
+        {
+            CSettings settings = new CSettings();
+            foreach (string strName in names)
+            {
+                string strTemplate = Template(strName);
+                settings.RulesContainer.Add(new CRuleDescDisclaimer(strName)
+                {
+                    HtmlDisclaimerTemplatePath = strTemplate + ".html",
+                    PureTextDisclaimerTemplatePath = strTemplate + ".txt"
+                });
+            }
+            settings.Store();
+        }
+
+        static void Menu(DlgMainWindow wnd, string strItem)
+        {
+            Get<ToolStripItem>(wnd, strItem).PerformClick();
+        }
+
+        static ListView List(DlgMainWindow wnd)
+        {
+            return Get<ListView>(wnd, "m_wndRulesList");
+        }
+
+        static string[] Names(DlgMainWindow wnd)
+        {
+            return List(wnd).Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).ToArray();
+        }
+
+        static CRuleDescContainer Rules(DlgMainWindow wnd)
+        {
+            return Get<CSettings>(wnd, "m_settings").RulesContainer;
+        }
+
+        static void Select(DlgMainWindow wnd, int index)
+        {
+            List(wnd).Items[index].Selected = true;
+            Application.DoEvents();
+        }
+
+        #endregion
+
+        [Fact]
+        public void AddRuleFromEachTemplate()
+        {
+            DlgMainWindow wnd = OpenMainWindow();
+            string[] items = { "m_menuAddCustomDisclaimer", "m_menuAddInternalDisclaimer", "m_menuAddExternalDisclaimer", "m_menuAddInternalOutgoingDisclaimer" };
+            for (int i = 0; i < items.Length; i++)
+            {
+                Dialogs.Expect<DlgEditDisclaimer>(FillEditor("Rule " + i, "Description " + i));
+                Menu(wnd, items[i]);
+                Dialogs.AssertDone();
+            }
+
+            Assert.Equal(new[] { "Rule 0", "Rule 1", "Rule 2", "Rule 3" }, Names(wnd));
+            CRuleDescDisclaimer[] rules = Rules(wnd).Cast<CRuleDescDisclaimer>().ToArray();
+            Assert.All(rules, r => Assert.True(r.Active));
+            Assert.Empty(rules[0].AcceptedSenders);
+            Assert.IsType<CUserFilterInternalUser>(rules[1].AcceptedRecipients.Single());
+            Assert.IsType<CUserFilterExternalUser>(rules[2].AcceptedRecipients.Single());
+            Assert.Equal("*", rules[3].AcceptedRecipients.Cast<CUserFilterSmtpAddressRecipients>().Single().CondtionString());
+            Assert.Equal("Description 3", rules[3].Description);
+            Assert.EndsWith("Rule 3.html", rules[3].HtmlDisclaimerTemplatePath);
+            Assert.Equal("Active rules: 4", Get<ToolStripStatusLabel>(wnd, "m_wndStatusActiveRules").Text);
+            Assert.Contains("(changes not saved)", wnd.Text);
+        }
+
+        [Fact]
+        public void EditChangesTheRuleOnlyOnOK()
+        {
+            StoreRules("Footer");
+            DlgMainWindow wnd = OpenMainWindow();
+            CRuleDesc original = Rules(wnd)[0];
+
+            Dialogs.Expect<DlgEditDisclaimer>(f =>
+            {
+                Get<TextBox>(Get<DlgDisclaimerGeneral>(f, "m_wndPageGeneral"), "m_wndRuleName").Text = "Cancelled";
+                Click(f, "m_wndButtonCancel");
+            });
+            Menu(wnd, "m_menuEdit");
+            Dialogs.AssertDone();
+            Assert.Equal(new[] { "Footer" }, Names(wnd));
+            Assert.Same(original, Rules(wnd)[0]);
+
+            Dialogs.Expect<DlgEditDisclaimer>(FillEditor("Signature", "Edited"));
+            Menu(wnd, "m_wndButtonEdit");
+            Dialogs.AssertDone();
+            Assert.Equal(new[] { "Signature" }, Names(wnd));
+            Assert.Equal("Signature", Rules(wnd)[0].Name);
+            Assert.Equal("Footer", original.Name);
+            Assert.Equal("Edited", Get<TextBox>(wnd, "m_wndRuleDesc").Text);
+        }
+
+        [Fact]
+        public void RemoveAsksAndRemovesTheSelectedRule()
+        {
+            StoreRules("A", "B");
+            DlgMainWindow wnd = OpenMainWindow();
+            Select(wnd, 1);
+
+            Dialogs.Expect(Dialogs.Answer(DialogResult.No));
+            Menu(wnd, "m_menuRemove");
+            Dialogs.AssertDone();
+            Assert.Equal(new[] { "A", "B" }, Names(wnd));
+
+            Dialogs.Expect(Dialogs.Answer(DialogResult.Yes));
+            Menu(wnd, "m_menuRemove");
+            Dialogs.AssertDone();
+            Assert.Equal(new[] { "A" }, Names(wnd));
+            Assert.Equal("A", Rules(wnd).Single().Name);
+        }
+
+        [Fact]
+        public void CloneCopiesTheRuleAndItsTemplates()
+        {
+            StoreRules("Footer");
+            DlgMainWindow wnd = OpenMainWindow();
+            Select(wnd, 0);
+
+            Dialogs.Expect<DlgCloneRuleName>(f =>
+            {
+                Get<TextBox>(f, "m_wndTextBoxName").Text = "Footer EU";
+                Click(f, "m_wndButtonOK");
+            });
+            Menu(wnd, "m_menuCloneRule");
+            Dialogs.AssertDone();
+
+            Assert.Equal(new[] { "Footer", "Footer EU" }, Names(wnd));
+            CRuleDescDisclaimer clone = (CRuleDescDisclaimer)Rules(wnd)[1];
+            Assert.Equal(Path.Combine(m_dir, "Footer EU.html"), clone.HtmlDisclaimerTemplatePath);
+            Assert.Equal("Disclaimer Footer", File.ReadAllText(clone.PureTextDisclaimerTemplatePath));
+            Assert.EndsWith("Footer.html", ((CRuleDescDisclaimer)Rules(wnd)[0]).HtmlDisclaimerTemplatePath);
+        }
+
+        [Fact]
+        public void MoveUpAndDownKeepListAndRulesInStep()
+        {
+            StoreRules("A", "B", "C");
+            DlgMainWindow wnd = OpenMainWindow();
+            Select(wnd, 2);
+
+            Menu(wnd, "m_menuMoveUp");
+            Assert.Equal(new[] { "A", "C", "B" }, Names(wnd));
+            Assert.Equal(new[] { "A", "C", "B" }, Rules(wnd).Select(r => r.Name));
+            Menu(wnd, "m_menuMoveUp");
+            Assert.False(Get<ToolStripItem>(wnd, "m_menuMoveUp").Enabled);
+            Menu(wnd, "m_menuMoveDown");
+            Menu(wnd, "m_menuMoveDown");
+            Assert.Equal(new[] { "A", "B", "C" }, Rules(wnd).Select(r => r.Name));
+            Assert.Equal(new[] { "A", "B", "C" }, Names(wnd));
+        }
+
+        [Fact]
+        public void SaveAndReloadKeepRulesAndActiveState()
+        {
+            StoreRules("A", "B");
+            DlgMainWindow wnd = OpenMainWindow();
+            Assert.Equal("Active rules: 2", Get<ToolStripStatusLabel>(wnd, "m_wndStatusActiveRules").Text);
+            List(wnd).Items[0].Checked = false;
+            Application.DoEvents();
+            Assert.Equal("Active rules: 1", Get<ToolStripStatusLabel>(wnd, "m_wndStatusActiveRules").Text);
+            Menu(wnd, "m_menuSave");
+            Assert.DoesNotContain("(changes not saved)", wnd.Text);
+
+            DlgMainWindow reopened = OpenMainWindow();
+            Assert.Equal(new[] { "A", "B" }, Names(reopened));
+            Assert.Equal(new[] { false, true }, List(reopened).Items.Cast<ListViewItem>().Select(i => i.Checked));
+            Assert.False(Rules(reopened)[0].Active);
+        }
+
+        [Fact]
+        public void ClosingWithChangesAsksToSave()
+        {
+            StoreRules("A", "B");
+            DlgMainWindow wnd = OpenMainWindow();
+            Select(wnd, 1);
+            Menu(wnd, "m_menuMoveUp");
+
+            Dialogs.Expect(Dialogs.Answer(DialogResult.Cancel));
+            wnd.Close();
+            Dialogs.AssertDone();
+            Assert.True(wnd.Visible);
+
+            Dialogs.Expect(Dialogs.Answer(DialogResult.Yes));
+            wnd.Close();
+            Dialogs.AssertDone();
+            CSettings saved = new CSettings();
+            saved.Load();
+            Assert.Equal(new[] { "B", "A" }, saved.RulesContainer.Select(r => r.Name));
+        }
+
+        [Fact]
+        public void EditorRefusesAnEmptyOrTakenName()
+        {
+            CRuleDescContainer rules = new CRuleDescContainer();
+            rules.Add(new CRuleDescDisclaimer("Taken"));
+            string strTemplate = Template("New");
+            DlgEditDisclaimer dlg = new DlgEditDisclaimer(new CRuleDescDisclaimer(), rules);
+            m_forms.Add(dlg);
+            dlg.Show();
+            Get<TextBox>(Get<DlgDisclaimerTemplates>(dlg, "m_wndPageTemplates"), "m_wndHtmlTemplatePath").Text = strTemplate + ".html";
+            Get<TextBox>(Get<DlgDisclaimerTemplates>(dlg, "m_wndPageTemplates"), "m_wndPureTextTemplatePath").Text = strTemplate + ".txt";
+            TextBox name = Get<TextBox>(Get<DlgDisclaimerGeneral>(dlg, "m_wndPageGeneral"), "m_wndRuleName");
+
+            foreach (string strRefused in new[] { "", "Taken" })
+            {
+                name.Text = strRefused;
+                Dialogs.Expect(Dialogs.Answer(DialogResult.OK));
+                Click(dlg, "m_wndButtonOK");
+                Dialogs.AssertDone();
+                Assert.NotEqual(DialogResult.OK, dlg.DialogResult);
+            }
+
+            name.Text = "New";
+            Click(dlg, "m_wndButtonOK");
+            Assert.Equal(DialogResult.OK, dlg.DialogResult);
+            Assert.Equal("New", dlg.Rule.Name);
+        }
+    }
+
+    /// <summary>
+    /// Acts on modal dialogs while the code that opened them waits: each expected step runs on the
+    /// next new visible form of its kind.
+    /// </summary>
+    static class Dialogs
+    {
+        static readonly List<Func<Form, bool>> s_steps = new List<Func<Form, bool>>();
+        static readonly HashSet<Form> s_seen = new HashSet<Form>();
+        static Timer s_timer;
+        static DateTime s_lastStep = DateTime.MaxValue;
+
+        public static void Expect<T>(Action<T> act) where T : Form
+        {
+            Expect(f =>
+            {
+                if (!(f is T)) return false;
+                act((T)f);
+                return true;
+            });
+        }
+
+        public static void Expect(Func<Form, bool> step)
+        {
+            s_steps.Add(step);
+            s_lastStep = DateTime.Now;
+            if (s_timer == null)
+            {
+                s_timer = new Timer { Interval = 50 };
+                s_timer.Tick += OnTick;
+                s_timer.Start();
+            }
+        }
+
+        /// <summary>Clicks the message box button that gives the result.</summary>
+        public static Func<Form, bool> Answer(DialogResult result)
+        {
+            return f =>
+            {
+                if (!f.GetType().Name.Contains("MessageBox")) return false;
+                // Found by text: Mono's message box buttons carry no DialogResult, or a misleading one.
+                Button button = AllControls(f).OfType<Button>().First(b => b.Text.Replace("&", "") == result.ToString());
+                button.PerformClick();
+                return true;
+            };
+        }
+
+        public static void AssertDone()
+        {
+            Assert.Empty(s_steps);
+        }
+
+        static IEnumerable<Control> AllControls(Control c)
+        {
+            foreach (Control child in c.Controls)
+            {
+                yield return child;
+                foreach (Control grand in AllControls(child))
+                    yield return grand;
+            }
+        }
+
+        static void OnTick(object sender, EventArgs e)
+        {
+            Form[] forms = Application.OpenForms.Cast<Form>().Reverse().ToArray();
+            // A dialog nobody expects, or one a step failed on, is closed after a while, so a
+            // broken job fails its test instead of blocking the run.
+            if (DateTime.Now - s_lastStep > TimeSpan.FromSeconds(20))
+            {
+                s_steps.Clear();
+                foreach (Form f in forms.Where(f => f.Visible && f.Modal))
+                    f.Close();
+                return;
+            }
+            foreach (Form f in forms)
+            {
+                if (s_steps.Count == 0 || !f.Visible || s_seen.Contains(f))
+                    continue;
+                Func<Form, bool> step = s_steps[0];
+                s_seen.Add(f);
+                // Taken off first: the step may open a nested dialog, which later ticks handle.
+                s_steps.RemoveAt(0);
+                s_lastStep = DateTime.Now;
+                if (step(f))
+                    return;
+                s_steps.Insert(0, step);
+                s_seen.Remove(f);
+            }
+        }
+    }
+}
