@@ -50,6 +50,8 @@ namespace ExchangeRulesAdministrator
             buttonCancel.Location = new Point(287, 90);
             buttonCancel.Size = new Size(75, 23);
             buttonCancel.Text = "Cancel";
+            AutoScaleDimensions = new SizeF(6F, 13F);
+            AutoScaleMode = AutoScaleMode.Font;
             AcceptButton = buttonOK;
             CancelButton = buttonCancel;
             ClientSize = new Size(374, 125);

@@ -38,6 +38,8 @@ namespace ExchangeRulesAdministrator
             buttonOK.Location = new Point(257, 96);
             buttonOK.Size = new Size(75, 23);
             buttonOK.Text = "OK";
+            AutoScaleDimensions = new SizeF(6F, 13F);
+            AutoScaleMode = AutoScaleMode.Font;
             AcceptButton = buttonOK;
             CancelButton = buttonOK;
             ClientSize = new Size(344, 131);

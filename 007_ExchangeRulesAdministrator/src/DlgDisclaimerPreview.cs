@@ -47,6 +47,8 @@ namespace ExchangeRulesAdministrator
             buttonClose.Location = new Point(517, 396);
             buttonClose.Size = new Size(75, 23);
             buttonClose.Text = "Close";
+            AutoScaleDimensions = new SizeF(6F, 13F);
+            AutoScaleMode = AutoScaleMode.Font;
             AcceptButton = buttonClose;
             CancelButton = buttonClose;
             ClientSize = new Size(600, 428);

@@ -139,31 +139,34 @@ namespace ExchangeRulesAdministrator
         private void AddFiltersPage(string strText, string strHeader, FilterListControl wndAccepted, FilterListControl wndExcluded)
         {
             Panel page = new Panel();
-            page.BackColor = Color.White;
+            Panel body = new Panel();
             Label header = new Label();
             header.BackColor = Color.WhiteSmoke;
             header.Dock = DockStyle.Top;
             header.Padding = new Padding(20, 15, 15, 0);
-            header.Size = new Size(590, 60);
+            header.Height = 60;
             header.Text = strHeader;
 
             Label labelAccepted = new Label();
-            labelAccepted.AutoSize = true;
-            labelAccepted.Location = new Point(20, 75);
+            labelAccepted.Dock = DockStyle.Top;
+            labelAccepted.Height = 20;
+            labelAccepted.TextAlign = ContentAlignment.BottomLeft;
             labelAccepted.Text = "The rule applies to:";
-            wndAccepted.Location = new Point(23, 93);
-            wndAccepted.Size = new Size(545, 130);
-            wndAccepted.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+            wndAccepted.Dock = DockStyle.Top;
+            wndAccepted.Height = 130;
 
             Label labelExcluded = new Label();
-            labelExcluded.AutoSize = true;
-            labelExcluded.Location = new Point(20, 238);
+            labelExcluded.Dock = DockStyle.Top;
+            labelExcluded.Height = 30;
+            labelExcluded.TextAlign = ContentAlignment.BottomLeft;
             labelExcluded.Text = "Except:";
-            wndExcluded.Location = new Point(23, 256);
-            wndExcluded.Size = new Size(545, 130);
-            wndExcluded.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            wndExcluded.Dock = DockStyle.Fill;
 
-            page.Controls.AddRange(new Control[] { wndExcluded, labelExcluded, wndAccepted, labelAccepted, header });
+            // Docking runs from the last control added to the first, so the order is bottom-up.
+            body.Controls.AddRange(new Control[] { wndExcluded, labelExcluded, wndAccepted, labelAccepted });
+            body.Dock = DockStyle.Fill;
+            body.Padding = new Padding(20, 5, 20, 10);
+            page.Controls.AddRange(new Control[] { body, header });
             AddPage(strText, page);
         }
 
@@ -215,6 +218,8 @@ namespace ExchangeRulesAdministrator
             //
             // DlgEditDisclaimer
             //
+            AutoScaleDimensions = new SizeF(6F, 13F);
+            AutoScaleMode = AutoScaleMode.Font;
             AcceptButton = m_wndButtonOK;
             CancelButton = m_wndButtonCancel;
             ClientSize = new Size(616, 478);

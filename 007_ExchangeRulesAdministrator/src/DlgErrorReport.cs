@@ -54,6 +54,8 @@ namespace ExchangeRulesAdministrator
             m_wndButtonOK.Location = new Point(393, 232);
             m_wndButtonOK.Size = new Size(75, 23);
             m_wndButtonOK.Text = "OK";
+            AutoScaleDimensions = new SizeF(6F, 13F);
+            AutoScaleMode = AutoScaleMode.Font;
             AcceptButton = m_wndButtonOK;
             CancelButton = m_wndButtonOK;
             ClientSize = new Size(480, 267);

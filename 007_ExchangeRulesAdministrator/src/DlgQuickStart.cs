@@ -71,6 +71,8 @@ namespace ExchangeRulesAdministrator
             buttonClose.Size = new Size(75, 23);
             buttonClose.Text = "Close";
             buttonClose.Click += delegate { Hide(); };
+            AutoScaleDimensions = new SizeF(6F, 13F);
+            AutoScaleMode = AutoScaleMode.Font;
             CancelButton = buttonClose;
             ClientSize = new Size(420, 228);
             Controls.AddRange(new Control[] { labelSteps, m_wndCheckDontShow, buttonClose });

@@ -101,6 +101,8 @@ public class DlgUserFilterSmtpAddress : Form {
         //
         // DlgUserFilterSmtpAddress
         //
+        AutoScaleDimensions = new SizeF(6F, 13F);
+        AutoScaleMode = AutoScaleMode.Font;
         AcceptButton = m_wndButtonOK;
         CancelButton = m_wndButtonCancel;
         ClientSize = new Size(403, 195);

@@ -134,6 +134,8 @@ namespace ExchangeRulesClientSupport
             //
             // CADDirectoryPickerDialog
             //
+            AutoScaleDimensions = new SizeF(6F, 13F);
+            AutoScaleMode = AutoScaleMode.Font;
             AcceptButton = m_wndButtonOK;
             CancelButton = m_wndButtonCancel;
             ClientSize = new Size(480, 347);

@@ -112,6 +112,8 @@ namespace ExchangeRulesAdministrator.AdvancedOptions
             //
             // DlgPhraseEditor
             //
+            AutoScaleDimensions = new SizeF(6F, 13F);
+            AutoScaleMode = AutoScaleMode.Font;
             AcceptButton = m_wndButtonOk;
             CancelButton = m_wndButtonCancel;
             ClientSize = new Size(357, 177);

@@ -73,6 +73,8 @@ namespace ExchangeRulesAdministrator.LogFiles
             buttonClose.Location = new Point(617, 416);
             buttonClose.Size = new Size(75, 23);
             buttonClose.Text = "Close";
+            AutoScaleDimensions = new SizeF(6F, 13F);
+            AutoScaleMode = AutoScaleMode.Font;
             CancelButton = buttonClose;
             ClientSize = new Size(700, 448);
             Controls.AddRange(new Control[] { m_wndFiles, m_wndContent, buttonClose });

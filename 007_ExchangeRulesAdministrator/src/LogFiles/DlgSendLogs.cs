@@ -107,6 +107,8 @@ namespace ExchangeRulesAdministrator.LogFiles
             buttonClose.Location = new Point(313, 84);
             buttonClose.Size = new Size(75, 23);
             buttonClose.Text = "Close";
+            AutoScaleDimensions = new SizeF(6F, 13F);
+            AutoScaleMode = AutoScaleMode.Font;
             CancelButton = buttonClose;
             ClientSize = new Size(400, 119);
             Controls.AddRange(new Control[] { m_wndInfo, buttonEmail, buttonSave, buttonClose });
