@@ -403,14 +403,12 @@ namespace ExchangeRulesAdministrator
 
 			InitializeComponent();
 	
-			// Assigning a Url makes the control create a document, so Document is not null for
-			// OpenNew and Write below.
-			m_wndSelectionTrack.Url = new Uri("", UriKind.Relative);
+			// DocumentText rather than Document.Write: a browser control without an engine (Mono)
+			// has no Document.
 			using (StreamReader sr = new StreamReader(Assembly.GetExecutingAssembly().GetManifestResourceStream("ExchangeRulesAdministrator.HtmlTemplates.SelectionTrackEmpty.htm")))
 			{
 				string strPage = sr.ReadToEnd();
-				m_wndSelectionTrack.Document.OpenNew(false);
-				m_wndSelectionTrack.Document.Write(strPage);
+				m_wndSelectionTrack.DocumentText = strPage;
 			}
 		}
 		
@@ -483,7 +481,7 @@ namespace ExchangeRulesAdministrator
 				AgentLogFileFake fakeLogFile = new AgentLogFileFake();
 
                 // Previews are cleared before validation, so a rejected run leaves them empty.
-                m_wndWebBrowser.Document.OpenNew(false);
+                m_wndWebBrowser.DocumentText = "";
                 m_wndPureTextPreview.Text = "";
 
                 string strSenderAddress = m_wndSenderAddress.Text.Trim();
@@ -536,8 +534,7 @@ namespace ExchangeRulesAdministrator
 
 					string strHtml = v.Result;
 
-					m_wndSelectionTrack.Document.OpenNew(false);
-					m_wndSelectionTrack.Document.Write(strHtml);
+					m_wndSelectionTrack.DocumentText = strHtml;
 
 					
 					// Only null stops here. An empty collection still renders both sample
