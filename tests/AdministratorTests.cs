@@ -30,6 +30,7 @@ namespace ExchangeRules.Tests
 
         public void Dispose()
         {
+            Dialogs.Stop();
             foreach (Form f in m_forms)
             {
                 if (f is DlgMainWindow)
@@ -340,8 +341,8 @@ namespace ExchangeRules.Tests
             {
                 s_timer = new Timer { Interval = 50 };
                 s_timer.Tick += OnTick;
-                s_timer.Start();
             }
+            s_timer.Start();
         }
 
         /// <summary>Clicks the message box button that gives the result.</summary>
@@ -355,6 +356,14 @@ namespace ExchangeRules.Tests
                 button.PerformClick();
                 return true;
             };
+        }
+
+        /// <summary>Ends the watch at the end of a test, so other tests' dialogs are left alone.</summary>
+        public static void Stop()
+        {
+            s_steps.Clear();
+            if (s_timer != null)
+                s_timer.Stop();
         }
 
         public static void AssertDone()
