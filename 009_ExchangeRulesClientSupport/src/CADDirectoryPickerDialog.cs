@@ -31,8 +31,8 @@ namespace ExchangeRulesClientSupport
                 searcher.SearchScope = SearchScope.Subtree;
                 foreach (SearchResult result in searcher.FindAll())
                 {
-                    string strDn = DistinguishedName(result.Path);
-                    ListViewItem item = new ListViewItem(new string[] { FirstValue(strDn), new ADDistinguishedName(strDn).ToCanonicalName() });
+                    string strDn = ADDirectory.DnOfPath(result.Path);
+                    ListViewItem item = new ListViewItem(new string[] { FirstValue(strDn), new ADDistinguishedName(strDn.Substring(strDn.IndexOf(',') + 1)).ToCanonicalName() });
                     item.Tag = result.Path;
                     m_wndList.Items.Add(item);
                 }
@@ -53,17 +53,6 @@ namespace ExchangeRulesClientSupport
                     paths.Add((string)item.Tag);
                 return paths;
             }
-        }
-
-        /// <summary>
-        /// "LDAP://host:389/CN=John,DC=example,DC=com" gives "CN=John,DC=example,DC=com".
-        /// </summary>
-        public static string DistinguishedName(string strPath)
-        {
-            if (!strPath.StartsWith("LDAP://", StringComparison.OrdinalIgnoreCase))
-                return strPath;
-            int iSlash = strPath.IndexOf('/', 7);
-            return (iSlash < 0) ? "" : strPath.Substring(iSlash + 1);
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using ExchangeRulesSupport;
 using System.Windows.Forms;
 using System.Xml.Xsl;
 
@@ -99,7 +100,7 @@ namespace ExchangeRulesClientSupport
         /// </summary>
         public bool Proceed(IWin32Window owner)
         {
-            return CADPickerSupport.Pick(owner, "Select Users", "Select one or more users.", "(&(objectClass=user)(objectCategory=person))", "user", m_listResult);
+            return CADPickerSupport.Pick(owner, "Select Users", "Select one or more users.", "(objectClass=user)", "user", m_listResult);
         }
     }
 
@@ -123,7 +124,7 @@ namespace ExchangeRulesClientSupport
             List<CADObjectPickerResultItem> result = new List<CADObjectPickerResultItem>();
             if (!CADPickerSupport.Pick(owner, Caption, Description, "(objectClass=organizationalUnit)", "organizationalUnit", result, false))
                 return false;
-            ContainerDistinguishedName = CADDirectoryPickerDialog.DistinguishedName(result[0].AdsPath);
+            ContainerDistinguishedName = ADDirectory.DnOfPath(result[0].AdsPath);
             return true;
         }
     }
@@ -141,7 +142,7 @@ namespace ExchangeRulesClientSupport
                     return false;
                 result.Clear();
                 foreach (string strPath in dlg.SelectedPaths)
-                    result.Add(new CADObjectPickerResultItem(CADDirectoryPickerDialog.DistinguishedName(strPath), strPath, strClass, ""));
+                    result.Add(new CADObjectPickerResultItem(ADDirectory.DnOfPath(strPath), strPath, strClass, ""));
                 return result.Count > 0;
             }
         }
