@@ -310,6 +310,51 @@ namespace ExchangeRules.Tests
             Assert.Equal(DialogResult.OK, dlg.DialogResult);
             Assert.Equal("New", dlg.Rule.Name);
         }
+        [Fact]
+        public void TestDialogAddsTheMatchingRulesDisclaimer()
+        {
+            CRuleDescContainer rules = new CRuleDescContainer();
+            foreach (string strDomain in new[] { "example.com", "other.example" })
+            {
+                string strTemplate = Template(strDomain);
+                CRuleDescDisclaimer rule = new CRuleDescDisclaimer(strDomain)
+                {
+                    Active = true,
+                    HtmlDisclaimerTemplatePath = strTemplate + ".html",
+                    PureTextDisclaimerTemplatePath = strTemplate + ".txt"
+                };
+                rule.AcceptedSenders.Add(new CUserFilterSmtpAddress("*@" + strDomain, true));
+                rules.Add(rule);
+            }
+            // The template's image is copied beside the sample message.
+            Directory.CreateDirectory(Path.Combine(m_dir, "images"));
+            File.WriteAllBytes(Path.Combine(m_dir, "images", "logo.png"), new byte[] { 1, 2, 3 });
+            File.WriteAllText(Path.Combine(m_dir, "example.com.html"), "<html><body>Disclaimer example.com<img src=\"images/logo.png\"></body></html>", Encoding.Unicode);
+            DlgTestRuleDisclaimer dlg = new DlgTestRuleDisclaimer(rules);
+            m_forms.Add(dlg);
+            dlg.Show();
+            RichTextBox text = Get<RichTextBox>(dlg, "m_wndPureTextPreview");
+
+            // alice.smith@example.com is a user of the directory stand-in.
+            Get<TextBox>(dlg, "m_wndSenderAddress").Text = "alice.smith@example.com";
+            Get<TextBox>(dlg, "m_wndRecipsAddresses").Text = "partner@customer.example";
+            Get<ToolStripButton>(dlg, "toolStripButtonPreview").PerformClick();
+            Assert.Contains("Disclaimer example.com", text.Text);
+            Assert.DoesNotContain("Disclaimer other.example", text.Text);
+            string strSampleDir = Get<List<string>>(dlg, "m_vecTempDirs").Last();
+            string strPage = File.ReadAllText(Path.Combine(strSampleDir, "message.html"));
+            Assert.Contains("Disclaimer example.com<img src=\"logo.png\">", strPage);
+            Assert.True(File.Exists(Path.Combine(strSampleDir, "logo.png")));
+
+            Get<TextBox>(dlg, "m_wndSenderAddress").Text = "someone@elsewhere.example";
+            Get<ToolStripButton>(dlg, "toolStripButtonPreview").PerformClick();
+            Assert.DoesNotContain("Disclaimer", text.Text);
+            Assert.Contains("This is the text of the original message.", text.Text);
+
+            dlg.Close();
+            object settings = typeof(DlgMainWindow).Assembly.GetType("ExchangeRulesAdministrator.Properties.Settings").GetProperty("Default").GetValue(null);
+            Assert.Equal("someone@elsewhere.example", ((System.Configuration.ApplicationSettingsBase)settings)["SenderAddress"]);
+        }
     }
 
     /// <summary>
