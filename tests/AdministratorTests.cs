@@ -192,12 +192,12 @@ namespace ExchangeRules.Tests
             DlgMainWindow wnd = OpenMainWindow();
             Select(wnd, 1);
 
-            Dialogs.Expect(Dialogs.Answer(DialogResult.No));
+            Dialogs.Answer(DialogResult.No);
             Menu(wnd, "m_menuRemove");
             Dialogs.AssertDone();
             Assert.Equal(new[] { "A", "B" }, Names(wnd));
 
-            Dialogs.Expect(Dialogs.Answer(DialogResult.Yes));
+            Dialogs.Answer(DialogResult.Yes);
             Menu(wnd, "m_menuRemove");
             Dialogs.AssertDone();
             Assert.Equal(new[] { "A" }, Names(wnd));
@@ -270,12 +270,12 @@ namespace ExchangeRules.Tests
             Select(wnd, 1);
             Menu(wnd, "m_menuMoveUp");
 
-            Dialogs.Expect(Dialogs.Answer(DialogResult.Cancel));
+            Dialogs.Answer(DialogResult.Cancel);
             wnd.Close();
             Dialogs.AssertDone();
             Assert.True(wnd.Visible);
 
-            Dialogs.Expect(Dialogs.Answer(DialogResult.Yes));
+            Dialogs.Answer(DialogResult.Yes);
             wnd.Close();
             Dialogs.AssertDone();
             CSettings saved = new CSettings();
@@ -299,7 +299,7 @@ namespace ExchangeRules.Tests
             foreach (string strRefused in new[] { "", "Taken" })
             {
                 name.Text = strRefused;
-                Dialogs.Expect(Dialogs.Answer(DialogResult.OK));
+                Dialogs.Answer(DialogResult.OK);
                 Click(dlg, "m_wndButtonOK");
                 Dialogs.AssertDone();
                 Assert.NotEqual(DialogResult.OK, dlg.DialogResult);
@@ -355,6 +355,80 @@ namespace ExchangeRules.Tests
             object settings = typeof(DlgMainWindow).Assembly.GetType("ExchangeRulesAdministrator.Properties.Settings").GetProperty("Default").GetValue(null);
             Assert.Equal("someone@elsewhere.example", ((System.Configuration.ApplicationSettingsBase)settings)["SenderAddress"]);
         }
+        [Fact]
+        public void SettingsDialogsStoreTheirValuesWithTheRules()
+        {
+            DlgMainWindow wnd = OpenMainWindow();
+            string strArchive = Path.Combine(m_dir, "archive");
+            Directory.CreateDirectory(strArchive);
+
+            Dialogs.Expect<ExchangeRulesAdministrator.Archiving.DlgArchivingOptions>(f =>
+            {
+                Get<CheckBox>(f, "m_wndCheckBoxEnableArchive").Checked = true;
+                Get<TextBox>(f, "m_wndTextBoxFolder").Text = strArchive;
+                Get<CheckBox>(f, "m_wndCheckBoxDeleteMessages").Checked = true;
+                Get<NumericUpDown>(f, "m_wndNumericDelete").Value = 14;
+                Get<TextBox>(f, "m_wndTextBoxFileName").Text = "[subject]";
+                // As leaving each field would, so the bindings take the values.
+                f.ValidateChildren();
+                Click(f, "m_wndButtonOK");
+            });
+            // Granting the network service access fails outside Windows; the dialog says so.
+            Dialogs.Answer(DialogResult.OK);
+            Menu(wnd, "m_menuArchiving");
+            Dialogs.AssertDone();
+
+            Dialogs.Expect<ExchangeRulesAdministrator.LogFiles.DlgLogFilesSettings>(f =>
+            {
+                Get<ComboBox>(f, "m_wndComboLogLevel").SelectedIndex = 1;
+                Get<NumericUpDown>(f, "m_wndNumericDeleteLogs").Value = 9;
+                f.ValidateChildren();
+                Click(f, "wndOkButton");
+            });
+            Menu(wnd, "m_MenuLogFiles");
+            Dialogs.AssertDone();
+
+            Dialogs.Expect<CDlgAdvancedSettings>(f =>
+            {
+                Get<CheckBox>(f, "m_wndCheckSplitMessages").Checked = true;
+                Click(f, "m_wndButtonOK");
+            });
+            Menu(wnd, "m_menuAdvancedSettings");
+            Dialogs.AssertDone();
+
+            Menu(wnd, "m_menuSave");
+            CSettings saved = new CSettings();
+            saved.Load();
+            Assert.True(saved.Archiving.ArchivingActivated);
+            Assert.Equal(strArchive, saved.Archiving.ArchiveFolderPath);
+            Assert.True(saved.Archiving.DeleteOldMessages);
+            Assert.Equal(14, saved.Archiving.DeleteOldMessagesDaysCount);
+            Assert.Equal("[subject]", saved.Archiving.EmlFilenameFormat);
+            Assert.Equal(ExchangeRulesSupport.EnumAgentLogLevel.Detailed, saved.LogFile.LogLevel);
+            Assert.Equal(9, saved.LogFile.MaxLogCount);
+            Assert.True(saved.AdvancedSettings.SplitMessages);
+        }
+        [Fact]
+        public void QuickStartChoiceIsKeptForTheNextStart()
+        {
+            using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(CProductConfig.RegistryPath))
+                key.DeleteValue("DontShowQuickStartWindow", false);
+            try
+            {
+                DlgQuickStart quickStart = Get<DlgQuickStart>(OpenMainWindow(), "m_dlgQuickStartWindow");
+                Assert.True(quickStart.Visible);
+                Get<CheckBox>(quickStart, "m_wndCheckDontShow").Checked = true;
+                quickStart.Close();
+                Assert.False(quickStart.Visible);
+
+                Assert.False(Get<DlgQuickStart>(OpenMainWindow(), "m_dlgQuickStartWindow").Visible);
+            }
+            finally
+            {
+                using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(CProductConfig.RegistryPath))
+                    key.DeleteValue("DontShowQuickStartWindow", false);
+            }
+        }
     }
 
     /// <summary>
@@ -363,24 +437,19 @@ namespace ExchangeRules.Tests
     /// </summary>
     static class Dialogs
     {
-        static readonly List<Func<Form, bool>> s_steps = new List<Func<Form, bool>>();
+        static readonly List<KeyValuePair<Func<Form, bool>, Action<Form>>> s_steps = new List<KeyValuePair<Func<Form, bool>, Action<Form>>>();
         static readonly HashSet<Form> s_seen = new HashSet<Form>();
         static Timer s_timer;
         static DateTime s_lastStep = DateTime.MaxValue;
 
         public static void Expect<T>(Action<T> act) where T : Form
         {
-            Expect(f =>
-            {
-                if (!(f is T)) return false;
-                act((T)f);
-                return true;
-            });
+            Expect(f => f is T, f => act((T)f));
         }
 
-        public static void Expect(Func<Form, bool> step)
+        public static void Expect(Func<Form, bool> match, Action<Form> act)
         {
-            s_steps.Add(step);
+            s_steps.Add(new KeyValuePair<Func<Form, bool>, Action<Form>>(match, act));
             s_lastStep = DateTime.Now;
             if (s_timer == null)
             {
@@ -391,16 +460,11 @@ namespace ExchangeRules.Tests
         }
 
         /// <summary>Clicks the message box button that gives the result.</summary>
-        public static Func<Form, bool> Answer(DialogResult result)
+        public static void Answer(DialogResult result)
         {
-            return f =>
-            {
-                if (!f.GetType().Name.Contains("MessageBox")) return false;
-                // Found by text: Mono's message box buttons carry no DialogResult, or a misleading one.
-                Button button = AllControls(f).OfType<Button>().First(b => b.Text.Replace("&", "") == result.ToString());
-                button.PerformClick();
-                return true;
-            };
+            // Found by text: Mono's message box buttons carry no DialogResult, or a misleading one.
+            Expect(f => f.GetType().Name.Contains("MessageBox"),
+                f => AllControls(f).OfType<Button>().First(b => b.Text.Replace("&", "") == result.ToString()).PerformClick());
         }
 
         /// <summary>Ends the watch at the end of a test, so other tests' dialogs are left alone.</summary>
@@ -440,17 +504,16 @@ namespace ExchangeRules.Tests
             }
             foreach (Form f in forms)
             {
-                if (s_steps.Count == 0 || !f.Visible || s_seen.Contains(f))
+                if (s_steps.Count == 0 || !f.Visible || s_seen.Contains(f) || !s_steps[0].Key(f))
                     continue;
-                Func<Form, bool> step = s_steps[0];
-                s_seen.Add(f);
-                // Taken off first: the step may open a nested dialog, which later ticks handle.
+                Action<Form> act = s_steps[0].Value;
                 s_steps.RemoveAt(0);
+                s_seen.Add(f);
                 s_lastStep = DateTime.Now;
-                if (step(f))
-                    return;
-                s_steps.Insert(0, step);
-                s_seen.Remove(f);
+                // Run after this tick: Mono fires no timer while its tick is running, and the
+                // step may open a nested dialog that a later step answers.
+                f.BeginInvoke(act, f);
+                return;
             }
         }
     }

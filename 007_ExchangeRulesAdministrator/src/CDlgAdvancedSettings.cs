@@ -12,6 +12,7 @@ namespace ExchangeRulesAdministrator
     public class CDlgAdvancedSettings : Form
     {
         private CheckBox m_wndCheckSplitMessages;
+        private Button m_wndButtonOK;
 
         public CSettingsAdvanced Settings { get; private set; }
 
@@ -31,7 +32,7 @@ namespace ExchangeRulesAdministrator
         {
             m_wndCheckSplitMessages = new CheckBox();
             Label label1 = new Label();
-            Button buttonOK = new Button();
+            m_wndButtonOK = new Button();
             Button buttonCancel = new Button();
             SuspendLayout();
             m_wndCheckSplitMessages.AutoSize = true;
@@ -41,21 +42,21 @@ namespace ExchangeRulesAdministrator
             label1.Location = new Point(32, 38);
             label1.Size = new Size(330, 42);
             label1.Text = "A message whose recipients match different rules is sent as separate copies, each with the disclaimers of its recipients' rules.";
-            buttonOK.DialogResult = DialogResult.OK;
-            buttonOK.Location = new Point(206, 90);
-            buttonOK.Size = new Size(75, 23);
-            buttonOK.Text = "OK";
-            buttonOK.Click += new EventHandler(m_wndButtonOK_Click);
+            m_wndButtonOK.DialogResult = DialogResult.OK;
+            m_wndButtonOK.Location = new Point(206, 90);
+            m_wndButtonOK.Size = new Size(75, 23);
+            m_wndButtonOK.Text = "OK";
+            m_wndButtonOK.Click += new EventHandler(m_wndButtonOK_Click);
             buttonCancel.DialogResult = DialogResult.Cancel;
             buttonCancel.Location = new Point(287, 90);
             buttonCancel.Size = new Size(75, 23);
             buttonCancel.Text = "Cancel";
             AutoScaleDimensions = new SizeF(6F, 13F);
             AutoScaleMode = AutoScaleMode.Font;
-            AcceptButton = buttonOK;
+            AcceptButton = m_wndButtonOK;
             CancelButton = buttonCancel;
             ClientSize = new Size(374, 125);
-            Controls.AddRange(new Control[] { m_wndCheckSplitMessages, label1, buttonOK, buttonCancel });
+            Controls.AddRange(new Control[] { m_wndCheckSplitMessages, label1, m_wndButtonOK, buttonCancel });
             Font = new Font("Tahoma", 8.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(238)));
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = false;
