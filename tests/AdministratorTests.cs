@@ -8,14 +8,33 @@ using System.Windows.Forms;
 using ExchangeRulesAdministrator;
 using ExchangeRulesLib;
 using Xunit;
+using Xunit.Abstractions;
+
+[assembly: TestCollectionOrderer("ExchangeRules.Tests.BrowserWindowsLast", "ExchangeRules.Tests")]
 
 namespace ExchangeRules.Tests
 {
+    /// <summary>
+    /// Runs the collection of tests that create Mono's browser control after all others: once the
+    /// control exists in the process, a download in a dialog on another thread (the update
+    /// client's tests) no longer finishes. The other collections keep their order.
+    /// </summary>
+    public class BrowserWindowsLast : ITestCollectionOrderer
+    {
+        public const string Name = "Windows with a browser control";
+
+        public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections)
+        {
+            return testCollections.OrderBy(c => c.DisplayName == Name ? 1 : 0);
+        }
+    }
+
     /// <summary>
     /// The administrator's jobs through its main window and rule editor. Modal dialogs are driven
     /// by a timer that acts on each dialog as it opens (Dialogs.Expect), so the handlers run as the
     /// program joins them.
     /// </summary>
+    [Collection(BrowserWindowsLast.Name)]
     public class AdministratorTests : IDisposable
     {
         readonly string m_dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
@@ -35,8 +54,11 @@ namespace ExchangeRules.Tests
             {
                 if (f is DlgMainWindow)
                     Set(f, "m_bDirty", false);
-                f.Dispose();
             }
+            // Every window the test opened goes, hidden ones too (the quick-start window), so
+            // none is left for another test's dialogs to find.
+            foreach (Form f in m_forms.Concat(Application.OpenForms.Cast<Form>()).ToArray())
+                f.Dispose();
             File.Delete(m_dat);
             Directory.Delete(m_dir, true);
         }
