@@ -50,13 +50,13 @@ namespace ExchangeRules.Tests
         public void Dispose()
         {
             Dialogs.Stop();
-            foreach (Form f in m_forms)
+            foreach (DlgMainWindow f in m_forms.OfType<DlgMainWindow>().ToArray())
             {
-                if (f is DlgMainWindow)
-                    Set(f, "m_bDirty", false);
+                Set(f, "m_bDirty", false);
+                m_forms.Add(Get<DlgQuickStart>(f, "m_dlgQuickStartWindow"));
             }
-            // Every window the test opened goes, hidden ones too (the quick-start window), so
-            // none is left for another test's dialogs to find.
+            // Every window the test opened goes, hidden and closed ones too: none is left for
+            // another test's dialogs to find, nor for Mono's finalizers, which fail on forms.
             foreach (Form f in m_forms.Concat(Application.OpenForms.Cast<Form>()).ToArray())
                 f.Dispose();
             File.Delete(m_dat);
@@ -493,6 +493,9 @@ namespace ExchangeRules.Tests
         public static void Stop()
         {
             s_steps.Clear();
+            foreach (Form f in s_seen)
+                f.Dispose();
+            s_seen.Clear();
             if (s_timer != null)
                 s_timer.Stop();
         }
