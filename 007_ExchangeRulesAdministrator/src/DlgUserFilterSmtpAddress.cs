@@ -78,7 +78,7 @@ public class DlgUserFilterSmtpAddress : Form {
         m_wndCheckAllAddresses.Location = new Point(12, 130);
         m_wndCheckAllAddresses.Name = "m_wndCheckAllAddresses";
         m_wndCheckAllAddresses.TabIndex = 1;
-        m_wndCheckAllAddresses.Text = "Compare all the sender's addresses from Active Directory, not only the main one";
+        m_wndCheckAllAddresses.Text = "Compare all the sender's addresses, not only the main one";
         //
         // m_wndButtonOK
         //
