@@ -431,6 +431,36 @@ namespace ExchangeRules.Tests
             Assert.True(saved.AdvancedSettings.SplitMessages);
         }
         [Fact]
+        public void WindowPlacementIsKeptForTheNextStart()
+        {
+            DlgMainWindow wnd = OpenMainWindow();
+            wnd.Location = new System.Drawing.Point(40, 30);
+            wnd.Size = new System.Drawing.Size(700, 500);
+            Application.DoEvents();
+            wnd.Close();
+
+            DlgMainWindow reopened = OpenMainWindow();
+            Assert.Equal(new System.Drawing.Point(40, 30), reopened.Location);
+            Assert.Equal(new System.Drawing.Size(700, 500), reopened.Size);
+        }
+
+        [Fact]
+        public void GroupFilterTakesTheGroupPickedFromTheDirectory()
+        {
+            object editor = Activator.CreateInstance(typeof(DlgMainWindow).Assembly.GetType("ExchangeRulesAdministrator.Filters.UserFilterEditorAdGroup"));
+            Dialogs.Expect(f => f.GetType().Name == "CADDirectoryPickerDialog", f =>
+            {
+                ListView list = Get<ListView>(f, "m_wndList");
+                list.Items.Cast<ListViewItem>().Single(i => i.Text == "Managers").Selected = true;
+                Click(f, "m_wndButtonOK");
+            });
+            IEnumerable<IUserFilter> filters = (IEnumerable<IUserFilter>)editor.GetType().GetMethod("CreateFilter").Invoke(editor, new object[] { null });
+            Dialogs.AssertDone();
+
+            Assert.Equal("example.com/Users/Managers", filters.Cast<CUserFilterAdGroup>().Single().CondtionString());
+        }
+
+        [Fact]
         public void QuickStartChoiceIsKeptForTheNextStart()
         {
             using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(CProductConfig.RegistryPath))
