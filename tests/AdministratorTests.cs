@@ -445,6 +445,27 @@ namespace ExchangeRules.Tests
         }
 
         [Fact]
+        public void EditorAddsAFilterFromTheListsAddMenu()
+        {
+            CRuleDescDisclaimer rule = new CRuleDescDisclaimer("Footer");
+            DlgEditDisclaimer dlg = new DlgEditDisclaimer(rule, new CRuleDescContainer());
+            m_forms.Add(dlg);
+            dlg.Show();
+            Get<TabControl>(dlg, "m_wndTabs").SelectedIndex = 1;
+            Application.DoEvents();
+            ExchangeRulesAdministrator.UI.FilterListControl list = Get<ExchangeRulesAdministrator.UI.FilterListControl>(dlg, "m_wndAcceptedSenders");
+            ContextMenuStrip menu = Get<ContextMenuStrip>(list, "m_menuPopup");
+
+            Get<Button>(list, "m_wndButtonAdd").PerformClick();
+            menu.Items.Cast<ToolStripItem>().Single(i => i.Text == "Internal Users").Select();
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu, new object[] { EventArgs.Empty });
+
+            Assert.IsType<CUserFilterInternalUser>(dlg.Rule.AcceptedSenders.Single());
+            Assert.Equal("Internal Users", Get<ListView>(list, "m_wndList").Items[0].Text);
+            Assert.Empty(rule.AcceptedSenders);
+        }
+
+        [Fact]
         public void GroupFilterTakesTheGroupPickedFromTheDirectory()
         {
             object editor = Activator.CreateInstance(typeof(DlgMainWindow).Assembly.GetType("ExchangeRulesAdministrator.Filters.UserFilterEditorAdGroup"));

@@ -132,15 +132,16 @@ namespace ExchangeRulesAdministrator.UI
 
         /// <summary>
         /// The handler is attached to the menu strip, not to each item, so the clicked entry is
-        /// found as the one currently highlighted. It returns when the menu was not opened against
-        /// a control or when nothing is highlighted.
+        /// found as the one currently highlighted. It returns when nothing is highlighted. The menu
+        /// is only opened from the Add button; Mono leaves its SourceControl empty, so that is not
+        /// asked.
         /// </summary>
         private void m_wndMenuAddFilter_OnClick(object sender, EventArgs e)
         {
             try
             {
                 // obtain the type of the selected filter
-                if (m_filters == null || m_menuPopup.SourceControl == null)
+                if (m_filters == null)
                 {
                     return;
                 }
