@@ -433,7 +433,7 @@ namespace ExchangeRulesAdministrator
 				try
 				{
 					string strCurUserDN = Helpers.GetCurrentUserDN();
-					DirectoryEntry entry = new DirectoryEntry("LDAP://" + strCurUserDN);
+					DirectoryEntry entry = ADDirectory.GetEntry(strCurUserDN);
 					if (entry != null)
 					{
 						strSenderEmailAddress = entry.Properties["mail"].Value as string;
