@@ -307,5 +307,14 @@ namespace ExchangeRulesSupport
 		public CPasswordEncoder()
 		{
 		}
+
+		/// <summary>
+		/// The encoding of the settings server's callers is not known here: a password travels as
+		/// it is, so decoding gives it back unchanged.
+		/// </summary>
+		public static string Decode(string strEncoded)
+		{
+			return strEncoded;
+		}
 	}
 }

@@ -41,8 +41,8 @@ namespace SELRANO.Settings.Server
                 return;
             }
 
-            AD.ADDistinguishedName source = (m_secuirtyDescToCheck as SELRANO.Settings.Server.Lib.CSecurityDescUser).DistinguishedName;
-            AD.ADDistinguishedName target = desc.DistinguishedName;
+            ExchangeRulesSupport.ADDistinguishedName source = (m_secuirtyDescToCheck as SELRANO.Settings.Server.Lib.CSecurityDescUser).DistinguishedName;
+            ExchangeRulesSupport.ADDistinguishedName target = desc.DistinguishedName;
 
             if (target.Equals(source))
             {
@@ -52,7 +52,7 @@ namespace SELRANO.Settings.Server
 
         protected void Proceed(SELRANO.Settings.Server.Lib.CSecurityDescGroup desc)
         {
-            AD.ADDistinguishedName distinguishedName = null;
+            ExchangeRulesSupport.ADDistinguishedName distinguishedName = null;
             if (m_secuirtyDescToCheck as SELRANO.Settings.Server.Lib.CSecurityDescUser != null)
             {
                 distinguishedName = (m_secuirtyDescToCheck as SELRANO.Settings.Server.Lib.CSecurityDescUser).DistinguishedName;
@@ -67,10 +67,10 @@ namespace SELRANO.Settings.Server
                 return;
             }
 
-            AD.ADDistinguishedName targetDistinguishedName = desc.DistinguishedName;
+            ExchangeRulesSupport.ADDistinguishedName targetDistinguishedName = desc.DistinguishedName;
             if (null != targetDistinguishedName)
             {
-                AD.ADGroup group = AD.ADGroup.ADsGetObject(targetDistinguishedName.Value().ToString());
+                ExchangeRulesSupport.ADGroup group = ExchangeRulesSupport.ADGroup.ADsGetObject(targetDistinguishedName.Value().ToString());
                 if (null != group && group.UserBelongsToGroup(distinguishedName.Value()))
                 {
                     m_bResult = true;

@@ -30,6 +30,14 @@ namespace ExchangeRulesLib
         }
 
         //
+        // Settings server
+        //
+        public static string SettingsServerServiceName
+        {
+            get { return "CalneLia Exchange Rules 2007 Settings Server"; }
+        }
+
+        //
         // Logfiles
         //
         public static string LogFilesZipName
