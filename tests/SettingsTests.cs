@@ -140,6 +140,22 @@ namespace ExchangeRules.Tests
                 window.Close();
             }
         }
+
+        [Fact]
+        public void EnumerateFillsInTheExchangeServersOfTheDirectory()
+        {
+            List<CRegistryKeyItem> keys = new List<CRegistryKeyItem> { new CRegistryKeyItem("Servers", "", RegistryValueKind.String, EnumGenerator.ExchangeServerEnumerator) };
+            using (CDlgKeyEditWindow dlg = new CDlgKeyEditWindow(keys))
+            using (DialogRobot robot = new DialogRobot())
+            {
+                dlg.Show();
+                Application.DoEvents();
+                Field<Button>(dlg, "m_wndBtnEnumerateServers").PerformClick();
+                Assert.Equal(0, robot.MessageBoxes);
+                Assert.Equal(new[] { "EXCH01", "EXCH02" }, Field<TextBox>(dlg, "m_wndTbKeyValue").Text.Split(';').OrderBy(n => n));
+                dlg.Close();
+            }
+        }
     }
 }
 
@@ -195,7 +211,8 @@ namespace ExchangeRules.Tests
 
     public class SettingsServerTests : ProductRegistryTest, IClassFixture<SettingsServerProcess>
     {
-        const string AnnDn = "CN=Ann,OU=Staff,DC=example,DC=com";
+        const string CarolDn = "CN=Carol White,OU=Engineering,DC=example,DC=com";
+        const string SalesTeamDn = "CN=Sales Team,CN=Users,DC=example,DC=com";
         readonly SettingsServerProcess m_server;
 
         public SettingsServerTests(SettingsServerProcess server)
@@ -219,24 +236,28 @@ namespace ExchangeRules.Tests
         [Fact]
         public void RefusesWhenInactiveAndCallersNotAllowed()
         {
-            Configure(false, "U:" + AnnDn + ";E:bob:secret");
-            Assert.Null(m_server.Tcp.GetSettingsEx(new CSecurityDescUser(new ADDistinguishedName(AnnDn))));
+            Configure(false, "U:" + CarolDn + ";E:bob:secret");
+            Assert.Null(m_server.Tcp.GetSettingsEx(new CSecurityDescUser(new ADDistinguishedName(CarolDn))));
 
-            Configure(true, "U:" + AnnDn + ";E:bob:secret");
-            Assert.Null(m_server.Tcp.GetSettingsEx(new CSecurityDescUser(new ADDistinguishedName("CN=Bob,OU=Staff,DC=example,DC=com"))));
+            Configure(true, "U:" + CarolDn + ";G:" + SalesTeamDn + ";E:bob:secret");
+            Assert.Null(m_server.Tcp.GetSettingsEx(new CSecurityDescUser(new ADDistinguishedName("CN=Dave Brown,OU=Engineering,DC=example,DC=com"))));
             Assert.Null(m_server.Tcp.GetSettingsEx(new CSecurityDescExternalUser("bob", "wrong")));
-            Assert.Null(m_server.Tcp.GetSettingsEx(new CSecurityDescExternalUser("ann", "secret")));
+            Assert.Null(m_server.Tcp.GetSettingsEx(new CSecurityDescExternalUser("carol", "secret")));
         }
 
         [Fact]
-        public void GivesTheSettingsToAnAllowedUserAndExternalUser()
+        public void GivesTheSettingsToAnAllowedUserGroupMemberAndExternalUser()
         {
-            Configure(true, "U+:" + AnnDn + "; E:bob:secret");
+            Configure(true, "U+:" + CarolDn + "; G:" + SalesTeamDn + "; E:bob:secret");
 
-            CSettingsDescriptor forAnn = m_server.Ipc.GetSettingsEx(new CSecurityDescUser(new ADDistinguishedName("cn=ann,ou=staff,dc=example,dc=com")));
-            Assert.NotNull(forAnn);
-            Assert.True(forAnn.AdvancedRights);
-            Assert.NotNull(forAnn.Settings.RulesContainer);
+            CSettingsDescriptor forCarol = m_server.Ipc.GetSettingsEx(new CSecurityDescUser(new ADDistinguishedName("cn=carol white,ou=engineering,dc=example,dc=com")));
+            Assert.NotNull(forCarol);
+            Assert.True(forCarol.AdvancedRights);
+            Assert.NotNull(forCarol.Settings.RulesContainer);
+
+            CSettingsDescriptor forMember = m_server.Tcp.GetSettingsEx(new CSecurityDescUser(new ADDistinguishedName("CN=Bob Jones,OU=Sales,DC=example,DC=com")));
+            Assert.NotNull(forMember);
+            Assert.False(forMember.AdvancedRights);
 
             CSettingsDescriptor forBob = m_server.Tcp.GetSettingsEx(new CSecurityDescExternalUser("BOB", "secret"));
             Assert.NotNull(forBob);
