@@ -15,9 +15,13 @@ namespace SELRANO.Shared.Common
 		{
 			List<string> serversNames = new List<string>();
 
-			// "LDAP://server/DC=example,DC=com" gives "DC=example,DC=com".
-			string strRootPath = ADDirectory.RootPath;
-			string strBaseDn = strRootPath.Substring(strRootPath.IndexOf('/', "LDAP://".Length) + 1);
+			// "LDAP://server/DC=example,DC=com" gives "DC=example,DC=com"; without a DN there, the
+			// computer's domain "example.com" gives the same.
+			string strBaseDn = ADDirectory.DnOfPath(ADDirectory.RootPath);
+			if(strBaseDn.Length == 0)
+			{
+				strBaseDn = "DC=" + Helpers.GetComputerDomainName().Replace(".", ",DC=");
+			}
 
 			using(DirectoryEntry configuration = ADDirectory.GetEntry("CN=Configuration," + strBaseDn))
 			using(DirectorySearcher searcher = new DirectorySearcher(configuration, "(objectClass=msExchExchangeServer)", new string[] { "cn" }, SearchScope.Subtree))
