@@ -197,6 +197,9 @@ namespace ExchangeRules.Tests
             while (!condition())
             {
                 Assert.True(DateTime.Now < end, "timed out");
+                // Mono posts the download's completion to the first thread that used Windows Forms,
+                // which is this one when a window test ran before.
+                Application.DoEvents();
                 Thread.Sleep(100);
             }
         }

@@ -403,14 +403,12 @@ namespace ExchangeRulesAdministrator
 
 			InitializeComponent();
 	
-			// Assigning a Url makes the control create a document, so Document is not null for
-			// OpenNew and Write below.
-			m_wndSelectionTrack.Url = new Uri("", UriKind.Relative);
+			// DocumentText rather than Document.Write: a browser control without an engine (Mono)
+			// has no Document.
 			using (StreamReader sr = new StreamReader(Assembly.GetExecutingAssembly().GetManifestResourceStream("ExchangeRulesAdministrator.HtmlTemplates.SelectionTrackEmpty.htm")))
 			{
 				string strPage = sr.ReadToEnd();
-				m_wndSelectionTrack.Document.OpenNew(false);
-				m_wndSelectionTrack.Document.Write(strPage);
+				m_wndSelectionTrack.DocumentText = strPage;
 			}
 		}
 		
@@ -435,7 +433,7 @@ namespace ExchangeRulesAdministrator
 				try
 				{
 					string strCurUserDN = Helpers.GetCurrentUserDN();
-					DirectoryEntry entry = new DirectoryEntry("LDAP://" + strCurUserDN);
+					DirectoryEntry entry = ADDirectory.GetEntry(strCurUserDN);
 					if (entry != null)
 					{
 						strSenderEmailAddress = entry.Properties["mail"].Value as string;
@@ -483,7 +481,7 @@ namespace ExchangeRulesAdministrator
 				AgentLogFileFake fakeLogFile = new AgentLogFileFake();
 
                 // Previews are cleared before validation, so a rejected run leaves them empty.
-                m_wndWebBrowser.Document.OpenNew(false);
+                m_wndWebBrowser.DocumentText = "";
                 m_wndPureTextPreview.Text = "";
 
                 string strSenderAddress = m_wndSenderAddress.Text.Trim();
@@ -518,13 +516,13 @@ namespace ExchangeRulesAdministrator
 
 				CTreeNode<CSelectionTrackItem> selection_track_node = new CTreeNode<CSelectionTrackItem>(new CSelectionTrackItem("Checking rules"));
 
-					UserAddress sender = new UserAddress(strSenderAddress, UserAddress.EnumAddressType.SMTP);
+					UserAddress senderAddress = new UserAddress(strSenderAddress, UserAddress.EnumAddressType.SMTP);
 					
 					CUserFilterOptions options = new CUserFilterOptions();
 					options.DeepSenderAdSearch = true;
 					options.DeepRecipientAdSearch = true;
 					
-					ICollection<CRuleDescDisclaimer> disclaimers = m_rules.FindDisclaimerRules(sender, vecRecipients, m_cache, options, selection_track_node, fakeLogFile);
+					ICollection<CRuleDescDisclaimer> disclaimers = m_rules.FindDisclaimerRules(senderAddress, vecRecipients, m_cache, options, selection_track_node, fakeLogFile);
 					// Null and empty both add the note to the trace.
 					if (disclaimers == null || disclaimers.Count < 1)
 					{
@@ -536,8 +534,7 @@ namespace ExchangeRulesAdministrator
 
 					string strHtml = v.Result;
 
-					m_wndSelectionTrack.Document.OpenNew(false);
-					m_wndSelectionTrack.Document.Write(strHtml);
+					m_wndSelectionTrack.DocumentText = strHtml;
 
 					
 					// Only null stops here. An empty collection still renders both sample
@@ -561,7 +558,7 @@ namespace ExchangeRulesAdministrator
 					foreach (CRuleDescDisclaimer disclaimer in disclaimers)
 					{
 						DisclaimerTextPureText textDisclaimerPureText = new DisclaimerTextPureText(disclaimer.PureTextDisclaimerTemplatePath, false);
-                        UserAdData userData = m_cache.GetUser(sender, fakeLogFile);
+                        UserAdData userData = m_cache.GetUser(senderAddress, fakeLogFile);
                         textDisclaimerPureText.Load(userData);
 
 						DisclaimerTextHtml textDisclaimerHtml = new DisclaimerTextHtml(disclaimer.HtmlDisclaimerTemplatePath, false, false);

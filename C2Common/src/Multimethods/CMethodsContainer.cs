@@ -1,9 +1,10 @@
+using System;
 using System.Collections.Generic;
 
 namespace C2Common.Multimethods
 {
     /// <summary>
-    /// A method for one command type TCmd, called for commands (of base type T) of that type.
+    /// A method for one derived type TCmd of T, called for objects of that type.
     /// </summary>
     public class CMethodPtr<TCmd, T> where TCmd : T
     {
@@ -15,7 +16,7 @@ namespace C2Common.Multimethods
         }
 
         /// <summary>
-        /// Calls the method when the command is a TCmd; true when it did.
+        /// Calls the method when the object is a TCmd; true when it did.
         /// </summary>
         public bool TryInvoke(T cmd)
         {
@@ -26,11 +27,11 @@ namespace C2Common.Multimethods
     }
 
     /// <summary>
-    /// Calls, for a command, the method added for its type (the first that fits).
+    /// Calls, for an object, the method added for its type (the first that fits).
     /// </summary>
     public class CMethodsContainer<T>
     {
-        private readonly List<System.Func<T, bool>> m_methods = new List<System.Func<T, bool>>();
+        private readonly List<Func<T, bool>> m_methods = new List<Func<T, bool>>();
 
         public void Add<TCmd>(CMethodPtr<TCmd, T> method) where TCmd : T
         {
@@ -38,11 +39,11 @@ namespace C2Common.Multimethods
         }
 
         /// <summary>
-        /// True when a method took the command.
+        /// True when a method took the object.
         /// </summary>
         public bool Invoke(T cmd)
         {
-            foreach (System.Func<T, bool> method in m_methods)
+            foreach (Func<T, bool> method in m_methods)
             {
                 if (method(cmd)) return true;
             }
