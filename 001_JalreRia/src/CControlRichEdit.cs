@@ -30,6 +30,9 @@ namespace JalreRia
             m_wndEdit.Enter += delegate { NotifyState(); };
             m_wndEdit.VisibleChanged += delegate { RestoreRtf(); };
             Controls.Add(m_wndEdit);
+            // Mono lays a rich-text box's text out again when its window is made; text of two
+            // fonts that hash alike then fails there. Made now, the window starts empty.
+            m_wndEdit.Handle.ToString();
         }
 
         public SignaturePart Placement { get; set; }

@@ -324,7 +324,7 @@ namespace ExchangeRulesAdministrator
                     // With the shell launch that Process uses by default, the working directory is
                     // where the relative executable name is looked up.
                     myProcess.StartInfo.WorkingDirectory = Application.StartupPath;
-                    myProcess.StartInfo.FileName = "JalreRia.exe";
+                    myProcess.StartInfo.FileName = Path.Combine(Application.StartupPath, "JalreRia.exe");
                     myProcess.StartInfo.Arguments = string.Format("-h \"{0}\" -t \"{1}\" -autosave", htmlPath, plainPath);
                     myProcess.Start();
                     // Blocks the UI until the editor exits, so the files are final before
@@ -364,7 +364,7 @@ namespace ExchangeRulesAdministrator
 
                 Process myProcess = new Process();
                 myProcess.StartInfo.WorkingDirectory = Application.StartupPath;
-				myProcess.StartInfo.FileName = "JalreRia.exe";
+				myProcess.StartInfo.FileName = Path.Combine(Application.StartupPath, "JalreRia.exe");
 				// Paths are quoted so that spaces in them survive argument parsing.
 				myProcess.StartInfo.Arguments = string.Format("-h \"{0}\" -t \"{1}\" {2}", htmlPath, plainPath, sAutoSave );			
 				myProcess.Start();
