@@ -35,13 +35,7 @@ namespace AD
         /// </summary>
         public static string Normalize(CADDistingushedName* pDn)
         {
-            string strDn = Value(pDn).Trim();
-            if (strDn.StartsWith("LDAP://", StringComparison.OrdinalIgnoreCase))
-            {
-                strDn = strDn.Substring(7);
-                int iSlash = strDn.IndexOf('/');
-                if (iSlash >= 0) strDn = strDn.Substring(iSlash + 1);
-            }
+            string strDn = ExchangeRulesSupport.ADDirectory.DnOfPath(Value(pDn).Trim());
             string[] parts = strDn.Split(',');
             for (int i = 0; i < parts.Length; i++)
             {
