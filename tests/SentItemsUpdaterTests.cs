@@ -110,6 +110,11 @@ namespace ExchangeRules.Tests
             Assert.Contains("$mc.PSBase.InvokeMethod($method,$inparams,$null)", strRetry);
             Assert.DoesNotContain("$usersOU.Create(", strRetry);
             Assert.DoesNotContain("Enable-Mailbox", strRetry);
+            // The retried step's script to run by hand: one statement a line.
+            string[] lines = install.Steps[4].PowerShellManualInstallScript.Split(new[] { Environment.NewLine }, StringSplitOptions.None);
+            Assert.Contains("$service = Get-WmiObject -Class Win32_Service -Filter \"Name = '" + CDefs.ServiceName + "'\"", lines);
+            Assert.Contains("$accountEmail = \"example.com\\Agent X\"", lines);
+            Assert.Contains(lines, l => l.StartsWith("$service.Change("));
         }
 
         static Button FindButton(Control parent, string strText)

@@ -336,8 +336,8 @@ namespace SentItemsUpdater.UI
             install.PowerShellManualInstallScript = install.PowerShellManualInstallScript + "$inparams.StartPassword = $null" + Environment.NewLine;
             install.PowerShellManualInstallScript = install.PowerShellManualInstallScript + "$result = $mc.PSBase.InvokeMethod($method,$inparams,$null)" + Environment.NewLine;
             install.PowerShellManualInstallScript = install.PowerShellManualInstallScript + "$result | Format-List" + Environment.NewLine;
-            install.PowerShellManualInstallScript = install.PowerShellManualInstallScript + "$service = Get-WmiObject -Class Win32_Service -Filter \"Name = '" + CDefs.ServiceName + "'\"";
-            install.PowerShellManualInstallScript = install.PowerShellManualInstallScript + "$accountEmail = \"" + domain + @"\" + psLogin + "\"";
+            install.PowerShellManualInstallScript = install.PowerShellManualInstallScript + "$service = Get-WmiObject -Class Win32_Service -Filter \"Name = '" + CDefs.ServiceName + "'\"" + Environment.NewLine;
+            install.PowerShellManualInstallScript = install.PowerShellManualInstallScript + "$accountEmail = \"" + domain + @"\" + psLogin + "\"" + Environment.NewLine;
             install.PowerShellManualInstallScript = install.PowerShellManualInstallScript + "$service.Change($null, $null, $null, $null, \"Automatic\", $null, $accountEmail, \"" + psPassword + "\" )" + Environment.NewLine + Environment.NewLine + Environment.NewLine;
 
             #endregion
