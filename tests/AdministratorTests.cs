@@ -258,6 +258,8 @@ namespace ExchangeRules.Tests
             Menu(wnd, "m_menuMoveUp");
             Assert.Equal(new[] { "A", "C", "B" }, Names(wnd));
             Assert.Equal(new[] { "A", "C", "B" }, Rules(wnd).Select(r => r.Name));
+            // The moved row is the same item, its rule still behind it.
+            Assert.Equal(Rules(wnd).Cast<object>(), List(wnd).Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Tag));
             Menu(wnd, "m_menuMoveUp");
             Assert.False(Get<ToolStripItem>(wnd, "m_menuMoveUp").Enabled);
             Menu(wnd, "m_menuMoveDown");
@@ -393,6 +395,8 @@ namespace ExchangeRules.Tests
                 Get<TextBox>(f, "m_wndTextBoxFileName").Text = "[subject]";
                 // As leaving each field would, so the bindings take the values.
                 f.ValidateChildren();
+                // The Add menu changes the name format from code, after the binding took it.
+                Get<ToolStripMenuItem>(f, "m_menuAddSender").PerformClick();
                 Click(f, "m_wndButtonOK");
             });
             // Granting the network service access fails outside Windows; the dialog says so.
@@ -425,7 +429,7 @@ namespace ExchangeRules.Tests
             Assert.Equal(strArchive, saved.Archiving.ArchiveFolderPath);
             Assert.True(saved.Archiving.DeleteOldMessages);
             Assert.Equal(14, saved.Archiving.DeleteOldMessagesDaysCount);
-            Assert.Equal("[subject]", saved.Archiving.EmlFilenameFormat);
+            Assert.Equal("[subject][sender]", saved.Archiving.EmlFilenameFormat);
             Assert.Equal(ExchangeRulesSupport.EnumAgentLogLevel.Detailed, saved.LogFile.LogLevel);
             Assert.Equal(9, saved.LogFile.MaxLogCount);
             Assert.True(saved.AdvancedSettings.SplitMessages);

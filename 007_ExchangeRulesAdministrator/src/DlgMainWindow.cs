@@ -463,14 +463,14 @@ namespace ExchangeRulesAdministrator
 				if ( index == 0 )
 					return;
 
-				// The row is removed and a copy is reinserted one position higher. The rule is
+				// The row is removed and reinserted one position higher. The rule is
 				// moved the same way in RulesContainer, so row index and container index stay
 				// aligned.
-				object clone = m_wndRulesList.Items[index].Clone();
+				ListViewItem item = m_wndRulesList.Items[index];
 				CRuleDesc rule = m_settings.RulesContainer[index];
 
 				m_wndRulesList.Items[index].Remove();
-				m_wndRulesList.Items.Insert( index - 1, (ListViewItem) clone );
+				m_wndRulesList.Items.Insert( index - 1, item );
 
 				m_settings.RulesContainer.RemoveAt( index );
 				m_settings.RulesContainer.Insert( index - 1, rule );
@@ -501,11 +501,11 @@ namespace ExchangeRulesAdministrator
 
 				// This mirrors the move-up handler and inserts one position lower. Both the list
 				// and the container must move together.
-				object clone = m_wndRulesList.Items[index].Clone();
+				ListViewItem item = m_wndRulesList.Items[index];
 				CRuleDesc rule = m_settings.RulesContainer[index];
 
 				m_wndRulesList.Items[index].Remove();
-				m_wndRulesList.Items.Insert( index + 1, (ListViewItem) clone );
+				m_wndRulesList.Items.Insert( index + 1, item );
 
 				m_settings.RulesContainer.RemoveAt( index );
 				m_settings.RulesContainer.Insert( index + 1, rule );

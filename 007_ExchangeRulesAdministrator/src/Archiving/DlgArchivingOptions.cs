@@ -591,9 +591,11 @@ namespace ExchangeRulesAdministrator.Archiving
 		/// </summary>
 		private void m_wndButtonOK_Click(object sender, System.EventArgs e)
 		{
-			// The path is stored before the permission change, so it is kept even when that change
+			// The path and the name format (which the Add menu changes from code, past the binding) are
+			// stored before the permission change, so they are kept even when that change
 			// fails. The OK button's DialogResult closes the dialog either way.
 			Settings.ArchiveFolderPath = m_wndTextBoxFolder.Text;
+			Settings.EmlFilenameFormat = m_wndTextBoxFileName.Text;
 			
 			// Edit access permissions.
 			try
