@@ -366,6 +366,12 @@ namespace ExchangeRules.Tests
             Send(new CCmdSignaturePartView(SignaturePart.Top, true));
             Type(Part<CControlHtmlDesignView>(SignaturePart.Top).EditBox, 0, "Top");
             Assert.Equal("Top", Part<CControlHtmlDesignView>(SignaturePart.Top).Html);
+
+            Part<CControlHtmlDesignView>(SignaturePart.Left).Html = "<HTML>\r\n</HTML>\r\n";
+            Send(new CCmdSignaturePartView(SignaturePart.Left, true));
+            RichTextBox left = Part<CControlHtmlDesignView>(SignaturePart.Left).EditBox;
+            foreach (char c in "Sent by Alpha rule") Type(left, left.SelectionStart, c.ToString());
+            Assert.Equal("<HTML>Sent by Alpha rule </HTML>\r\n", Part<CControlHtmlDesignView>(SignaturePart.Left).Html);
         }
     
         [Fact]

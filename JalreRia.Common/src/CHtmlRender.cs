@@ -136,6 +136,12 @@ namespace JalreRia.Common
                 if (!token.Groups["tag"].Success) continue;
                 string strTag = token.Groups["tag"].Value.ToLowerInvariant();
                 bool bClose = token.Groups["close"].Success;
+                if (strTag == "html")
+                {
+                    // Without a body the content starts after the opening html tag.
+                    if (!bClose && m_nBodyContentStart == 0) m_nBodyContentStart = token.Index + token.Length;
+                    continue;
+                }
                 if (strTag == "body")
                 {
                     bInBody = !bClose;
