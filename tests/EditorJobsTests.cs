@@ -207,10 +207,15 @@ namespace ExchangeRules.Tests
             OpenRtf();
             Send(new CCmdConvertSignatureTo(CCmdConvertSignatureTo.ConversionType.HtmlToRtf));
 
-            Send(new CCmdSignaturesPreview(DisclaimerFormat.Html));
+            Send(new CCmdSignaturesPreview(DisclaimerFormat.PlainText));
 
             CDlgSignaturesPreview preview = Application.OpenForms.OfType<CDlgSignaturesPreview>().Single();
             Assert.True(preview.Visible);
+            preview.SwitchToHtmlTab();
+            Application.DoEvents();
+            RichTextBox html = Find<RichTextBox>(preview, b => b.Parent is CControlHtmlViewer);
+            html.Select(html.Text.LastIndexOf("Ann"), 3);
+            Assert.True(html.SelectionFont.Bold);
             Assert.Contains("Kind regards, <b>Ann</b> </p>", preview.HtmlPreview);
             Assert.Contains("Thank you for your order", preview.HtmlPreview);
             Assert.DoesNotContain("%%", preview.RtfPreview);

@@ -10,6 +10,7 @@ namespace JalreRia.HTML
     public class CControlHtmlViewer : UserControl
     {
         private readonly RichTextBox m_wndView = new RichTextBox();
+        private string m_strRtfToRestore;
 
         public CControlHtmlViewer()
         {
@@ -17,6 +18,7 @@ namespace JalreRia.HTML
             m_wndView.ReadOnly = true;
             m_wndView.BorderStyle = BorderStyle.None;
             m_wndView.BackColor = Color.White;
+            m_wndView.VisibleChanged += delegate { if (m_wndView.Visible && m_strRtfToRestore != null) SetRtf(m_strRtfToRestore); };
             Controls.Add(m_wndView);
         }
 
@@ -31,8 +33,17 @@ namespace JalreRia.HTML
         public void SetHtmlContent(string strHtml, string strBasePath)
         {
             BasePath = strBasePath;
-            CHtmlRender render = new CHtmlRender(strHtml);
-            m_wndView.Rtf = render.Rtf;
+            SetRtf(new CHtmlRender(strHtml).Rtf);
+        }
+
+        /// <summary>
+        /// Mono's rich-text box drops the formatting of RTF set while it is hidden, so that RTF
+        /// is set again when the box is shown (as CControlRichEdit does).
+        /// </summary>
+        private void SetRtf(string strRtf)
+        {
+            m_wndView.Rtf = strRtf;
+            m_strRtfToRestore = m_wndView.Visible ? null : strRtf;
         }
 
         public string BasePath { get; private set; }
