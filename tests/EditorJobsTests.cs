@@ -225,6 +225,28 @@ namespace ExchangeRules.Tests
             Assert.False(preview.Visible);
         }
 
+        /// <summary>
+        /// Whether the screen shows the box as it draws itself again, left of its last character
+        /// (the caret after it blinks).
+        /// </summary>
+        static bool ShowsWhatItDraws(RichTextBox box)
+        {
+            System.Drawing.Rectangle r = box.RectangleToScreen(new System.Drawing.Rectangle(0, 0, box.GetPositionFromCharIndex(box.TextLength - 1).X, box.ClientSize.Height));
+            Func<byte[]> screen = () =>
+            {
+                using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(r.Width, r.Height))
+                using (MemoryStream stream = new MemoryStream())
+                {
+                    using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bmp)) g.CopyFromScreen(r.Location, System.Drawing.Point.Empty, r.Size);
+                    bmp.Save(stream, System.Drawing.Imaging.ImageFormat.Bmp);
+                    return stream.ToArray();
+                }
+            };
+            byte[] shown = screen();
+            box.Refresh();
+            return shown.SequenceEqual(screen());
+        }
+
         [Fact]
         public void UndoRedoNewAndPartVisibility()
         {
@@ -241,6 +263,14 @@ namespace ExchangeRules.Tests
             Assert.Equal("Kind regards, Ann", text.Text);
             Send(new CCmdUndoRedo(UndoRedoCmd.Redo));
             Assert.Equal("Kind regards, Ann!", text.Text);
+
+            RichTextBox design = Part<CControlHtmlDesignView>(SignaturePart.Bottom).EditBox;
+            Send(new CCmdSwitchToEditor(CCmdSwitchToEditor.EditorType.Html));
+            Type(design, design.TextLength, " Lee");
+            Send(new CCmdUndoRedo(UndoRedoCmd.Undo));
+            Send(new CCmdUndoRedo(UndoRedoCmd.Redo));
+            Assert.Contains("%%department%% Lee", Part<CControlHtmlDesignView>(SignaturePart.Bottom).Html);
+            Assert.True(ShowsWhatItDraws(design));
 
             CControlPanelDisclaimerHtml html = Find<CControlPanelDisclaimerHtml>(m_wnd, p => true);
             Send(new CCmdSignaturePartView(SignaturePart.Bottom, false));

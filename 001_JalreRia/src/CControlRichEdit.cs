@@ -128,7 +128,9 @@ namespace JalreRia
                 }
                 else if (m_wndEdit.CanRedo)
                 {
+                    // Mono's redo changes the text without drawing it again.
                     m_wndEdit.Redo();
+                    m_wndEdit.Invalidate();
                 }
                 NotifyState();
             }
