@@ -76,7 +76,7 @@ namespace ExchangeRules.Tests
 
         /// <summary>
         /// An Outlook message: a plain-text part for other mail programs and winmail.dat (TNEF)
-        /// holding the body property.
+        /// holding the body property and, as Outlook writes it, the internet code page (a Long).
         /// </summary>
         List<MimeMessage> RouteOutlook(int bodyTag, byte[] body)
         {
@@ -86,6 +86,8 @@ namespace ExchangeRules.Tests
             writer.WriteOemCodePage(1252);
             writer.StartAttribute(Microsoft.Exchange.Data.ContentTypes.Tnef.TnefAttributeTag.MapiProperties,
                 Microsoft.Exchange.Data.ContentTypes.Tnef.TnefAttributeLevel.Message);
+            writer.StartProperty(new Microsoft.Exchange.Data.ContentTypes.Tnef.TnefPropertyTag(0x3FDE0003)); // PR_INTERNET_CPID
+            writer.WritePropertyValue(1252);
             writer.StartProperty(new Microsoft.Exchange.Data.ContentTypes.Tnef.TnefPropertyTag(bodyTag));
             writer.WritePropertyRawValue(body, 0, body.Length);
             writer.Close();

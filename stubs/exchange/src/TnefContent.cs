@@ -54,7 +54,7 @@ namespace Microsoft.Exchange.Data.Transport.Email
         }
 
         /// <summary>
-        /// The message-level property with this tag, null when there is none.
+        /// The message-level property with this tag, null when there is none; a Long as its 4 bytes.
         /// </summary>
         internal byte[] MessageProperty(int tag)
         {
@@ -67,6 +67,8 @@ namespace Microsoft.Exchange.Data.Transport.Email
                     Mk.TnefPropertyReader properties = reader.TnefPropertyReader;
                     while (properties.ReadNextProperty())
                     {
+                        if (Tag(properties.PropertyTag) == tag && properties.PropertyTag.ValueTnefType == Mk.TnefPropertyType.Long)
+                            return BitConverter.GetBytes(properties.ReadValueAsInt32());
                         if (Tag(properties.PropertyTag) == tag)
                             return properties.ReadValueAsBytes();
                     }
