@@ -107,9 +107,8 @@ namespace ExchangeRules.Tests
             Rule("Text", "*@example.com").DisclaimerInsertOptions = EnumInsertOption.AfterResponse;
             var result = Route("text/plain; charset=us-ascii", "Fine.\r\n\r\n-----Original Message-----\r\nFrom: bob@example.org\r\nOld text\r\n");
 
-            string text = Body(result.Single());
-            Assert.StartsWith("Fine.\r\n\r\n" + TextDisclaimer, text);
-            Assert.EndsWith("-----Original Message-----\r\nFrom: bob@example.org\r\nOld text\r\n", text);
+            Assert.Equal("Fine.\r\n\r\n" + TextDisclaimer + "\r\n(Demo version)\r\n-----Original Message-----\r\nFrom: bob@example.org\r\nOld text\r\n",
+                Body(result.Single()));
         }
 
         [Fact]

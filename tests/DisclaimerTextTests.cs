@@ -52,7 +52,7 @@ namespace ExchangeRules.Tests
 
             var noSender = new DisclaimerTextPureText(path, true);
             noSender.Load(null);
-            Assert.Equal("Regards\r\n, \r\nTel: \r\n(Demo version)", noSender.Value);
+            Assert.Equal("Regards\r\n, \r\nTel: \r\n(Demo version)\r\n", noSender.Value);
 
             var missing = new DisclaimerTextPureText(Path.Combine(m_dir, "none.txt"), true);
             missing.Load(Ann());

@@ -100,7 +100,7 @@ namespace ExchangeRulesSupport
         {
             string strText = FillPlaceholders(ReadTemplate(), sender, s => s);
             if (m_bDemo && strText.Length > 0)
-                strText += "\r\n" + DemoMarker;
+                strText += "\r\n" + DemoMarker + "\r\n";
             m_strValue = strText;
         }
     }
