@@ -96,6 +96,14 @@ namespace ExchangeRules.Tests
                 Convert.ToBase64String(tnef.ToArray()) + "\r\n--m--\r\n");
         }
 
+        /// <summary>
+        /// The text of each file of the agent's log (Logs beside ExchangeRulesSupport.dll).
+        /// </summary>
+        IEnumerable<string> AgentLogs()
+        {
+            return Directory.GetFiles(Path.Combine(m_strAgentFolder, "Logs")).Select(File.ReadAllText);
+        }
+
         static MimeMessage Outlook(MimeMessage message)
         {
             return message.BodyParts.OfType<MimeKit.Tnef.TnefPart>().Single().ConvertToMessage();
@@ -182,6 +190,17 @@ namespace ExchangeRules.Tests
             var image = result.BodyParts.OfType<MimePart>().Single(p => p.ContentType.IsMimeType("image", "png"));
             Assert.Equal("inline", image.ContentDisposition.Disposition);
             Assert.Contains("src=\"cid:" + image.ContentId + "\"", Body(result, "html"));
+        }
+
+        [Fact]
+        public void MissingTemplateImageIsLoggedByTheAgent()
+        {
+            File.Delete(Path.Combine(m_dir, "logo.png"));
+            Rule("No image", "*@example.com");
+            var result = Route("text/html; charset=utf-8", "<html><body><p>Fine.</p></body></html>").Single();
+
+            Assert.Contains(HtmlDisclaimer, Body(result, "html"));
+            Assert.Contains(AgentLogs(), log => log.Contains("Failed to add attachment " + Path.Combine(m_dir, "logo.png")));
         }
 
         [Fact]

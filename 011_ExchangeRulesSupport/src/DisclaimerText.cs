@@ -174,7 +174,8 @@ namespace ExchangeRulesSupport
         }
 
         /// <summary>
-        /// Each image file that exists is attached once; its sources become "cid:" + ContentID.
+        /// Each local image file is attached once; its sources become "cid:" + ContentID. A file
+        /// that does not exist is handed on too, for the one who adds the attachments to report.
         /// </summary>
         private string ProcessInlineImages(string strHtml)
         {
@@ -185,7 +186,7 @@ namespace ExchangeRulesSupport
                 string strSrc = match.Groups[2].Success ? match.Groups[2].Value
                     : match.Groups[3].Success ? match.Groups[3].Value : match.Groups[4].Value;
                 string strPath = ImageFilePath(strTemplateDir, strSrc);
-                if (strPath == null || !File.Exists(strPath))
+                if (strPath == null)
                     return match.Value;
                 AttachDesc desc;
                 if (!images.TryGetValue(strPath, out desc))
