@@ -204,6 +204,17 @@ namespace ExchangeRules.Tests
         }
 
         [Fact]
+        public void MessageLogStaysInOneFileWhenTheRulesFileChangesTheLogCount()
+        {
+            string name = "Log " + Guid.NewGuid();
+            Rule(name, "*@example.com");
+            m_settings.LogFile.MaxLogCount = 11;
+            string id = Route("text/plain; charset=us-ascii", "Fine.\r\n").Single().MessageId;
+
+            Assert.Contains(AgentLogs(), log => log.Contains("New routed message detected: 'Report', <" + id + ">") && log.Contains("Executing rule " + name));
+        }
+
+        [Fact]
         public void OutlookMessageGetsTheImageInItsTnefWithTheContentId()
         {
             Rule("Outlook", "*@example.com");

@@ -59,14 +59,18 @@ namespace ExchangeRulesSupport
         }
 
         /// <summary>
-        /// A changed count takes effect with a new file, which also deletes the files past it.
+        /// A changed count takes effect in the current file, deleting the files past it.
         /// </summary>
         public void SetMaxLogsCount(int nMaxLogsCount)
         {
             if (nMaxLogsCount == m_nMaxLogsCount)
                 return;
             m_nMaxLogsCount = nMaxLogsCount;
-            m_pManager = null;
+            if (m_pManager != null)
+            {
+                m_pManager.MaxFiles = nMaxLogsCount;
+                m_pManager.DeleteOldFiles();
+            }
         }
 
         protected override string GetReportHeader()

@@ -11,7 +11,7 @@ namespace C2Common.LogFile
     public class C2LogFileManager
     {
         private readonly string m_strDirectory;
-        private readonly int m_nMaxFiles;
+        private int m_nMaxFiles;
         private readonly long m_nMaxBytes;
         private readonly string m_strExtension;
         private string m_strCurrentFile;
@@ -27,6 +27,12 @@ namespace C2Common.LogFile
         public string CurrentFilePath
         {
             get { return m_strCurrentFile; }
+        }
+
+        public int MaxFiles
+        {
+            get { return m_nMaxFiles; }
+            set { m_nMaxFiles = value; }
         }
 
         /// <summary>
