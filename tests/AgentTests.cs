@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -13,7 +14,7 @@ namespace ExchangeRules.Tests
     /// The transport agent as the transport service runs it: CAgentFactory loaded from the agent's
     /// folder by the host stand-in, one message file in, the resulting message files out.
     /// </summary>
-    public class AgentTests : IDisposable
+    public class AgentTests : IDisposable, IClassFixture<DirectoryFixture>
     {
         const string TextDisclaimer = "Example Ltd, 1 Main Street";
         const string HtmlDisclaimer = "<p>Example Ltd disclaimer</p>";
@@ -59,6 +60,32 @@ namespace ExchangeRules.Tests
             return TransportHost.CTransportHost.Route(Path.Combine(m_strAgentFolder, "ExchangeRulesAgent.dll"),
                 "ExchangeRulesAgent.CAgentFactory", eml, Path.Combine(m_dir, "out"))
                 .Select(f => MimeMessage.Load(f)).ToList();
+        }
+
+        /// <summary>
+        /// The README's command in a process of its own, whose registry (Mono's HKLM in files, in a
+        /// folder of its own) holds the installed values DeepSenderSearch and DeepRecipientSearch 0.
+        /// </summary>
+        List<MimeMessage> RouteInTransportHost(string from, string to)
+        {
+            m_settings.Store();
+            string eml = Path.Combine(m_dir, "host.eml");
+            File.WriteAllText(eml, "From: " + from + "\r\nTo: " + to + "\r\nSubject: Host\r\nContent-Type: text/plain; charset=us-ascii\r\n\r\nFine.\r\n");
+            string registry = Path.Combine(m_dir, "registry");
+            string key = Path.Combine(registry, "LocalMachine", "software", "calnelia", "calnelia exchange rules 2007");
+            Directory.CreateDirectory(key);
+            File.WriteAllText(Path.Combine(key, "values.xml"),
+                "<values><value name=\"DeepSenderSearch\" type=\"int\">0</value><value name=\"DeepRecipientSearch\" type=\"int\">0</value></values>");
+            var info = new ProcessStartInfo("mono", string.Format("\"{0}\" \"{1}\" ExchangeRulesAgent.CAgentFactory \"{2}\" \"{3}\"",
+                Path.Combine(m_strAgentFolder, "TransportHost.exe"), Path.Combine(m_strAgentFolder, "ExchangeRulesAgent.dll"), eml, Path.Combine(m_dir, "host")))
+                { UseShellExecute = false, RedirectStandardOutput = true };
+            info.EnvironmentVariables["MONO_REGISTRY_PATH"] = registry;
+            using (Process host = Process.Start(info))
+            {
+                string[] files = host.StandardOutput.ReadToEnd().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                host.WaitForExit();
+                return files.Select(f => MimeMessage.Load(f.Trim())).ToList();
+            }
         }
 
         /// <summary>
@@ -241,6 +268,22 @@ namespace ExchangeRules.Tests
             Assert.Equal(2, result.Count);
             Assert.Contains(TextDisclaimer, Body(result[0]));
             Assert.Equal("Fine.\r\n", Body(result[1]));
+        }
+
+        [Fact]
+        public void DirectoryGroupSenderAndInternalRecipientAreKnownWithTheInstalledRegistryValues()
+        {
+            var rule = Rule("Sales to colleagues", "*");
+            rule.AcceptedSenders.Clear();
+            rule.AcceptedSenders.Add(new CUserFilterAdGroup("CN=Sales Team,CN=Users,DC=example,DC=com"));
+            rule.AcceptedRecipients.Add(new CUserFilterInternalUser());
+            m_settings.AdvancedSettings.SplitMessages = true;
+
+            // Split by rule set: the outside recipient's copy first, then the colleague's.
+            var result = RouteInTransportHost("alice.smith@example.com", "partner@other.org, cw@example.com");
+            Assert.Equal("Fine.\r\n", Body(result[0]));
+            Assert.Contains(TextDisclaimer, Body(result[1]));
+            Assert.Equal("Fine.\r\n", Body(RouteInTransportHost("dave@other.net", "cw@example.com").Single()));
         }
 
         [Fact]

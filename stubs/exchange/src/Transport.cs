@@ -47,17 +47,18 @@ namespace Microsoft.Exchange.Data.Transport
         }
 
         /// <summary>
-        /// A copy of this item, its message as it is now, with the given recipients.
+        /// A copy of this item, its message as it is now, with the given recipients (and their
+        /// properties).
         /// </summary>
         internal MailItem Clone(IEnumerable<EnvelopeRecipient> recipients)
         {
             var memory = new MemoryStream();
             m_message.Mime.WriteTo(SmtpFormat, memory);
             memory.Position = 0;
-            var addresses = new List<string>();
+            var clone = new MailItem(MimeKit.MimeMessage.Load(memory), new string[0], m_properties);
             foreach (EnvelopeRecipient recipient in recipients)
-                addresses.Add(recipient.Address.ToString());
-            return new MailItem(MimeKit.MimeMessage.Load(memory), addresses, m_properties);
+                clone.m_recipients.Add(recipient);
+            return clone;
         }
 
         public EmailMessage Message
