@@ -67,10 +67,9 @@ namespace Microsoft.Exchange.Data.Transport.Email
                     Mk.TnefPropertyReader properties = reader.TnefPropertyReader;
                     while (properties.ReadNextProperty())
                     {
-                        if (Tag(properties.PropertyTag) == tag && properties.PropertyTag.ValueTnefType == Mk.TnefPropertyType.Long)
-                            return BitConverter.GetBytes(properties.ReadValueAsInt32());
                         if (Tag(properties.PropertyTag) == tag)
-                            return properties.ReadValueAsBytes();
+                            return properties.PropertyTag.ValueTnefType == Mk.TnefPropertyType.Long
+                                ? BitConverter.GetBytes(properties.ReadValueAsInt32()) : properties.ReadValueAsBytes();
                     }
                 }
             }
