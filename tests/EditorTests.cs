@@ -207,6 +207,56 @@ namespace ExchangeRules.Tests
             Assert.Equal("Kind regards, Ann" + Environment.NewLine + "Sales", File.ReadAllText(m_text));
         }
 
+        /// <summary>
+        /// Clicks into the control at the point given, as the mouse does.
+        /// </summary>
+        static void Click(Control control, int x, int y)
+        {
+            System.Reflection.MethodInfo wndProc = typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            foreach (int msg in new[] { 0x0201, 0x0202 })
+            {
+                wndProc.Invoke(control, new object[] { Message.Create(control.Handle, msg, (IntPtr)(msg == 0x0201 ? 1 : 0), (IntPtr)((y << 16) | x)) });
+            }
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Types as the keyboard does: into the window that has the focus.
+        /// </summary>
+        static void Keyboard(string strText)
+        {
+            Control focused = Control.FromHandle((IntPtr)typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("GetFocus", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).Invoke(null, null));
+            System.Reflection.MethodInfo wndProc = typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            foreach (char c in strText)
+            {
+                if (focused != null) wndProc.Invoke(focused, new object[] { Message.Create(focused.Handle, 0x0102, (IntPtr)c, IntPtr.Zero) });
+            }
+            Application.DoEvents();
+        }
+
+        [Fact]
+        public void AClickIntoAPartTakesTheKeyboard()
+        {
+            EditorProcess.Run(this, nameof(AClickIntoAPartTakesTheKeyboardBody));
+        }
+
+        internal void AClickIntoAPartTakesTheKeyboardBody()
+        {
+            CDlgMainWindow wnd = Open(new CEditorStartupConfig(m_html, m_text));
+            Click(Find<RadioButton>(wnd, c => c.Text == "Plain Text"), 5, 5);
+            Click(Find<CControlPanelText>(wnd, v => v.Placement == JalreRia.Common.SignaturePart.Bottom).EditBox, 300, 100);
+            Keyboard(" text-typed");
+            Click(Find<RadioButton>(wnd, c => c.Text == "HTML"), 5, 5);
+            Click(Find<CheckBox>(wnd, c => c.Text == "Preview"), 5, 5);
+            Click(Find<CheckBox>(wnd, c => c.Text == "Preview"), 5, 5);
+            Click(Find<CControlHtmlDesignView>(wnd, v => v.Placement == JalreRia.Common.SignaturePart.Bottom).EditBox, 300, 100);
+            Keyboard(" html-typed");
+            global::Common.CCommandDispatchers.Instance.Editor.SendCommand(null, new CCmdSaveAndClose());
+
+            Assert.Equal("Kind regards, Ann text-typed", File.ReadAllText(m_text));
+            Assert.Contains("html-typed", File.ReadAllText(m_html));
+        }
+
         [Fact]
         public void AutoSaveConvertsAFileThatIsNotUtf16()
         {

@@ -29,6 +29,9 @@ namespace JalreRia
             m_wndEdit.SelectionChanged += delegate { NotifyStateIfActive(); };
             m_wndEdit.Enter += delegate { NotifyState(); };
             m_wndEdit.VisibleChanged += delegate { RestoreRtf(); };
+            // Mono's click only makes the box its container's active control; when it already was,
+            // the focus stays where it was and the keys typed go there.
+            m_wndEdit.MouseDown += delegate { if (!m_wndEdit.Focused) m_wndEdit.Focus(); };
             Controls.Add(m_wndEdit);
             // Mono lays a rich-text box's text out again when its window is made; text of two
             // fonts that hash alike then fails there. Made now, the window starts empty.
