@@ -208,15 +208,21 @@ namespace ExchangeRules.Tests
         }
 
         /// <summary>
+        /// Hands a window message to the control as the window system does.
+        /// </summary>
+        static void Deliver(Control control, int msg, IntPtr wParam, IntPtr lParam)
+        {
+            typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(control, new object[] { Message.Create(control.Handle, msg, wParam, lParam) });
+        }
+
+        /// <summary>
         /// Clicks into the control at the point given, as the mouse does.
         /// </summary>
         static void Click(Control control, int x, int y)
         {
-            System.Reflection.MethodInfo wndProc = typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-            foreach (int msg in new[] { 0x0201, 0x0202 })
-            {
-                wndProc.Invoke(control, new object[] { Message.Create(control.Handle, msg, (IntPtr)(msg == 0x0201 ? 1 : 0), (IntPtr)((y << 16) | x)) });
-            }
+            Deliver(control, 0x0201, (IntPtr)1, (IntPtr)((y << 16) | x));
+            Deliver(control, 0x0202, IntPtr.Zero, (IntPtr)((y << 16) | x));
             Application.DoEvents();
         }
 
@@ -226,10 +232,9 @@ namespace ExchangeRules.Tests
         static void Keyboard(string strText)
         {
             Control focused = Control.FromHandle((IntPtr)typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("GetFocus", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).Invoke(null, null));
-            System.Reflection.MethodInfo wndProc = typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-            foreach (char c in strText)
+            if (focused != null)
             {
-                if (focused != null) wndProc.Invoke(focused, new object[] { Message.Create(focused.Handle, 0x0102, (IntPtr)c, IntPtr.Zero) });
+                foreach (char c in strText) Deliver(focused, 0x0102, (IntPtr)c, IntPtr.Zero);
             }
             Application.DoEvents();
         }
