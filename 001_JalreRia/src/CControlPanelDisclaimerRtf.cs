@@ -250,6 +250,8 @@ namespace JalreRia
                         m_bottomVisible = true;
                     }break;
             }
+            splitContainer1.Panel1Collapsed = !m_topVisible;
+            splitContainer1.Panel2Collapsed = !m_bottomVisible;
             UpdatePanelVisibleSignaturesUIParts();
         }
 
