@@ -306,7 +306,7 @@ namespace JalreRia
 
         /// <summary>
         /// Leaves only the imported part visible and filled. The fields are written directly, so
-        /// the property guard does not apply; only the close buttons are refreshed here.
+        /// the property guard does not apply; the panels and close buttons are refreshed here.
         /// </summary>
         public void Import(SignaturePart ePlaceActive, string data)
         {
@@ -319,10 +319,14 @@ namespace JalreRia
                 case SignaturePart.Top :
                     PanelTop.PlainText = data;
                     this.m_topVisible = true;
+                    this.splitContainer1.Panel1Collapsed = false;
+                    this.splitContainer1.Panel2Collapsed = true;
                     break;
                 case SignaturePart.Bottom :
                     PanelBottom.PlainText = data;
                     this.m_bottomVisible = true;
+                    this.splitContainer1.Panel2Collapsed = false;
+                    this.splitContainer1.Panel1Collapsed = true;
                     break;
             }
             this.UpdatePanelVisibleSignaturesUIParts();
