@@ -21,17 +21,21 @@ namespace JalreRia
 
         public Bitmap GetBitmap(string html, int width, int height)
         {
-            webBrowser = new WebBrowser();
-            webBrowser.Width = width;
-            webBrowser.Height = height;
+            using (webBrowser = new WebBrowser())
+            {
+                webBrowser.Width = width;
+                webBrowser.Height = height;
 
-            return GetBitmap(html, webBrowser);
+                return GetBitmap(html, webBrowser);
+            }
         }
 
         public Bitmap GetBitmap(string html)
         {
-            webBrowser = new WebBrowser();            
-            return GetBitmap(html, webBrowser);
+            using (webBrowser = new WebBrowser())
+            {
+                return GetBitmap(html, webBrowser);
+            }
         }
 
         public Bitmap GetBitmap(string html, WebBrowser webBrowser)
