@@ -95,9 +95,9 @@ namespace JalreRia
 
         #region Event handlers
         /// <summary>
-        /// Closing is cancelled only when the user picks Cancel, or when the prompt returns Cancel
-        /// because templates were found missing. All dispatcher subscribers are removed only when
-        /// the close goes ahead. Exceptions are swallowed so a failure never blocks closing.
+        /// Closing is cancelled when the user picks Cancel, when the prompt returns Cancel
+        /// because templates were found missing, or when saving fails. All dispatcher subscribers are removed only when
+        /// the close goes ahead. A failed save is reported to the user; other exceptions are swallowed so they never block closing.
         /// </summary>
         private void This_FormClosing(object sender, FormClosingEventArgs e)
         {
@@ -108,11 +108,21 @@ namespace JalreRia
                     DialogResult dialogRes = AskUserAboutSaveChanges();
                     if (dialogRes == DialogResult.Yes)
                     {
-                        using (new CWaitCursor())
+                        try
                         {
-                            CCommandDispatchers.Instance.Editor.SendCommand(this, new JalreRia.Common.Commands.CCmdSave());
+                            using (new CWaitCursor())
+                            {
+                                CCommandDispatchers.Instance.Editor.SendCommand(this, new JalreRia.Common.Commands.CCmdSave());
 
-                            DialogResult = DialogResult.OK;
+                                DialogResult = DialogResult.OK;
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            MessageBox.Show("Changes could not be saved: " + ex.Message,
+                                    "Save Changes", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            e.Cancel = true;
+                            return;
                         }
                     }
                     else if (dialogRes == DialogResult.Cancel)
