@@ -48,7 +48,8 @@ namespace JalreRia
                 {
                     string strHtmlTag = match.Value;
                     string strFullImagePath = Path.Combine(TargetDirPath, strFileName);
-                    strHtmlTag = strHtmlTag.Replace(strFileName, strFullImagePath);
+                    int nStart = group.Index - match.Index + group.Value.IndexOf(strFileName);
+                    strHtmlTag = strHtmlTag.Substring(0, nStart) + strFullImagePath + strHtmlTag.Substring(nStart + strFileName.Length);
                     return strHtmlTag;
                 }
             }
