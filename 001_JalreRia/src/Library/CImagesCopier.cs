@@ -59,7 +59,8 @@ namespace JalreRia.Library
                     string strOldImagePathOriginal = strOldImagePath;
                     //handle relative paths
                     if (!string.IsNullOrEmpty(m_strBaseUrl) && strOldImagePath.Length > 2
-                        && strOldImagePath[1] != ':')
+                        && strOldImagePath[1] != ':'
+                        && !strOldImagePath.StartsWith("file:", StringComparison.OrdinalIgnoreCase))
                     {
                         strOldImagePath = Path.Combine(m_strBaseUrl, strOldImagePath);
                     }
@@ -78,9 +79,7 @@ namespace JalreRia.Library
                     string strNewImagePath = "";
                     if (m_mapReplacedPaths.TryGetValue(strOldImagePath, out strNewImagePath) && strNewImagePath.Length > 0)
                     {
-                        string strHtmlTag = match.Value;
-                        strHtmlTag = strHtmlTag.Replace(strOldImagePathOriginal, strNewImagePath);
-                        return strHtmlTag;
+                        return GetRelativePathToLibrary(match.Value, strOldImagePathOriginal, strNewImagePath);
                     }
 
                     if(!File.Exists(strOldImagePath))
