@@ -105,7 +105,7 @@ namespace ExchangeRulesAdministrator
 
 
             // Runs when either file is missing. With validationNone, used by Edit, nothing is
-            // asked; both files are written instead, so the editor always gets paths that exist.
+            // asked; missing files are written instead, so the editor always gets paths that exist.
             if (false == System.IO.File.Exists(pathPureTextTemplate) ||
                 false == System.IO.File.Exists(pathHtmlTemplate))
             {
@@ -161,15 +161,20 @@ namespace ExchangeRulesAdministrator
                 {
                     try
                     {
-                        // Both files are opened with append set to false and rewritten. The text
-                        // file ends up empty, and the HTML file holds only an empty HTML element,
-                        // even if one of them existed before.
-                        StreamWriter wr = new StreamWriter(m_wndPureTextTemplatePath.Text, false);
-                        wr.Close();
-                        wr = new StreamWriter(m_wndHtmlTemplatePath.Text, false);
-                        wr.WriteLine("<HTML>");
-                        wr.WriteLine("</HTML>");
-                        wr.Close();
+                        // Only a missing file is created. A new text file is empty, and a new
+                        // HTML file holds only an empty HTML element; an existing file is kept.
+                        if (false == File.Exists(m_wndPureTextTemplatePath.Text))
+                        {
+                            StreamWriter wr = new StreamWriter(m_wndPureTextTemplatePath.Text, false);
+                            wr.Close();
+                        }
+                        if (false == File.Exists(m_wndHtmlTemplatePath.Text))
+                        {
+                            StreamWriter wr = new StreamWriter(m_wndHtmlTemplatePath.Text, false);
+                            wr.WriteLine("<HTML>");
+                            wr.WriteLine("</HTML>");
+                            wr.Close();
+                        }
                         UpdateControlsState();
                     }
                     catch (Exception editException)
