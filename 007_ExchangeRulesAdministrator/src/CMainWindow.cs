@@ -617,6 +617,10 @@ namespace ExchangeRulesAdministrator
             m_bClosing = true;
 
             base.OnFormClosing(e);
+            if (e.Cancel)
+            {
+                m_bClosing = false;
+            }
         }
 
         protected override void Dispose(bool disposing)
