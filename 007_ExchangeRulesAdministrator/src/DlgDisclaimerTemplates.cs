@@ -238,12 +238,12 @@ namespace ExchangeRulesAdministrator
                     // bare HTML element.
                     try
                     {
-                        if (!File.Exists(plainPath))
+                        if (plainPath.Length > 0 && !File.Exists(plainPath))
                         {
                             StreamWriter sw = new StreamWriter(plainPath, false);
                             sw.Close();
                         }
-                        if (!File.Exists(htmlPath))
+                        if (htmlPath.Length > 0 && !File.Exists(htmlPath))
                         {
                             StreamWriter sw = new StreamWriter(htmlPath, false);
                             sw.WriteLine("<HTML>");
