@@ -659,10 +659,18 @@ namespace ExchangeRulesAdministrator
                     MessageBoxIcon.Question);
 
                     // "No" closes without storing. If Store throws, the warning is shown and the
-                    // close goes ahead, because e.Cancel is not set.
+                    // close is cancelled, so the changes stay in the window.
                     if (result == DialogResult.Yes)
                     {
-                        m_settings.Store();
+                        try
+                        {
+                            m_settings.Store();
+                        }
+                        catch
+                        {
+                            e.Cancel = true;
+                            throw;
+                        }
                     }
                     else if (result == DialogResult.Cancel)
                     {
