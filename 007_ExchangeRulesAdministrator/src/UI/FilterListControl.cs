@@ -257,7 +257,7 @@ namespace ExchangeRulesAdministrator.UI
             // retrieve the filter
             IUserFilter filter = wndItem.Tag as IUserFilter;
 
-            if (filter == null)
+            if (filter == null || !filter.Editable)
             {
                 return;
             }
