@@ -151,8 +151,10 @@ namespace ExchangeRulesAgent
         {
             int num = propReader.RawValueLength;
             byte[] bytes = new byte[num];
-            // Writes only the bytes actually read, which may be fewer than the reported length.
-            int rresult = propReader.ReadRawValue(bytes, 0, num);
+            // Reads until the whole value is in, then writes only the bytes actually read.
+            int rresult = 0, chunk;
+            while (rresult < num && (chunk = propReader.ReadRawValue(bytes, rresult, num - rresult)) > 0)
+                rresult += chunk;
             writerTnef.WritePropertyRawValue(bytes, 0, rresult);
         }
 
