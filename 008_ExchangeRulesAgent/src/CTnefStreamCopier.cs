@@ -85,17 +85,20 @@ namespace ExchangeRulesAgent
             writerTnef.StartAttribute(attribTag, attribLevel);
             int length = reader.AttributeRawValueLength;
             byte[] numArray = new byte[length];
-            int count = reader.ReadAttributeRawValue(numArray, 0, length);
+            int count = 0;
+            while (count < length)
+            {
+                int read = reader.ReadAttributeRawValue(numArray, count, length - count);
+                if (read <= 0)
+                    break;
+                count += read;
+            }
             writerTnef.WriteAttributeRawValue(numArray, 0, count);
         }
 
         protected virtual void CopyMAPIProperties(TnefReader reader, TnefWriter writerTnef, TnefAttributeTag attribTag, TnefAttributeLevel attribLevel)
         {
-            writerTnef.StartAttribute(attribTag, attribLevel);
-            int length = reader.AttributeRawValueLength;
-            byte[] numArray = new byte[length];
-            int count = reader.ReadAttributeRawValue(numArray, 0, length);
-            writerTnef.WriteAttributeRawValue(numArray, 0, count);
+            RawCopyAttributeValue(attribTag, attribLevel, reader, writerTnef);
         }
 
         /// <summary>
@@ -133,7 +136,14 @@ namespace ExchangeRulesAgent
                     writerTnef.StartProperty(propertyTag);
                     int propertyRawValueLength = propertyReader.RawValueLength;
                     byte[] buffer = new byte[propertyRawValueLength];
-                    int count = propertyReader.ReadRawValue(buffer, 0, propertyRawValueLength);
+                    int count = 0;
+                    while (count < propertyRawValueLength)
+                    {
+                        int read = propertyReader.ReadRawValue(buffer, count, propertyRawValueLength - count);
+                        if (read <= 0)
+                            break;
+                        count += read;
+                    }
                     writerTnef.WritePropertyRawValue(buffer, 0, count);
                 }
             }
