@@ -143,13 +143,21 @@ namespace ExchangeRulesAgent
                 streamToWrite = mail.GetMimeReadStream();
                 strExtension = ".eml";
             }
-            // Prepare archive folder
-            System.IO.Directory.CreateDirectory(archiveFolderPath);
-            // Generate unique name
-            string filePath = CombineWithUnique(archiveFolderPath, strFilename, strExtension);
-            GlobalObjects.Instance.LogFile.LogInfo(
-                string.Format("Archiving message '{0}' to file '{1}'", messageSubject, filePath), EnumAgentLogLevel.Info);
-            Utils.WriteStreamToFile(filePath, streamToWrite);
+            string filePath;
+            try
+            {
+                // Prepare archive folder
+                System.IO.Directory.CreateDirectory(archiveFolderPath);
+                // Generate unique name
+                filePath = CombineWithUnique(archiveFolderPath, strFilename, strExtension);
+                GlobalObjects.Instance.LogFile.LogInfo(
+                    string.Format("Archiving message '{0}' to file '{1}'", messageSubject, filePath), EnumAgentLogLevel.Info);
+                Utils.WriteStreamToFile(filePath, streamToWrite);
+            }
+            finally
+            {
+                streamToWrite.Dispose();
+            }
             this.m_files.Add(new FileInfo(filePath));
         } // end of ArchiveMessage
 
