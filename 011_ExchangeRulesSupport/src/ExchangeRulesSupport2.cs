@@ -308,9 +308,9 @@ namespace ExchangeRulesSupport
 			try
 			{
 				// strTag goes into the pattern unescaped, so any regex characters in it act as
-				// pattern syntax. The attribute run excludes '>' and '.', so the match ends at the
-				// first '>' and a tag with a period inside it does not match.
-				Match match = new Regex(String.Format("<\\s*{0}[^>.]*>", strTag), RegexOptions.IgnoreCase).Match(strHtml);
+				// pattern syntax. The attribute run excludes '>', so the match ends at the
+				// first '>'.
+				Match match = new Regex(String.Format("<\\s*{0}[^>]*>", strTag), RegexOptions.IgnoreCase).Match(strHtml);
 				if (!match.Success)
 				{
 					return null;
