@@ -55,12 +55,14 @@ namespace SentItemsUpdater.UI
         }
 
         /// <summary>
-        /// Both script arguments are ignored. Only the title and status are stored.
+        /// Stores the title, the status and both manual scripts.
         /// </summary>
         public CInstallSentItemsUpdaterStep(string title, string PowerShellInstallScript, string PowerShellUnInstallScript)
         {
             Title = title;
             Status = Status.OK;
+            PowerShellManualInstallScript = PowerShellInstallScript;
+            PowerShellManualUninstallScript = PowerShellUnInstallScript;
         }
 
         public void Install()
