@@ -48,7 +48,6 @@ namespace C2SoftUpdateClientLib
             StringBuilder strbufProductCode = new StringBuilder( 1024 );
             int ret = CMsiInterop.MsiEnumRelatedProducts( m_strUpgradeCode, 0, 0, strbufProductCode );
             string strProductCode = strbufProductCode.ToString();
-			strProductCode = "{6B13330C-33DB-4C1C-8FE9-81294AEC0596}";
             if ( string.IsNullOrEmpty( strProductCode ) )
             {
                 return;
@@ -57,7 +56,6 @@ namespace C2SoftUpdateClientLib
             StringBuilder strValueBuf = new StringBuilder( iValueBufSize );
             ret = CMsiInterop.MsiGetProductInfo( strbufProductCode.ToString(), "VersionString", strValueBuf, ref iValueBufSize );
             string strProductVersion = strValueBuf.ToString();
-			strProductVersion = "2.5.0.60";
             if ( string.IsNullOrEmpty( strProductVersion ) )
             {
                 return;
