@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Threading;
 using SELRANO.Shared.RulesProcessor;
 
 namespace Agent.Shared
@@ -10,8 +11,8 @@ namespace Agent.Shared
     {
         private object m_syncRoot = new object();
         /// <summary>
-        /// The counter is static, but the lock is per instance. Two containers that add at once can
-        /// race on the shared counter.
+        /// The counter is static, but the lock is per instance. The counter is therefore advanced
+        /// atomically, so containers that add at once still get distinct IDs.
         /// </summary>
         private static int m_iLastID;
 
@@ -23,10 +24,8 @@ namespace Agent.Shared
 
             lock ( m_syncRoot )
             {
-                m_iLastID++;
-                m_data.Add( m_iLastID, list );
-
-                iID = m_iLastID;
+                iID = Interlocked.Increment( ref m_iLastID );
+                m_data.Add( iID, list );
             }
 
             return iID;
