@@ -146,7 +146,10 @@ namespace Agent.Shared
             // once per value.
             int rawValueLength = propReader.RawValueLength;
             byte[] data = new byte[rawValueLength];
-            int bytesRead = propReader.ReadRawValue(data, 0, rawValueLength);
+            int bytesRead = 0;
+            int chunk;
+            while (bytesRead < rawValueLength && (chunk = propReader.ReadRawValue(data, bytesRead, rawValueLength - bytesRead)) > 0)
+                bytesRead += chunk;
             writerTnef.WritePropertyRawValue(data, 0, bytesRead);
         }
 
