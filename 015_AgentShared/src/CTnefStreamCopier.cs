@@ -139,8 +139,8 @@ namespace Agent.Shared
         }
 
         /// <summary>
-        /// Copies at most AttributeRawValueLength bytes in one read; only the bytes actually read
-        /// are written.
+        /// Copies the raw value in repeated reads until the reader returns no more bytes; only the
+        /// bytes actually read are written.
         /// </summary>
         private void RawCopyAttributeValue(TnefAttributeTag attribTag, TnefAttributeLevel attribLevel, TnefReader reader, TnefWriter writerTnef)
         {            
@@ -148,8 +148,11 @@ namespace Agent.Shared
 
             int rawValueLength = reader.AttributeRawValueLength;
             byte[] data = new byte[rawValueLength];
-            int bytesRead = reader.ReadAttributeRawValue(data, 0, rawValueLength);
-            writerTnef.WriteAttributeRawValue(data, 0, bytesRead);
+            int bytesRead;
+            while ((bytesRead = reader.ReadAttributeRawValue(data, 0, rawValueLength)) > 0)
+            {
+                writerTnef.WriteAttributeRawValue(data, 0, bytesRead);
+            }
         }
 
         /// <summary>
