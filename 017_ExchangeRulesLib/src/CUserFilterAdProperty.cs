@@ -56,9 +56,9 @@ namespace ExchangeRulesLib
 
         public IUserFilter Clone()
         {
-            // Shares the same criteria object with the clone, so an edit to one filter's criteria
-            // shows in the other.
-            CUserFilterAdProperty clone = new CUserFilterAdProperty(Criteria);
+            // Gives the clone its own copy of the criteria, so an edit to one filter's criteria
+            // does not show in the other.
+            CUserFilterAdProperty clone = new CUserFilterAdProperty(Criteria == null ? null : Criteria.Clone());
             return clone;
         }
 
