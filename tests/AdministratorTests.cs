@@ -299,6 +299,16 @@ namespace ExchangeRules.Tests
             Dialogs.AssertDone();
             Assert.True(wnd.Visible);
 
+            // A save that fails keeps the window and its changes open.
+            File.Delete(m_dat);
+            Directory.CreateDirectory(m_dat);
+            Dialogs.Answer(DialogResult.Yes);
+            Dialogs.Answer(DialogResult.OK);
+            wnd.Close();
+            Dialogs.AssertDone();
+            Assert.True(wnd.Visible);
+            Directory.Delete(m_dat);
+
             Dialogs.Answer(DialogResult.Yes);
             wnd.Close();
             Dialogs.AssertDone();

@@ -163,7 +163,7 @@ namespace ExchangeRules.Tests
         {
             m_wnd = Open(new CEditorStartupConfig(m_html, m_text));
             string strFile = Path.Combine(m_dir, "imported.html");
-            File.WriteAllText(strFile, "<html><body>Imported <img src=\"logo.png\"></body></html>");
+            File.WriteAllText(strFile, "<html><body>Imported <img src=\"logo.png\"> <img src=\"img/sign.png\"></body></html>");
             CDisclaimerImporter importer = new CDisclaimerImporter(strFile);
 
             Assert.True(importer.Proceed());
@@ -172,8 +172,19 @@ namespace ExchangeRules.Tests
 
             CControlPanelDisclaimerHtml html = Find<CControlPanelDisclaimerHtml>(m_wnd, p => true);
             Assert.Contains("src=\"" + Path.Combine(m_dir, "logo.png") + "\"", html.DisclaimerLeft);
+            Assert.Contains("<img src=\"" + Path.Combine(m_dir, "img/sign.png") + "\"", html.DisclaimerLeft);
             Assert.True(html.LeftVisible);
             Assert.False(html.BottomVisible);
+
+            // A plain-text file imported into the hidden top part is the one part shown.
+            strFile = Path.Combine(m_dir, "imported.txt");
+            File.WriteAllText(strFile, "Imported line");
+            importer = new CDisclaimerImporter(strFile);
+            Assert.True(importer.Proceed());
+            Send(new CCmdImportSignature(importer.DisclaimerType, SignaturePart.Top, importer.Result));
+            SplitContainer text = (SplitContainer)typeof(CControlPanelDisclaimerText).GetField("splitContainer1", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Find<CControlPanelDisclaimerText>(m_wnd, p => true));
+            Assert.False(text.Panel1Collapsed);
+            Assert.True(text.Panel2Collapsed);
         }
 
         [Fact]

@@ -305,6 +305,17 @@ namespace ExchangeRules.Tests
 
             Assert.Contains("Do you want to save changes?", question());
             Assert.Equal("Kind regards, Ann", File.ReadAllText(m_text));
+
+            // A save that fails keeps the window and its changes open.
+            wnd = Open(config);
+            Type(Find<CControlPanelText>(wnd, v => v.Placement == JalreRia.Common.SignaturePart.Bottom).EditBox, 0, "Best wishes. ");
+            File.Delete(m_text);
+            Directory.CreateDirectory(m_text);
+            Dialogs.Answer(DialogResult.Yes);
+            Dialogs.Answer(DialogResult.OK);
+            wnd.Close();
+            Dialogs.AssertDone();
+            Assert.True(wnd.Visible);
         }
     }
 }

@@ -70,6 +70,14 @@ namespace ExchangeRules.Tests
             WaitFor(() => Count("No updates found.") > 0);
             checker.Stop();
             Assert.Equal(0, nCalls);
+
+            // The version asked about is the one installed.
+            File.WriteAllText(Environment.GetEnvironmentVariable("MSISTANDIN_DATABASE"), string.Format("product\t{0}\t{1}\t2.6.0.0\tTest Product\n", ProductCode, upgradeCode));
+            Updates("2.6.0.0\tmsi\tUPD-260\tProduct-2.6.0.0.msi\tVersion 2.6");
+            checker = Start(desc => { nCalls++; return null; });
+            WaitFor(() => Count("No updates found.") > 1);
+            checker.Stop();
+            Assert.Equal(0, nCalls);
         }
 
         [Fact]
