@@ -17,7 +17,7 @@ using Xunit;
 namespace ExchangeRules.Tests
 {
     /// <summary>
-    /// The update client (014) with 005's log file, against the update service and the Windows
+    /// The update client (C2SoftUpdateClientLib) with SELRANO.Shared.SoftwareUpdater.Support's log file, against the update service and the Windows
     /// Installer stand-ins. The installed product is at version 2.5.0.60.
     /// </summary>
     public class UpdateClientTests : IDisposable

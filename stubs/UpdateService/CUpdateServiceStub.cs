@@ -1,5 +1,5 @@
 // Stand-in for the update web service (the SOAP service "ServiceSoftwareUpdater" whose FindUpdates
-// the update client calls, see 014's WebServiceUpdate/Reference.cs) and the download site of the
+// the update client calls, see C2SoftUpdateClientLib's WebServiceUpdate/Reference.cs) and the download site of the
 // update packages. Listens on 127.0.0.1 only.
 //
 //     mono UpdateServiceStub.exe PORT UPDATES-FILE

@@ -1,8 +1,8 @@
 using System;
 using SELRANO.Shared.RulesProcessor;
 
-// The native halves of the 011 classes that nothing calls: the pointers they hold and the few
-// members their managed halves name.
+// The native halves of ExchangeRulesSupport2.cs's classes that nothing calls: the pointers they
+// hold and the few members their managed halves name.
 namespace Native
 {
     /// <summary>The native licensed-users container a RefCountPtr holds.</summary>
