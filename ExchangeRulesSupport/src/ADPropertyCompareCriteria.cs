@@ -21,18 +21,14 @@ namespace ExchangeRulesSupport
         /// </summary>
         public ADPropertyCompareCriteria Clone()
         {
-            ADPropertyCompareCriteria criteria = null;
-            ADPropertyCompareCriterion current = null; 
-            criteria = new ADPropertyCompareCriteria();
+            ADPropertyCompareCriteria criteria = new ADPropertyCompareCriteria();
             foreach (ADPropertyCompareCriterion criterion in this)
             {
-                current = criterion;
-                criteria.Add(current.Clone());
+                criteria.Add(criterion.Clone());
             }
 
             criteria.AndCondition = AndCondition;
-            ADPropertyCompareCriteria ret = criteria;
-            return ret;
+            return criteria;
         }
 
         public bool AndCondition

@@ -29,14 +29,10 @@ namespace ExchangeRulesSupport
         /// </summary>
         public ADPropertyCompareCriterion Clone()
         {
-            ADPropertyCompareCriterion ret = null;
-            ADPropertyCompareCriterion result = new ADPropertyCompareCriterion(
+            return new ADPropertyCompareCriterion(
                 m_propertyName.Clone(),
                 m_valueToCompare.Clone(),
                 m_typeComparsion);
-
-            ret = result;
-            return ret;
         }
 
 

@@ -59,8 +59,7 @@ namespace ExchangeRulesSupport
         {
             get
             {
-                string str2 = "distinguishedName";
-                return str2;
+                return "distinguishedName";
             }
         }
 
@@ -68,8 +67,7 @@ namespace ExchangeRulesSupport
         {
             get
             {
-                string str2 = "cn";
-                return str2;
+                return "cn";
             }
         }
 
@@ -77,8 +75,7 @@ namespace ExchangeRulesSupport
         {
             get
             {
-                string str2 = "objectGUID";
-                return str2;
+                return "objectGUID";
             }
         }
 

@@ -18,11 +18,9 @@ namespace ExchangeRulesSupport
         /// </summary>
         public IADValue FindValue(string strValueName)
         {
-            IADValue value = null;
-            value = null;
+            IADValue value;
             base.TryGetValue(strValueName, out value);
-            IADValue ret = value;
-            return ret;
+            return value;
         }
     }
 }

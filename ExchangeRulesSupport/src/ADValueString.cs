@@ -59,10 +59,8 @@ namespace ExchangeRulesSupport
         Clone(
            )
         {
-            IADValue ret = null;
             ADValueString result = null;
             StringEnumerator enumerator = null;
-            string str = null;
 
             // Copies each string into a new collection. Strings are immutable, so the copy is
             // independent.
@@ -71,12 +69,10 @@ namespace ExchangeRulesSupport
             enumerator = GetEnumerator();
             while (enumerator.MoveNext() == true)
             {
-                str = enumerator.Current;
-                result.Add(str);
+                result.Add(enumerator.Current);
             }
 
-            ret = result;
-            return ret;
+            return result;
         }
 
         //
