@@ -157,14 +157,14 @@ namespace ExchangeRulesAgent
                 }
                 else
                 {
-                    int num = (int)ch;
+                    int code = ch;
                     if (GlobalObjects.Instance.RegistryConfig.HexHtmlEntities)
                     {
-                        sb.AppendFormat("&#x{0};", num.ToString("X"));
+                        sb.AppendFormat("&#x{0};", code.ToString("X"));
                     }
                     else
                     {
-                        sb.AppendFormat("&#{0};", num.ToString());
+                        sb.AppendFormat("&#{0};", code.ToString());
                     }
                 }
             }

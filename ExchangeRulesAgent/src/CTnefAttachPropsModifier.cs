@@ -149,13 +149,13 @@ namespace ExchangeRulesAgent
 
         protected void CopyPropertyValue(TnefPropertyReader propReader, TnefWriter writerTnef)
         {
-            int num = propReader.RawValueLength;
-            byte[] bytes = new byte[num];
+            int length = propReader.RawValueLength;
+            byte[] bytes = new byte[length];
             // Reads until the whole value is in, then writes only the bytes actually read.
-            int rresult = 0, chunk;
-            while (rresult < num && (chunk = propReader.ReadRawValue(bytes, rresult, num - rresult)) > 0)
-                rresult += chunk;
-            writerTnef.WritePropertyRawValue(bytes, 0, rresult);
+            int count = 0, chunk;
+            while (count < length && (chunk = propReader.ReadRawValue(bytes, count, length - count)) > 0)
+                count += chunk;
+            writerTnef.WritePropertyRawValue(bytes, 0, count);
         }
 
     }

@@ -84,16 +84,16 @@ namespace ExchangeRulesAgent
         {
             writerTnef.StartAttribute(attribTag, attribLevel);
             int length = reader.AttributeRawValueLength;
-            byte[] numArray = new byte[length];
+            byte[] buffer = new byte[length];
             int count = 0;
             while (count < length)
             {
-                int read = reader.ReadAttributeRawValue(numArray, count, length - count);
+                int read = reader.ReadAttributeRawValue(buffer, count, length - count);
                 if (read <= 0)
                     break;
                 count += read;
             }
-            writerTnef.WriteAttributeRawValue(numArray, 0, count);
+            writerTnef.WriteAttributeRawValue(buffer, 0, count);
         }
 
         protected virtual void CopyMAPIProperties(TnefReader reader, TnefWriter writerTnef, TnefAttributeTag attribTag, TnefAttributeLevel attribLevel)
