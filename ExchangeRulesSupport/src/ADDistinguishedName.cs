@@ -44,7 +44,7 @@ namespace ExchangeRulesSupport
             }
             else
             {
-                bRetVal = Module1.IsDistinguishedNameEqual(m_pDn, pcOtherName) ? true : false;
+                bRetVal = Module1.IsDistinguishedNameEqual(m_pDn, pcOtherName);
             }
 
             return bRetVal;
