@@ -182,7 +182,7 @@ namespace ExchangeRules.Tests
             importer = new CDisclaimerImporter(strFile);
             Assert.True(importer.Proceed());
             Send(new CCmdImportSignature(importer.DisclaimerType, SignaturePart.Top, importer.Result));
-            SplitContainer text = (SplitContainer)typeof(CControlPanelDisclaimerText).GetField("splitContainer1", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Find<CControlPanelDisclaimerText>(m_wnd, p => true));
+            SplitContainer text = AdministratorTests.Get<SplitContainer>(Find<CControlPanelDisclaimerText>(m_wnd, p => true), "splitContainer1");
             Assert.False(text.Panel1Collapsed);
             Assert.True(text.Panel2Collapsed);
         }

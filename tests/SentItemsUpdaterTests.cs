@@ -14,9 +14,10 @@ using Xunit;
 namespace ExchangeRules.Tests
 {
     /// <summary>
-    /// The Sent Items Updater client (SentItemsUpdater.Interface) and installer (SentItemsUpdater.UI). The client against the service
-    /// stand-in; the installer against the Exchange Management Shell and service control
-    /// manager stand-ins, each test with its own organization, services and transcript.
+    /// The Sent Items Updater client (SentItemsUpdater.Interface) and installer
+    /// (SentItemsUpdater.UI). The client against the service stand-in; the installer against the
+    /// Exchange Management Shell and service control manager stand-ins, each test with its own
+    /// organization, services and transcript.
     /// </summary>
     public class SentItemsUpdaterTests : IDisposable
     {

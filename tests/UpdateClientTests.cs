@@ -17,8 +17,9 @@ using Xunit;
 namespace ExchangeRules.Tests
 {
     /// <summary>
-    /// The update client (C2SoftUpdateClientLib) with SELRANO.Shared.SoftwareUpdater.Support's log file, against the update service and the Windows
-    /// Installer stand-ins. The installed product is at version 2.5.0.60.
+    /// The update client (C2SoftUpdateClientLib) with SELRANO.Shared.SoftwareUpdater.Support's log
+    /// file, against the update service and the Windows Installer stand-ins. The installed product
+    /// is at version 2.5.0.60.
     /// </summary>
     public class UpdateClientTests : IDisposable
     {
