@@ -384,6 +384,14 @@ namespace ExchangeRules.Tests
             m_wnd = Open(new CEditorStartupConfig(m_html, m_text));
 
             Assert.Equal(new System.Drawing.Rectangle(40, 30, 820, 610), m_wnd.Bounds);
+
+            // Hidden and shown again, it comes back where it was when hidden.
+            m_wnd.Bounds = new System.Drawing.Rectangle(60, 50, 700, 500);
+            m_wnd.Hide();
+            m_wnd.Bounds = new System.Drawing.Rectangle(80, 70, 640, 480);
+            m_wnd.Show();
+            Application.DoEvents();
+            Assert.Equal(new System.Drawing.Rectangle(60, 50, 700, 500), m_wnd.Bounds);
         }
     
         [Fact]

@@ -12,8 +12,8 @@ namespace JalreRia
     internal class CPersistMainWindowState : CPersistWindowState
     {
         /// <summary>
-        /// Set after each handled visibility change so the change that follows is skipped; Load and
-        /// Store therefore alternate with every other event.
+        /// Set while the layout is loaded or stored, so a visibility change that this raises is
+        /// skipped.
         /// </summary>
         private bool m_blockNextEvent = false;
 
@@ -57,6 +57,9 @@ namespace JalreRia
                     return;
                 }
 
+                // Control blocking
+                m_blockNextEvent = true;
+
                 // Proceed
                 if (m_window.Visible)
                 {
@@ -68,7 +71,7 @@ namespace JalreRia
                 }
 
                 // Control blocking
-                m_blockNextEvent = true;
+                m_blockNextEvent = false;
             }
             catch
             { }
