@@ -71,8 +71,10 @@ namespace ExchangeRulesAgent
                     }
                 } // end of reader
             }
-            catch (Exception)
-            { }
+            catch (Exception exc)
+            {
+                GlobalObjects.Instance.LogFile.LogException(exc);
+            }
         }
 
         /// <summary>
